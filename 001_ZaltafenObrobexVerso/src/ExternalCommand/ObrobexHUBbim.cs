@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using Autodesk.Revit.Attributes;
+using System.Windows.Forms;
+using IXVITOR.Common;
+using Zaltafen.Revit.DB;
+using Obrobex.Revit.Addin.HUB;
+using Obrobex.Model.Revit.HUB.Services;
+using System.Windows;
+using Zaltafen.Common;
+using Zaltafen.Revit.UI.TaskDialogZaltafen;
+
+namespace Zaltafen.Obrobex.Verso.ExternalCommand
+{
+    [Transaction(TransactionMode.Manual)]
+    [Regeneration(RegenerationOption.Manual)]
+    public class ObrobexHUBbim : IExternalCommand
+    {
+        public Autodesk.Revit.UI.Result Execute(ExternalCommandData commandData, ref string msg, Autodesk.Revit.DB.ElementSet elems)
+        {
+            if (!UtilitiesVerso.CheckVersion()) return Result.Cancelled;
+
+            bool checkNetwork = UtilitiesIXVITOR.CheckForInternetConnection();
+            if (checkNetwork)
+            {
+                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.BimFamilyWithHub, commandData);
+                windowHUB.ShowDialog();
+
+                if (windowHUB.SelectedItem != null)
+                {
+                    Family families;
+                    Result resultLoad = BIMLibraryService.AddNewFamilyToProject(commandData, windowHUB.SelectedItem, out families, windowHUB.SelectedFamilyType);
+                    if (resultLoad == Result.Succeeded)
+                    {
+                        if (families != null)
+                        {
+                            List<ElementId> elements = families.GetFamilySymbolIds().ToList();
+
+                            // Take the first family type or search for Revit family type selected in modal window
+                            ElementId famType = elements[0];
+                            if (!string.IsNullOrEmpty(windowHUB.SelectedFamilyType))
+                            {
+                                ISet<ElementId> xx = families.GetFamilySymbolIds();
+                                foreach (ElementId zr in xx)
+                                {
+                                    FamilySymbol fs = families.Document.GetElement(zr) as FamilySymbol;
+                                    if (fs.Name == windowHUB.SelectedFamilyType)
+                                    {
+                                        famType = fs.Id;
+                                        break;
+                                    }
+                                }
+                            }
+                            FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(commandData, famType);
+                        }
+                    }
+                    return resultLoad;
+                }
+                else return windowHUB.RevitResult;
+            }
+            else
+            {
+                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.InternetOffline, commandData);
+                windowHUB.ShowDialog();
+                return Result.Cancelled;
+            }
+        }
+    }
+}

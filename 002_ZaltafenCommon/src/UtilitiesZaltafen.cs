@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Web;
+using System.Xml.Serialization;
+
+namespace Zaltafen.Common
+{
+    public class UtilitiesZaltafen
+    {
+        
+        /// <summary>
+        /// Any failure, such as a missing file or XML that does not match the type, is swallowed
+        /// and yields null, so null cannot tell absent from broken.
+        /// </summary>
+        public static object DeserializeXml(string fileName, Type type)
+        {
+            try
+            {
+                XmlSerializer ser = new XmlSerializer(type);
+                using (FileStream fs = new FileStream(fileName, FileMode.Open))
+                {
+                    var obj = ser.Deserialize(fs);
+                    return obj;
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return null;
+        }
+
+        public static bool IsDouble0(double value)
+        {
+            // The tolerance is absolute, not relative: 0.0009 counts as zero, 0.001 does not.
+            return Math.Abs(value) < 0.001;
+        }
+
+        /// <summary>
+        /// Null or empty text gives null, but unlike the file overload, malformed XML throws to the
+        /// caller.
+        /// </summary>
+        public static object DeserializeXml(Type type, string xmlString)
+        {
+            if (!string.IsNullOrEmpty(xmlString))
+            {
+                var xmlSerializer = new System.Xml.Serialization.XmlSerializer(type);
+                var stringReader = new System.IO.StringReader(xmlString);
+                return xmlSerializer.Deserialize(stringReader);
+            }
+            else
+                return null;
+        }
+
+        public static string SerializeXml(object oSerializationObject)
+        {
+            XmlSerializer serializer = null;
+            serializer = new XmlSerializer(oSerializationObject.GetType());
+            StringWriter sw = new StringWriter();
+            serializer.Serialize(sw, oSerializationObject);
+            StringBuilder openxmlTable = sw.GetStringBuilder();
+            return openxmlTable.ToString();
+        }
+
+        public static string GetUrlParameter(string url, string parameterName)
+        {
+            var urlQuery = System.Web.HttpUtility.ParseQueryString(url);
+            var value = urlQuery.Get(parameterName);
+            return value;
+        }
+
+        public static void CreateFolder(string path)
+        {
+            // Creates each level in turn: "C:\a\b" checks "C:\", then "C:\a\", then "C:\a\b\".
+            // Only the backslash separates levels.
+            string[] aux = path.Split(new char[] { '\\' });
+            string dir = "";
+            for (int i = 0; i <= aux.Length - 1; i++)
+            {
+                dir = string.Concat(dir, aux[i] + "\\");
+                if (!Directory.Exists((string)dir))
+                {
+                    Directory.CreateDirectory((string)dir);
+                }
+            }
+        }
+
+        public static void SerializeXml(object serializableObject, string path, bool deleteFileIfExist = false)
+        {
+
+            try
+            {
+                // FileMode.Create already truncates an existing file, so the flag only adds an
+                // explicit delete first. Any error, including a failed write, is silently dropped.
+                if (deleteFileIfExist)
+                {
+                    if (File.Exists(path))
+                    {
+                        System.IO.File.Delete(path);
+                    }
+                }
+
+                using (FileStream fs = new FileStream(path, FileMode.Create))
+                {
+                    var serializer = new XmlSerializer(serializableObject.GetType());
+                    serializer.Serialize(fs, serializableObject);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

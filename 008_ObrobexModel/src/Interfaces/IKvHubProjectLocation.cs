@@ -1,0 +1,10 @@
+namespace Obrobex.Model.Interfaces
+{
+    /// <summary>
+    /// Implemented by types that resolve and store a project location.
+    /// </summary>
+    public interface IKvHubProjectLocation
+    {
+        void SetLocation();
+    }
+}

@@ -1,0 +1,30 @@
+using IXVITOR.Settings;
+
+namespace Obrobex.Model.Config.Models.Config
+{
+
+  public class Config
+  {
+    public EMail Mail;
+
+    /// <summary>
+    /// Builds a new Config each time with fixed mail defaults; Psw is not set here.
+    /// </summary>
+    public static Config SetDefaults()
+    {
+      Config config = new Config();
+      config.Mail = new EMail();
+      config.Mail.SMTP = "mx.mailhost.example";
+      config.Mail.port = 587;
+      config.Mail.Usr = "sender@mailhost.example";
+      config.Mail.From = "sender@mailhost.example";
+      config.Mail.To = "support@vendor.example";
+      // The subject is a single space, not an empty string.
+      config.Mail.Subject = " ";
+      // If the support window's "richEdit" entry is missing, the fallback "Message" is used, so
+      // the body becomes "Message...".
+      config.Mail.Body = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoHubSupportWindow", "richEdit", "Message") + "...";
+      return config;
+    }
+  }
+}

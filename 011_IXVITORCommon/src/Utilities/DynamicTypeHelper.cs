@@ -1,0 +1,9 @@
+namespace IXVITOR.Common.Utilities
+{
+    /// <summary>
+    /// Has no members yet.
+    /// </summary>
+    public class DynamicTypeHelper
+    {
+    }
+}

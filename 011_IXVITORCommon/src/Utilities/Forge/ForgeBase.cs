@@ -1,0 +1,9 @@
+namespace IXVITOR.Common.Utilities.Forge
+{
+    /// <summary>
+    /// Has no members yet.
+    /// </summary>
+    class ForgeBase
+    {
+    }
+}

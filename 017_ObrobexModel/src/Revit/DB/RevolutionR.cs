@@ -1,0 +1,65 @@
+#region Using Directives
+
+#region .NET
+
+using System.Linq;
+
+#endregion .NET
+
+#region Business
+
+using Obrobex.Model.Revit.Entity;
+
+#endregion Business
+
+#region ThirdParty
+
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using Zaltafen.Revit.DB;
+
+#endregion ThirdParty
+
+#endregion Using Directives
+
+namespace Obrobex.Model.Revit.DB
+{
+    /// <summary>
+    /// Builds a revolved solid or void from the stored profile loops, axis and angles.
+    /// </summary>
+    public class RevolutionR
+    {
+        public static Revolution Create(Autodesk.Revit.UI.ExternalCommandData commandData, Autodesk.Revit.DB.Document document, ElementXml element)
+        {
+            bool isSolid = element.GetBooleanProperty("IsSolid");
+            CurveArrArray profile = new CurveArrArray();
+            // Each stored loop becomes one curve array, and the loop order is kept in the profile.
+            foreach (var curveArry in element.Profile.Curves)
+            {
+                CurveArray curveArray = new CurveArray();
+                foreach (CurveXml curveElement in curveArry)
+                {
+                    Curve curve = curveElement.ToCurve(document);
+                    curveArray.Append(curve);
+                }
+                profile.Append(curveArray);
+            }
+            double endAngleParam = element.GetDoubleProperty("EndAngle");
+            // Stored angles are in display units and are converted to internal angle units before
+            // use.
+            double endAngle = endAngleParam.CovertToAPI(document, UnitType.UT_Angle);
+            double startAngleParam = element.GetDoubleProperty("StartAngle");
+            double startAngle = startAngleParam.CovertToAPI(document, UnitType.UT_Angle);
+            // Returns null when the plane cannot be built, and NewRevolution then receives that
+            // null.
+            SketchPlane plane = SketchPlaneR.Create(commandData.Application, document, element.Plane);
+            // The "Axis" property needs at least two points; the first two bound the axis line.
+            var pointXmls = element.GetXyzsProperty("Axis");
+            XYZ start = pointXmls[0].ToXyz(document);
+            XYZ end = pointXmls[1].ToXyz(document);
+            Line axis = Line.CreateBound(start, end);
+            Revolution revolution = document.FamilyCreate.NewRevolution(isSolid, profile, plane, axis, startAngle, endAngle);
+            return revolution;
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using Autodesk.Revit.DB;
+using Obrobex.Model.Config;
+using Obrobex.Model.Log;
+using Zaltafen.Common;
+using System;
+using System.IO;
+
+namespace Obrobex.Model.Revit.Services
+{
+    public class kvLogService
+    {
+        public static void Write()
+        {
+            string msg = "testas";
+            string outputFileName = @"C:\Users\Example User\AppData\Local\Verso\Revit\Catalog\Domekt\00.rfa";
+            string actionType = "down";
+
+            DateTime dtMy = DateTime.Now;
+            string logFileName = dtMy.ToString("yyMMdd_HHmmss") + "_log_" + actionType + ".xml";
+            string fullLogPath = LocalApplicationDataKV.GetFilePathVersoRevit("Log", logFileName);
+            ActionTypeEnum type = ActionTypeEnum.Download;
+            var history = new History()
+            {
+                ActionType = type,
+                Date = dtMy,
+                Message = msg,
+                OutputXMLPath = outputFileName
+            };
+            Zaltafen.Common.UtilitiesZaltafen.SerializeXml(history, fullLogPath);
+
+        }
+        public static void Write(FamilySymbol familySymbol, ActionTypeEnum actionType)
+        {
+
+
+            Write(
+                familySymbol.Category.Name,
+                familySymbol.FamilyName + " - " + familySymbol.Name,
+                actionType,
+                DateTime.Now,
+                "Success");
+        }
+
+        /// <summary>
+        /// An XML output file is copied under a timestamped name, and an rfa file keeps its own
+        /// name. The log file name carries the second and action, so two logs of one action in the
+        /// same second collide.
+        /// </summary>
+        public static void Write(string category, string familyAndType, ActionTypeEnum actionType, DateTime dt, string msg, string outputFileName=null)
+        {
+            string ofn=null;
+            string fullOutputPath=null;
+
+            if (outputFileName != null)
+            {
+                string ext=Path.GetExtension(outputFileName);
+                if(ext ==".xml")
+                {
+                    ofn = dt.ToString("yyMMdd_HHmmss") + "_output.xml";
+                    fullOutputPath = LocalApplicationDataKV.GetFilePathVersoRevit("History", ofn);
+                    // File.Copy without overwrite throws when the target exists, so a repeat
+                    // within one second fails here.
+                    File.Copy(outputFileName,fullOutputPath);
+                }
+                else if (ext==".rfa")
+                {
+                    ofn = Path.GetFileName(outputFileName);
+                    fullOutputPath = LocalApplicationDataKV.GetFilePathVersoRevit("History", ofn, true);
+                    File.Copy(outputFileName, fullOutputPath);
+                }
+            }
+            var history = new History()
+            {
+                ActionType = actionType,
+                Date = dt,
+                Message = msg,
+                Category = category,
+                FamilyAndType = familyAndType,
+                OutputXMLPath = fullOutputPath
+            };
+
+            // ofn and fullOutputPath are reused for the log file after the history already holds
+            // the output path.
+            ofn = dt.ToString("yyMMdd_HHmmss") + "_log_" + actionType.ToString() + ".xml";
+            fullOutputPath = LocalApplicationDataKV.GetFilePathVersoRevit("Log", ofn);
+            Zaltafen.Common.UtilitiesZaltafen.SerializeXml(history, fullOutputPath);
+        }
+
+        public static void Write(string fnOutput, FamilySymbol familySymbol, ActionTypeEnum actionType)
+        {
+            Write(
+                familySymbol.Category.Name,
+                familySymbol.FamilyName + " - " + familySymbol.Name,
+                actionType,
+                DateTime.Now,
+                "Success",
+                fnOutput);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using Autodesk.Revit.DB;
+using Zaltafen.Revit.DB;
+using XYZ = Autodesk.Revit.DB.XYZ;
+
+namespace Obrobex.Model
+{
+    public class XYZXmlR
+    {
+        /// <summary>
+        /// Converts internal length units to the document's display units, coordinate by
+        /// coordinate.
+        /// </summary>
+        public static XYZXml ToXml(XYZ xYZ, Document document)
+        {
+            XYZXml item = new XYZXml();
+
+            item.X = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, xYZ.X);
+            item.Y = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, xYZ.Y);
+            item.Z = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, xYZ.Z);
+            return item;
+        }
+
+        public static XYZ ToXyz(XYZXml item, Document document)
+        {
+            XYZ result = new XYZ(UnitZaltafen.CovertToAPI(item.X, document, UnitType.UT_Length), UnitZaltafen.CovertToAPI(item.Y, document, UnitType.UT_Length), UnitZaltafen.CovertToAPI(item.Z, document, UnitType.UT_Length));
+            return result;
+        }
+
+        /// <summary>
+        /// Copies the values without unit conversion, so it suits directions and not positions.
+        /// </summary>
+        internal static XYZ GetVector(XYZXml vector)
+        {
+            return new XYZ(vector.X, vector.Y, vector.Z);
+        }
+
+        internal static XYZ GetVectorZ()
+        {
+            return new XYZ(0,0,1);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+/*
+ * Converts points between Revit XYZ and XML triples, passing each coordinate through the Length
+ * conversion. GetVector and GetVectorZ build direction vectors with no unit conversion.
+ */
+using Autodesk.Revit.DB;
+using Zaltafen.Common;
+using Zaltafen.Revit.DB;
+
+namespace Obrobex.Model
+{
+    public class XYZXmlR
+    {
+        public static XYZXml ToXml(XYZ xYZ, Document document)
+        {
+            XYZXml result = new XYZXml();
+            result.X = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, xYZ.X);
+            result.Y = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, xYZ.Y);
+            result.Z = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, xYZ.Z);
+            return result;
+        }
+
+        public static XYZ ToXyz(XYZXml item, Document document)
+        {
+            XYZ result = new XYZ(UnitZaltafen.CovertToAPI(item.X, document, SpecTypeId.Length), UnitZaltafen.CovertToAPI(item.Y, document, SpecTypeId.Length), UnitZaltafen.CovertToAPI(item.Z, document, SpecTypeId.Length));
+            return result;
+        }
+
+        internal static XYZ GetVector(XYZXml vector)
+        {
+            // Directions are copied as they are and not normalized, so their length is whatever
+            // the XML holds.
+            return new XYZ(vector.X, vector.Y, vector.Z);
+        }
+
+        internal static XYZ GetVectorZ()
+        {
+            return new XYZ(0, 0, 1);
+        }
+    }
+}
