@@ -6,6 +6,9 @@ namespace Obrobex.Verso.Installer
 {
 	public class CheckerVerso
 	{
+		// The download address; the VERSO_DOWNLOAD_URL environment variable points it elsewhere (e.g. the local server).
+		private static string ActionURL => Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "http://www.updates.example/Update/get_Verso.php";
+
 		public ProgramData Check()
 		{
 			ProgramData programData = new ProgramData();
@@ -14,14 +17,14 @@ namespace Obrobex.Verso.Installer
 			string text = GetFilePathVersoRevit("Version.xml", false);
 			if (!File.Exists(text))
 			{
-				programData.Action = ExternalCheckAction.DownloadLastReleaseFromGitServer;
-				programData.ActionURL = "http://www.updates.example/Update/get_Verso.php";
+				programData.Action = ExternalCheckAction.DownloadAndInstall;
+				programData.ActionURL = ActionURL;
 				programData.Notification = "Install application";
 			}
 			else
 			{
-				programData.Action = ExternalCheckAction.LaunchExe;
-				programData.ActionURL = "http://www.updates.example/Update/get_Verso.php";
+				programData.Action = ExternalCheckAction.Installed;
+				programData.ActionURL = ActionURL;
 				programData.Notification = "Application installed";
 			}
 			return programData;

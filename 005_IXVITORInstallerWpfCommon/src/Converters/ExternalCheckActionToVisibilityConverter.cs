@@ -17,14 +17,14 @@ namespace IXVITOR.Installer.Wpf.Common.Converters
             // Convert
             if (value is ExternalCheckAction)
             {
-                // Only ProcessFound shows the warning. Every other action, and any value that is
+                // Only DownloadAndInstall shows the control. Every other action, and any value that is
                 // not an ExternalCheckAction (including null), returns Hidden, which keeps the
                 // layout space reserved.
-                if ((ExternalCheckAction)value == ExternalCheckAction.ProcessFound)
+                if ((ExternalCheckAction)value == ExternalCheckAction.DownloadAndInstall)
                 {
                     return Visibility.Visible;
                 }
-                else if ((ExternalCheckAction)value == ExternalCheckAction.RevitNotFound)
+                else if ((ExternalCheckAction)value == ExternalCheckAction.Installed)
                 {
                     return Visibility.Hidden;
                 }
@@ -41,16 +41,16 @@ namespace IXVITOR.Installer.Wpf.Common.Converters
             // Convert back
             if (value is Visibility)
             {
-                // Visible maps back to ProcessFound and Hidden to RevitNotFound. Collapsed or a
+                // Visible maps back to DownloadAndInstall and Hidden to Installed. Collapsed or a
                 // non-Visibility value gives OK, so OK converted and back comes out as
-                // RevitNotFound.
+                // Installed.
                 if ((Visibility)value == Visibility.Visible)
                 {
-                    return ExternalCheckAction.ProcessFound;
+                    return ExternalCheckAction.DownloadAndInstall;
                 }
                 else if ((Visibility)value == Visibility.Hidden)
                 {
-                    return ExternalCheckAction.RevitNotFound;
+                    return ExternalCheckAction.Installed;
                 }
                 else
                     return ExternalCheckAction.OK;

@@ -49,12 +49,12 @@ namespace IXVITOR.Installer.Wpf.Common.Views
             {
                 case MessageDialogType.Undefined:
                     throw new Exception("Message type is undefined");
-                case MessageDialogType.Information:
+                case MessageDialogType.CancelExit:
                     this.CancelButton.Visibility = Visibility.Visible;
                     this.ExitButton.Visibility = Visibility.Visible;
                     this.OkButton.Visibility = Visibility.Hidden;
                     break;
-                case MessageDialogType.Error:
+                case MessageDialogType.OK:
                     this.CancelButton.Visibility = Visibility.Hidden;
                     this.ExitButton.Visibility = Visibility.Hidden;
                     this.OkButton.Visibility = Visibility.Visible;
@@ -77,7 +77,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views
 
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {
-            this.MessageDialogResult = MessageDialogResult.Ok;
+            this.MessageDialogResult = MessageDialogResult.OK;
             this.Close();
         }
     }

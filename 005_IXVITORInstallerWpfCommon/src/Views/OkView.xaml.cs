@@ -44,7 +44,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views {
 
             if(programs != null && programs.Any()) {
                 foreach(ProgramData data in programs) {
-                    if(data.Action == ExternalCheckAction.ExternalTest) {
+                    if(data.Action == ExternalCheckAction.Installed) {
                         this.programsMessage = "External programs found:";
                     }
                     else {
@@ -83,7 +83,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views {
                 }
                 catch(System.Net.WebException) {
                     newWindowThread.Abort();
-                    MessageDialogView dialog = new MessageDialogView("Connection problem", $"There was a problem downloading the file. Please check your internet connection and try again.", MessageDialogType.Error);
+                    MessageDialogView dialog = new MessageDialogView("Connection problem", $"There was a problem downloading the file. Please check your internet connection and try again.", MessageDialogType.OK);
                     dialog.ShowDialog();
                     return;
                 }

@@ -51,12 +51,12 @@ namespace IXVITOR.Installer.Wpf.Common.Views
                 throw new Exception("No supported Revit versions were found");
             }
 
-            if (wizardType == WizardType.Install)
+            if (wizardType == WizardType.Installer)
             {
                 instruction = "Choose versions to install:";
                 title = "Install versions";
             }
-            else if (wizardType == WizardType.Uninstall)
+            else if (wizardType == WizardType.Uninstaller)
             {
                 instruction = "Choose versions to uninstall:";
                 title = "Uninstall versions";

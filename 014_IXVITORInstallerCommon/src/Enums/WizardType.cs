@@ -7,6 +7,8 @@ namespace IXVITOR.Installer.Common.Enums
     {
         Undefined,
         Installer,
-        Uninstaller
+        Uninstaller,
+        Extended,
+        Construction
     }
 }
