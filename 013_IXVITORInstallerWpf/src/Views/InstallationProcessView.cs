@@ -17,6 +17,7 @@ using System.IO;
 
 using IXVITOR.Common.Utilities;
 using IXVITOR.Installer.Common.Config;
+using RegistryInfo = IXVITOR.Installer.Common.Config.RegistryInfo;
 using IXVITOR.Installer.Common.Models.Checkers.Revit;
 using IXVITOR.Installer.Common.Models.Logs;
 using IXVITOR.Installer.Common.Utilities;

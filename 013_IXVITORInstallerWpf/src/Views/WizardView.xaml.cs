@@ -18,7 +18,7 @@ namespace IXVITOR.Installer.Wpf.Views
     {
         #region Fields
 
-        private static WizardType installerType = WizardType.Revit;
+        private static WizardType installerType = WizardType.Installer;
         private static InstallerLocalData installerLocalData = new InstallerLocalData(installerType);
         private WelcomeView _welcomeView;
         private VersionSelectionView _versionSelectionView;
@@ -178,10 +178,10 @@ namespace IXVITOR.Installer.Wpf.Views
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            var _messageDialog = new MessageDialogView("Exiting setup", "Are you sure you want cancel installation and Exit setup?", MessageDialogType.YesNo);
+            var _messageDialog = new MessageDialogView("Exiting setup", "Are you sure you want cancel installation and Exit setup?", MessageDialogType.CancelExit);
             if (_messageDialog.ShowDialog() == false)
             {
-                if (_messageDialog.MessageDialogResult == MessageDialogResult.Yes)
+                if (_messageDialog.MessageDialogResult == MessageDialogResult.Exit)
                 {
                     Close();
                 }
@@ -206,7 +206,7 @@ namespace IXVITOR.Installer.Wpf.Views
                     NavigationFrame.Navigate(EnvironmentView);
                     break;
                 case EnvironmentView v:
-                    if (v.EnvironmentReviewResult == EnvironmentReviewResult.Succeed)
+                    if (v.EnvironmentReviewResult == EnvironmentReviewResult.OK)
                     {
                         NavigationFrame.Navigate(this.EulaView);
                     }
@@ -230,7 +230,7 @@ namespace IXVITOR.Installer.Wpf.Views
                         var _messageDialog = new MessageDialogView(
                             "Selection error",
                             "Please select atleast one Revit version to install.",
-                            MessageDialogType.Ok);
+                            MessageDialogType.OK);
                         _messageDialog.ShowDialog();
                     }
                     break;

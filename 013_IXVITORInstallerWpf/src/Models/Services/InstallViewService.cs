@@ -17,7 +17,8 @@ namespace IXVITOR.Installer.Wpf.Models.Services
                 var tempFolder = WpfUtilities.CreateTempFolder("Installer");
                 var tempFile = "Verso.exe";
                 localFile = Path.Combine(tempFolder, tempFile);
-                _webClient.DownloadFile("https://www.obrobex.example/Update/get_Verso.php", localFile);
+                // The VERSO_DOWNLOAD_URL environment variable points the download elsewhere (e.g. the local server).
+                _webClient.DownloadFile(System.Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "https://www.obrobex.example/Update/get_Verso.php", localFile);
             }
             return localFile;
         }               
