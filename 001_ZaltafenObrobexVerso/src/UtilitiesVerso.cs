@@ -10,12 +10,19 @@ using System.IO;
 using System.Net;
 using System.Windows.Forms;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Commands.Tests")]
+
 namespace Zaltafen.Obrobex.Verso
 {
     class UtilitiesVerso
     {
         static NoInternetConnectionTranslation noInternetTranslation = new NoInternetConnectionTranslation();
         static CommonTranslation commonTranslation = new CommonTranslation();
+
+        // Download addresses; the VERSO_DOWNLOAD_URL and VERSO_ADDIN_DOWNLOAD_URL environment variables point them
+        // elsewhere (e.g. the local server).
+        static string VersoDownloadUrl => Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "http://updates.example/Update/get_Verso.php";
+        static string AddinDownloadUrl => Environment.GetEnvironmentVariable("VERSO_ADDIN_DOWNLOAD_URL") ?? "http://updates.example/Update/get_Revit_add_on.php";
 
         public static bool CheckVersion()
         {
@@ -89,7 +96,7 @@ namespace Zaltafen.Obrobex.Verso
                     try
                     {
 
-                        client.DownloadFile("http://updates.example/Update/get_Verso.php", fileVerso);
+                        client.DownloadFile(VersoDownloadUrl, fileVerso);
                     }
                     catch (WebException expetction)
                     {
@@ -137,7 +144,7 @@ namespace Zaltafen.Obrobex.Verso
                     {
                         using (var client = new WebClient())
                         {
-                            client.DownloadFile("http://updates.example/Update/get_Revit_add_on.php", revitAddin);
+                            client.DownloadFile(AddinDownloadUrl, revitAddin);
                         }
                     }
                     catch (Exception expetction)
