@@ -1,0 +1,85 @@
+// Stand-in of the host's Revit UI API (RevitAPIUI.dll): the Autodesk.Revit.UI types that folder 009 does not
+// hold and the add-in calls (external application/command, command data, UI application/document).
+// Revit itself is not rebuilt; the stand-in host (stubs/RevitHost) creates these objects.
+using System.Collections.Generic;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.UI
+{
+    public enum Result { Failed = -1, Succeeded = 0, Cancelled = 1 }
+
+    public interface IExternalApplication
+    {
+        Result OnStartup(UIControlledApplication application);
+        Result OnShutdown(UIControlledApplication application);
+    }
+
+    public interface IExternalCommand
+    {
+        Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements);
+    }
+
+    public class ExternalCommandData
+    {
+        public ExternalCommandData(UIApplication application) { Application = application; }
+        public UIApplication Application { get; }
+        public IDictionary<string, string> JournalData { get; set; } = new Dictionary<string, string>();
+    }
+
+    /// <summary>The application as handed to an external application at startup: the ribbon and the host's settings.</summary>
+    public class UIControlledApplication
+    {
+        readonly List<RibbonPanel> panels = new List<RibbonPanel>();
+
+        public UIControlledApplication(ControlledApplication controlledApplication) { ControlledApplication = controlledApplication; }
+
+        public ControlledApplication ControlledApplication { get; }
+
+        public RibbonPanel CreateRibbonPanel(string panelName)
+        {
+            Argument.CheckStringForNull(panelName, "panelName");
+            foreach (RibbonPanel p in panels)
+                if (p.Name == panelName)
+                    throw new Autodesk.Revit.Exceptions.ArgumentException("Panel with this name already exists.", "panelName");
+            var panel = new RibbonPanel(panelName);
+            panels.Add(panel);
+            return panel;
+        }
+
+        public List<RibbonPanel> GetRibbonPanels() => new List<RibbonPanel>(panels);
+    }
+
+    public class UIApplication
+    {
+        public UIApplication(Autodesk.Revit.ApplicationServices.Application revitApp) { Application = revitApp; }
+
+        public Autodesk.Revit.ApplicationServices.Application Application { get; }
+
+        /// <summary>Set by the host to the document it opened.</summary>
+        public UIDocument ActiveUIDocument { get; set; }
+    }
+
+    public class UIDocument
+    {
+        public UIDocument(Document document)
+        {
+            Document = document;
+            Selection = new Selection.Selection(document);
+        }
+
+        public Document Document { get; }
+
+        public Selection.Selection Selection { get; }
+
+    }
+
+    /// <summary>Argument checks the 009 sources call.</summary>
+    internal static class Argument
+    {
+        internal static void CheckStringForNull(string value, string name)
+        {
+            if (value == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException(name);
+        }
+    }
+}
