@@ -1,0 +1,16 @@
+// Stand-in of the DevExpress namespaces that the PCW wizard window (003) opens with `using` but takes
+// no type from (DevExpress.Xpf.Navigation, DevExpress.Utils, DevExpress.Xpf.Themes): compile-only.
+namespace DevExpress.Xpf.Navigation
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace DevExpress.Utils
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace DevExpress.Xpf.Themes
+{
+    internal static class NamespaceMarker { }
+}
