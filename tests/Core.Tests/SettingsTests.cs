@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Core.Tests
 {
+    [Collection("settings")]
     public class SettingsTests
     {
         [Fact]
