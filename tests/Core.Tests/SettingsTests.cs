@@ -7,23 +7,35 @@ using Xunit;
 
 namespace Core.Tests
 {
-    [Collection("settings")]
     public class SettingsTests
     {
-        [Fact]
-        public void SettingsFileIsWrittenAndReadBack()
+        private static void WriteSettings(string selectedCulture, string defaultCulture)
         {
             var settings = new ApplicationSettings
             {
                 LanguageSettings = new LanguageSettings
                 {
-                    SelectedLanguage = new Language { CultureCode = "cs-CZ" },
-                    DefaultLanguage = new Language { CultureCode = "en-US" },
+                    SelectedLanguage = new Language { CultureCode = selectedCulture },
+                    DefaultLanguage = new Language { CultureCode = defaultCulture },
                 },
             };
             File.WriteAllText(LocalApplicationDataKV.GetFilePathVersoRevit("Bin", "ApplicationSettings.xml"), UtilitiesIXVITOR.SerializeXml(settings));
             LocalApplicationDataKV.UpdateSettings();
+        }
+
+        [Fact]
+        public void SettingsFileIsWrittenAndReadBack()
+        {
+            WriteSettings("cs-CZ", "en-US");
             Assert.Equal("cs-CZ", LocalApplicationDataKV.Settings.LanguageSettings.SelectedLanguage.CultureCode);
+        }
+
+        [Fact]
+        public void TranslationIsLookedUpFromTheLanguageFile()
+        {
+            WriteSettings("en", "en");
+            Assert.Equal("Settings button cancel", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "SettingsButtonCancel"));
+            Assert.Equal("fallback", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "NoSuchItem", "fallback"));
         }
     }
 }
