@@ -121,7 +121,8 @@ namespace IXVITOR.Common
             try
             {
                 using (var client = new WebClient())
-                using (client.OpenRead("http://clients3.google.com/generate_204"))
+                // The CONNECTION_CHECK_URL environment variable points the check elsewhere (e.g. the local server).
+                using (client.OpenRead(Environment.GetEnvironmentVariable("CONNECTION_CHECK_URL") ?? "http://clients3.google.com/generate_204"))
                     return true;
             }
             catch
