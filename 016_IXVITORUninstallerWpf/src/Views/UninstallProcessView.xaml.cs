@@ -1,5 +1,5 @@
 /*
- * Processes the chosen versions on a background task, then updates or removes the registry
+ * Processes the chosen versions on a background task (UninstallProcess), then updates or removes the registry
  * uninstall entry. It then raises a completion event back on the UI thread. The constructor works
  * out which installed versions remain. The uninstall entry is rewritten to list only those
  * versions, or removed when none remain. The wizard listens for the completion event to move to
@@ -17,6 +17,7 @@ namespace IXVITOR.Uninstaller.Wpf.Views
     using IXVITOR.Installer.Common.Config.RegistryInfo;
     using IXVITOR.Installer.Common.Models.Checkers.Revit;
     using IXVITOR.Installer.Common.Utilities;
+    using IXVITOR.Uninstaller.Wpf.Models.Services;
 
     /// <summary>
     /// Interaction logic for UninstallProcessView.xaml.
@@ -54,12 +55,7 @@ namespace IXVITOR.Uninstaller.Wpf.Views
 
         private void UninstallRevitAddins()
         {
-            foreach (ProductData revitProduct in this.selectedRevitProducts)
-            {
-                this.UninstallRevitAddin(revitProduct);
-            }
-
-            this.UnregisterUninstall();
+            new UninstallProcess(this.selectedRevitProducts, this.leftRevitProducts).UninstallRevitAddins();
 
             // Raised through the Dispatcher because the handler navigates the wizard frame, which
             // must happen on the UI thread; Invoke waits until the handler returns.
@@ -67,59 +63,6 @@ namespace IXVITOR.Uninstaller.Wpf.Views
             {
                 this.UninstallComplete?.Invoke(this, EventArgs.Empty);
             });
-        }
-
-        private void UnregisterUninstall()
-        {
-            var keysList = new Dictionary<string, string> { { "InstalledVersions", string.Empty } };
-            var keyValuesDictionary = RegistryHelper.GetUninstallKeyValues(Constants.DisplayName, keysList);
-            // If the entry yields no values, it is unregistered with the true flag, the same as
-            // when no versions remain.
-            if (keyValuesDictionary.Any())
-            {
-                var versions = string.Empty;
-                if (this.leftRevitProducts.Any())
-                {
-                    foreach (var product in this.leftRevitProducts)
-                    {
-                        // Each version gets a leading space, so Substring(1) drops only the first
-                        // one: 2019 and 2021 build " 2019 2021", which becomes "2019 2021", the
-                        // same form App splits at startup.
-                        versions += " " + product.Version;
-                    }
-
-                    keyValuesDictionary["InstalledVersions"] = versions.Substring(1);
-                    // Passes the false flag together with the shortened list, while the other
-                    // branches pass true and no values.
-                    RegistryHelper.UnregisterUninstallProgram(Constants.DisplayName, false, keyValuesDictionary);
-                }
-                else
-                {
-                    RegistryHelper.UnregisterUninstallProgram(Constants.DisplayName, true, null);
-                }
-            }
-            else
-            {
-                RegistryHelper.UnregisterUninstallProgram(Constants.DisplayName, true, null);
-            }
-        }
-
-        /// <summary>
-        /// Builds the manifest file path and the add-in folder path for one product from its stored
-        /// environment, directory and name settings.
-        /// </summary>
-        private void UninstallRevitAddin(ProductData product)
-        {
-            string manifestFilePath = DirectoryHelper.DestinationFileBuilder(
-                product.ManifestDestinationEnvironment,
-                product.ManifestDestinationDirectory,
-                product.ManifestName,
-                true);
-
-            string addinFolderPath = DirectoryHelper.DestinationFolderBuilder(
-                product.AddinDestinationEnvironment,
-                product.AddinDestinationDirectory,
-                true);
         }
     }
 }

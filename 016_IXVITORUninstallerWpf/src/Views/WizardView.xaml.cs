@@ -187,14 +187,14 @@ namespace IXVITOR.Uninstaller.Wpf.Views
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            MessageDialogView messageDialogView = new MessageDialogView("Exiting setup", "Are you sure you want cancel uninstall process and Exit setup?", MessageDialogType.YesNo);
+            MessageDialogView messageDialogView = new MessageDialogView("Exiting setup", "Are you sure you want cancel uninstall process and Exit setup?", MessageDialogType.CancelExit);
             bool? controlResult = messageDialogView.ShowDialog();
 
             // Only a false dialog result with a Yes answer closes the window; any other outcome
             // keeps the wizard open.
             if (controlResult == false)
             {
-                if (messageDialogView.MessageDialogResult == MessageDialogResult.Yes)
+                if (messageDialogView.MessageDialogResult == MessageDialogResult.Exit)
                 {
                     this.Close();
                 }
@@ -221,7 +221,7 @@ namespace IXVITOR.Uninstaller.Wpf.Views
                 case EnvironmentView environmentView:
                     // Any result other than Ok navigates to a fresh environment page, so the check
                     // runs again instead of moving on.
-                    if (environmentView.EnvironmentReviewResult == EnvironmentReviewResult.Ok)
+                    if (environmentView.EnvironmentReviewResult == EnvironmentReviewResult.OK)
                     {
                         this.NavigationFrame.Navigate(this.VersionSelectionView);
                     }
