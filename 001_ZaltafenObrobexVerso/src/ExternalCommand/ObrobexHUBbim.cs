@@ -26,7 +26,7 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
             bool checkNetwork = UtilitiesIXVITOR.CheckForInternetConnection();
             if (checkNetwork)
             {
-                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.BimFamilyWithHub, commandData);
+                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.BIM, commandData);
                 windowHUB.ShowDialog();
 
                 if (windowHUB.SelectedItem != null)
@@ -63,7 +63,7 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
             }
             else
             {
-                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.InternetOffline, commandData);
+                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.NoInternetConnection, commandData);
                 windowHUB.ShowDialog();
                 return Result.Cancelled;
             }

@@ -17,7 +17,7 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
         {
             if (!UtilitiesVerso.CheckVersion()) return Result.Cancelled;
 
-            MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.BomFamilyWithHub, commandData);
+            MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.BOM, commandData);
             windowHUB.ShowDialog();
             return windowHUB.RevitResult;
         }

@@ -25,7 +25,7 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
             if (!UtilitiesVerso.CheckVersion()) return Result.Cancelled;
 
             Autodesk.Revit.UI.Result result = Result.Failed;
-            MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.HvacModelWithHub, commandData);
+            MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.History, commandData);
 
             windowHUB.ShowDialog();
             if (windowHUB.RevitResult == Result.Succeeded && windowHUB.RevitOutputXml != null)

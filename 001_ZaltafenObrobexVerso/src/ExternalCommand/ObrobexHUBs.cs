@@ -18,13 +18,13 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
             bool checkNetwork = UtilitiesIXVITOR.CheckForInternetConnection();
             if (checkNetwork)
             {
-                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.SaveFamily, commandData);
+                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.Support, commandData);
                 windowHUB.ShowDialog();
                 return windowHUB.RevitResult;
             }
             else
             {
-                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.InternetOffline, commandData);
+                MainWindow windowHUB = new MainWindow(MainWindow.ObrobexHubStart.NoInternetConnection, commandData);
                 windowHUB.ShowDialog();
                 return Result.Cancelled;
             }
