@@ -600,7 +600,7 @@ namespace Zaltafen.Obrobex.Verso
                         }
                         break;
                     }
-                    kvLogService.Write(fnOutput, fs, ActionTypeEnum.NewInstance);
+                    kvLogService.Write(fnOutput, fs, ActionTypeEnum.Generated);
 
                     FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(_commandData, fs);
                     string fnParameters = ".\\Data\\ObrobexVerso_SharedParam.txt";

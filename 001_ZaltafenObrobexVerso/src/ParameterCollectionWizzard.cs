@@ -653,7 +653,7 @@ namespace Zaltafen.Obrobex.Verso
                         }
                         break;
                     }
-                    kvLogService.Write(fnOutput, sym, global::Obrobex.Model.Log.ActionTypeEnum.Input);
+                    kvLogService.Write(fnOutput, sym, global::Obrobex.Model.Log.ActionTypeEnum.Generated);
 
                     // The user places the new symbol interactively.
                     FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(_commandData, sym);

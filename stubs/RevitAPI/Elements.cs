@@ -203,6 +203,9 @@ namespace Autodesk.Revit.DB
             }
         }
 
+        /// <summary>True when deleting the other element deletes this one too (a family's types, a type's instances).</summary>
+        internal virtual bool DependsOn(Element other) => false;
+
         /// <summary>Called after a parameter of this element changed; elements whose shape follows a parameter react.</summary>
         internal virtual void OnParameterChanged(Parameter parameter) { }
 
@@ -571,12 +574,15 @@ namespace Autodesk.Revit.DB
 
     public partial class Revolution : GenericForm
     {
-        internal Revolution(CurveArrArray profile, SketchPlane sketchPlane, Line axis) { Sketch = new Sketch(profile, sketchPlane); Axis = axis; }
+        internal Revolution(CurveArrArray profile, SketchPlane sketchPlane, Line axis)
+        {
+            Sketch = new Sketch(profile, sketchPlane);
+            // the axis is a sketch line of the revolution, not an element of its own in the document
+            Axis = new ModelLine { Category = Category.GetCategory(null, BuiltInCategory.OST_SketchLines), SketchPlane = sketchPlane };
+            Axis.SetCurve(axis);
+        }
         public Sketch Sketch { get; }
-        public ModelLine Axis { get => null; }
-        internal new Line Axis_ { get; }
-        Line axisLine;
-        Line Axis { set => axisLine = value; }
+        public ModelLine Axis { get; }
         public double StartAngle { get => get_Parameter(BuiltInParameter.REVOLUTION_START_ANGLE).AsDouble(); set => get_Parameter(BuiltInParameter.REVOLUTION_START_ANGLE).Set(value); }
         public double EndAngle { get => get_Parameter(BuiltInParameter.REVOLUTION_END_ANGLE).AsDouble(); set => get_Parameter(BuiltInParameter.REVOLUTION_END_ANGLE).Set(value); }
     }

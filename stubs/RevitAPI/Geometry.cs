@@ -81,7 +81,8 @@ namespace Autodesk.Revit.DB
     public partial class APIObject : IDisposable
     {
         public virtual bool IsReadOnly => false;
-        public void Dispose() { }
+        public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
+        protected virtual void Dispose(bool disposing) { }
     }
 
     public partial class Transform : APIObject
@@ -330,7 +331,6 @@ namespace Autodesk.Revit.DB
         public void Clear() => items.Clear();
         public Curve get_Item(int index) => items[index];
         public void set_Item(int index, Curve value) => items[index] = value;
-        public Curve this[int index] { get => items[index]; set => items[index] = value; }
         public IEnumerator GetEnumerator() => items.GetEnumerator();
         public CurveArrayIterator ForwardIterator() => new CurveArrayIterator(items);
     }
@@ -354,7 +354,6 @@ namespace Autodesk.Revit.DB
         public void Insert(CurveArray item, int index) => items.Insert(index, item);
         public void Clear() => items.Clear();
         public CurveArray get_Item(int index) => items[index];
-        public CurveArray this[int index] { get => items[index]; set => items[index] = value; }
         public IEnumerator GetEnumerator() => items.GetEnumerator();
         public CurveArrayIterator ForwardIterator() => new CurveArrayIterator(items);
     }

@@ -152,6 +152,13 @@ namespace Autodesk.Revit.DB
         public DefinitionGroup OwnerGroup { get; }
     }
 
+    /// <summary>A group of a shared parameter file, owner of its external definitions.</summary>
+    public partial class DefinitionGroup : APIObject
+    {
+        internal DefinitionGroup(string name) { Name = name; }
+        public string Name { get; }
+    }
+
     /// <summary>One parameter of one element: a definition and a value in internal units.</summary>
     public partial class Parameter : APIObject
     {

@@ -18,7 +18,7 @@ namespace Obrobex.Model.Revit.Services
             DateTime dtMy = DateTime.Now;
             string logFileName = dtMy.ToString("yyMMdd_HHmmss") + "_log_" + actionType + ".xml";
             string fullLogPath = LocalApplicationDataKV.GetFilePathVersoRevit("Log", logFileName);
-            ActionTypeEnum type = ActionTypeEnum.Download;
+            ActionTypeEnum type = ActionTypeEnum.Downloaded;
             var history = new History()
             {
                 ActionType = type,

@@ -136,7 +136,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                 if(list != null && list.Count > 0)
                 {
                     FamilySymbol firstSymbol = revitFamily.Document.GetElement(list[0]) as FamilySymbol;
-                    kvLogService.Write(path, firstSymbol, ActionTypeEnum.InsertFile);
+                    kvLogService.Write(path, firstSymbol, ActionTypeEnum.Downloaded);
                 }
             }
             // Delete file
@@ -204,14 +204,14 @@ namespace Obrobex.Model.Revit.HUB.Services
                         FamilySymbol familySymbol = revitFamily.Document.GetElement(symbolId) as FamilySymbol;
                         if(familySymbol.Name == familyType)
                         {
-                            kvLogService.Write(path, familySymbol, ActionTypeEnum.InsertFile);
+                            kvLogService.Write(path, familySymbol, ActionTypeEnum.Downloaded);
                         }
                     }
                 }
                 else if(list != null && list.Count > 0)
                 {
                     FamilySymbol firstSymbol = revitFamily.Document.GetElement(list[0]) as FamilySymbol;
-                    kvLogService.Write(path, firstSymbol, ActionTypeEnum.InsertFile);
+                    kvLogService.Write(path, firstSymbol, ActionTypeEnum.Downloaded);
                 }
             }
             // Delete file
@@ -268,7 +268,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                         if(list != null && list.Count > 0)
                         {
                             FamilySymbol firstSymbol = revitFamily.Document.GetElement(list[0]) as FamilySymbol;
-                            kvLogService.Write(path, firstSymbol, ActionTypeEnum.InsertFile);
+                            kvLogService.Write(path, firstSymbol, ActionTypeEnum.Downloaded);
                         }
                     }
                 }
