@@ -11,6 +11,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Obrobex.Model.Config.Models.Translations;
 using Obrobex.Model.Revit.Data.ParameterData;
+using Obrobex.Model.v01;
 using Obrobex.RevitAddin.PCW;
 using Zaltafen.Common;
 using Zaltafen.Revit;
