@@ -10,7 +10,7 @@ using System;
 
 namespace Obrobex.Model
 {
-    public class CurveXmlR
+    public static class CurveXmlR
     {
         public static Line CreateBoundLine(CurveXml item, Document document)
         {
@@ -62,7 +62,7 @@ namespace Obrobex.Model
             return null;
         }
 
-        public static Curve ToCurve(CurveXml item, Document document)
+        public static Curve ToCurve(this CurveXml item, Document document)
         {
             switch (item.Type)
             {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Obrobex.Model
 {
-    public class ElementXmlR
+    public static class ElementXmlR
     {
         /// <summary>
         /// RelatedElements is created on first use, so callers can add to an item that has none
@@ -22,7 +22,7 @@ namespace Obrobex.Model
         /// This looks in Properties, not ElementParameters. The first entry with the name wins, and
         /// a missing key gives 0, which cannot be told apart from a stored 0.
         /// </summary>
-        public static double GetDoubleProperty(ElementXml item, string key)
+        public static double GetDoubleProperty(this ElementXml item, string key)
         {
             if (item.Properties != null && item.Properties.Count > 0)
             {
@@ -54,7 +54,7 @@ namespace Obrobex.Model
         /// <summary>
         /// It returns null when there are no Properties or the key is absent.
         /// </summary>
-        public static string GetStringProperty(ElementXml item, string key)
+        public static string GetStringProperty(this ElementXml item, string key)
         {
             if (item.Properties != null && item.Properties.Count > 0)
             {
@@ -122,7 +122,7 @@ namespace Obrobex.Model
             return null;
         }
 
-        public static List<XYZXml> GetXyzsProperty(ElementXml item, string key)
+        public static List<XYZXml> GetXyzsProperty(this ElementXml item, string key)
         {
             if (item.Properties != null && item.Properties.Count > 0)
             {
@@ -151,7 +151,7 @@ namespace Obrobex.Model
             }
             return false;
         }
-        public static bool GetBooleanProperty(ElementXml item, string key)
+        public static bool GetBooleanProperty(this ElementXml item, string key)
         {
             if (item.Properties != null && item.Properties.Count > 0)
             {
@@ -163,7 +163,7 @@ namespace Obrobex.Model
             }
             return false;
         }
-        public static CurveArrArrayXml GetCurveArrArrayProperty(ElementXml item, string key)
+        public static CurveArrArrayXml GetCurveArrArrayProperty(this ElementXml item, string key)
         {
             if (item.Properties != null && item.Properties.Count > 0)
             {
@@ -180,7 +180,7 @@ namespace Obrobex.Model
         /// It returns null when the property is absent. Otherwise the stored point is converted for
         /// the given document.
         /// </summary>
-        public static XYZ GetXyzPropertyR(ElementXml e, string key, Autodesk.Revit.DB.Document document)
+        public static XYZ GetXyzPropertyR(this ElementXml e, string key, Autodesk.Revit.DB.Document document)
         {
             var xyzX = GetXyzProperty(e, key);
 
@@ -594,7 +594,7 @@ namespace Obrobex.Model
                         var flow = e.GetObjectParameter("Flow");
                         if (flow != null)
                         {
-                            elemXml.ElementParameters.Add(new ElementParameterXml() { Name = "Flow", BuiltInParameter = BuiltInParameter.RBS_PIPE_FLOW_PARAM.ToString(), ValueDouble = flow.ValueDouble, DisplayUnitType = DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR.ToString() });
+                            elemXml.ElementParameters.Add(new ElementParameterXml() { Name = "Flow", BuiltInParameter = BuiltInParameter.RBS_PIPE_FLOW_PARAM.ToString(), ValueDouble = flow.ValueDouble, DisplayUnitType = UnitTypeId.CubicMetersPerHour.TypeId });
                         }
                         var flowDirection = e.GetObjectParameter("FlowDirection");
                         if (flowDirection != null)
@@ -636,12 +636,12 @@ namespace Obrobex.Model
             var voltage = e.GetObjectParameter("Voltage");
             if (voltage != null)
             {
-                elem.ElementParameters.Add(new ElementParameterXml() { Name = "Voltage", BuiltInParameter = "RBS_ELEC_VOLTAGE", ValueDouble = voltage.ValueDouble, DisplayUnitType = DisplayUnitType.DUT_VOLTS.ToString() });
+                elem.ElementParameters.Add(new ElementParameterXml() { Name = "Voltage", BuiltInParameter = "RBS_ELEC_VOLTAGE", ValueDouble = voltage.ValueDouble, DisplayUnitType = UnitTypeId.Volts.TypeId });
             }
             var apparentLoad = e.GetObjectParameter("Apparent Load");
             if (apparentLoad != null)
             {
-                elem.ElementParameters.Add(new ElementParameterXml() { Name = "Apparent Load", BuiltInParameter = "RBS_ELEC_APPARENT_LOAD", ValueDouble = apparentLoad.ValueDouble, DisplayUnitType = DisplayUnitType.DUT_VOLT_AMPERES.ToString() });
+                elem.ElementParameters.Add(new ElementParameterXml() { Name = "Apparent Load", BuiltInParameter = "RBS_ELEC_APPARENT_LOAD", ValueDouble = apparentLoad.ValueDouble, DisplayUnitType = UnitTypeId.VoltAmperes.TypeId });
             }
             var powerFactor = e.GetObjectParameter("Power Factor State");
             if (powerFactor != null)
@@ -693,7 +693,7 @@ namespace Obrobex.Model
             var flow = e.GetObjectParameter("Flow");
             if (flow != null)
             {
-                elem.ElementParameters.Add(new ElementParameterXml() { Name = "Flow", BuiltInParameter = BuiltInParameter.RBS_DUCT_FLOW_PARAM.ToString(), ValueDouble = flow.ValueDouble, DisplayUnitType = DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR.ToString() });
+                elem.ElementParameters.Add(new ElementParameterXml() { Name = "Flow", BuiltInParameter = BuiltInParameter.RBS_DUCT_FLOW_PARAM.ToString(), ValueDouble = flow.ValueDouble, DisplayUnitType = UnitTypeId.CubicMetersPerHour.TypeId });
             }
             var flowDirection = e.GetObjectParameter("FlowDirection");
             if (flowDirection != null)

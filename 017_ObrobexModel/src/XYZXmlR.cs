@@ -8,7 +8,7 @@ using Zaltafen.Revit.DB;
 
 namespace Obrobex.Model
 {
-    public class XYZXmlR
+    public static class XYZXmlR
     {
         public static XYZXml ToXml(XYZ xYZ, Document document)
         {
@@ -19,7 +19,7 @@ namespace Obrobex.Model
             return result;
         }
 
-        public static XYZ ToXyz(XYZXml item, Document document)
+        public static XYZ ToXyz(this XYZXml item, Document document)
         {
             XYZ result = new XYZ(UnitZaltafen.CovertToAPI(item.X, document, SpecTypeId.Length), UnitZaltafen.CovertToAPI(item.Y, document, SpecTypeId.Length), UnitZaltafen.CovertToAPI(item.Z, document, SpecTypeId.Length));
             return result;

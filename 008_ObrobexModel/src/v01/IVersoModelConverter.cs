@@ -34,6 +34,12 @@ namespace Obrobex.Model.v01
         [XmlIgnore]
         public object RelatedParent { get; set; }
 
+        /// <summary>The names ElementType, System.Shape, Fill.Face and System.Domain take.</summary>
+        public enum ElementTypeEnum { Extrusion, Revolution, ModelLine, ModelArc, ConnectorElement }
+        public enum SystemKindEnum { Rectangular, Round }
+        public enum FillExportKindEnum { Front, Top, Side }
+        public enum SystemDomainEnum { DomainHvac, DomainPiping, DomainElectrical }
+
         /// <summary>
         /// Returns the first parameter with an exact, case-sensitive name match, or null when none
         /// matches; ObjectParameters must not be null.

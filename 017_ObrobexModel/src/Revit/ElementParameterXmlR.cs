@@ -43,10 +43,10 @@ namespace Obrobex.Model.Revit
             switch (parameter.StorageType)
             {
                 case StorageType.Double:
-                    var displayUnitType = parameter.DisplayUnitType;
+                    var displayUnitType = parameter.GetUnitTypeId();
                     // A unit named in the XML overrides the parameter's own display unit for the
                     // conversion.
-                    if (!string.IsNullOrEmpty(item.DisplayUnitType)) displayUnitType = (DisplayUnitType)Enum.Parse(typeof(DisplayUnitType), item.DisplayUnitType);
+                    if (!string.IsNullOrEmpty(item.DisplayUnitType)) displayUnitType = new ForgeTypeId(item.DisplayUnitType);
                     value = UnitZaltafen.CovertToAPI(item.ValueDouble, displayUnitType);
                     break;
                 case StorageType.Integer:

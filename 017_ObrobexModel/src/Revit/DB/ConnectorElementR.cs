@@ -27,7 +27,7 @@ namespace Obrobex.Model.Revit.DB
             string shape = ElementXmlR.GetStringProperty(e, "Shape");
             ConnectorProfileType cpt = (ConnectorProfileType)Enum.Parse(typeof(ConnectorProfileType), shape);
 
-            var xyzProperty = ElementXmlR.GetXyzProperty(e, nameof(e.Geometry.Origin));
+            var xyzProperty = ElementXmlR.GetXyzProperty(e, "Origin");
             var origin = XYZXmlR.ToXyz(xyzProperty, document);
             var face = FaceZaltafen.GetNearest(e.Parent as Element, origin);
             var reference = face.Reference;
@@ -46,7 +46,7 @@ namespace Obrobex.Model.Revit.DB
             // carries names from a different enum than for duct connectors.
             ElectricalSystemType est = (ElectricalSystemType)Enum.Parse(typeof(ElectricalSystemType), systemClassification);
 
-            var xyzProperty = ElementXmlR.GetXyzProperty(e, nameof(e.Geometry.Origin));
+            var xyzProperty = ElementXmlR.GetXyzProperty(e, "Origin");
             var origin = XYZXmlR.ToXyz(xyzProperty, document);
             var face = FaceZaltafen.GetNearest(e.Parent as Element, origin);
             var reference = face.Reference;
@@ -63,7 +63,7 @@ namespace Obrobex.Model.Revit.DB
             // Pipe connectors parse SystemClassification as PipeSystemType.
             PipeSystemType pst = (PipeSystemType)Enum.Parse(typeof(PipeSystemType), systemClassification);
 
-            var xyzProperty = ElementXmlR.GetXyzProperty(e, nameof(e.Geometry.Origin));
+            var xyzProperty = ElementXmlR.GetXyzProperty(e, "Origin");
             var origin = XYZXmlR.ToXyz(xyzProperty, document);
             var face = FaceZaltafen.GetNearest(e.Parent as Element, origin);
             var reference = face.Reference;

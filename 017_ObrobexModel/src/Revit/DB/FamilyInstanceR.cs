@@ -8,7 +8,6 @@ using System.Linq;
 
 #region Business
 
-using Obrobex.Model.Revit.Entity;
 
 #endregion Business
 
@@ -16,8 +15,6 @@ using Obrobex.Model.Revit.Entity;
 
 using Autodesk.Revit.DB;
 using Zaltafen.Revit.DB;
-using Zaltafen.Revit.UI.Action;
-using Zaltafen.Revit.UI.Dialog;
 
 #endregion ThirdParty
 

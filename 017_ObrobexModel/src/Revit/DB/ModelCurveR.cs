@@ -7,9 +7,6 @@
 
 #region Business
 
-using Obrobex.Model.Revit.Entity;
-using Obrobex.Model.Revit.Utility;
-using Obrobex.Model.Utility;
 
 #endregion Business
 

@@ -8,7 +8,6 @@ using System.Linq;
 
 #region Business
 
-using Obrobex.Model.Revit.Entity;
 
 #endregion Business
 
@@ -47,9 +46,9 @@ namespace Obrobex.Model.Revit.DB
             double endAngleParam = element.GetDoubleProperty("EndAngle");
             // Stored angles are in display units and are converted to internal angle units before
             // use.
-            double endAngle = endAngleParam.CovertToAPI(document, UnitType.UT_Angle);
+            double endAngle = endAngleParam.CovertToAPI(document, SpecTypeId.Angle);
             double startAngleParam = element.GetDoubleProperty("StartAngle");
-            double startAngle = startAngleParam.CovertToAPI(document, UnitType.UT_Angle);
+            double startAngle = startAngleParam.CovertToAPI(document, SpecTypeId.Angle);
             // Returns null when the plane cannot be built, and NewRevolution then receives that
             // null.
             SketchPlane plane = SketchPlaneR.Create(commandData.Application, document, element.Plane);

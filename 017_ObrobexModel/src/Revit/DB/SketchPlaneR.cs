@@ -2,7 +2,6 @@
 
 using System;
 
-using Obrobex.Model.Revit.Entity;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;

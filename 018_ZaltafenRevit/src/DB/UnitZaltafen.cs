@@ -1,0 +1,18 @@
+using Autodesk.Revit.DB;
+
+namespace Zaltafen.Revit.DB
+{
+    /// <summary>Conversions between Revit's internal units and a unit, or the document's display unit of a spec.</summary>
+    public static class UnitZaltafen
+    {
+        public static double CovertToAPI(double value, ForgeTypeId unitTypeId) => UnitUtils.ConvertToInternalUnits(value, unitTypeId);
+
+        public static double CovertToAPI(this double value, Document document, ForgeTypeId specTypeId) => CovertToAPI(value, DisplayUnit(document, specTypeId));
+
+        public static double CovertFromAPI(ForgeTypeId unitTypeId, double value) => UnitUtils.ConvertFromInternalUnits(value, unitTypeId);
+
+        public static double CovertFromAPI(Document document, ForgeTypeId specTypeId, double value) => CovertFromAPI(DisplayUnit(document, specTypeId), value);
+
+        static ForgeTypeId DisplayUnit(Document document, ForgeTypeId specTypeId) => document.GetUnits().GetFormatOptions(specTypeId).GetUnitTypeId();
+    }
+}
