@@ -10,7 +10,7 @@ using System.IO;
 using System.Net;
 using System.Windows.Forms;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Commands.Tests")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Addin.Tests")]
 
 namespace Zaltafen.Obrobex.Verso
 {

@@ -11,7 +11,8 @@ using Zaltafen.Obrobex.Verso;
 
 namespace Addin.Tests
 {
-    // One class: the tests share the user's local application data, so they must not run in parallel.
+    // The tests share the user's local application data, so they must not run in parallel.
+    [Collection("user data")]
     public class StartUpTests
     {
         public StartUpTests()

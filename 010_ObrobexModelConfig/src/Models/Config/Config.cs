@@ -14,8 +14,8 @@ namespace Obrobex.Model.Config.Models.Config
     {
       Config config = new Config();
       config.Mail = new EMail();
-      config.Mail.SMTP = "mx.mailhost.example";
-      config.Mail.port = 587;
+      config.Mail.SMTP = System.Environment.GetEnvironmentVariable("MAIL_SMTP_HOST") ?? "mx.mailhost.example";
+      config.Mail.port = int.TryParse(System.Environment.GetEnvironmentVariable("MAIL_SMTP_PORT"), out int port) ? port : 587;
       config.Mail.Usr = "sender@mailhost.example";
       config.Mail.From = "sender@mailhost.example";
       config.Mail.To = "support@vendor.example";

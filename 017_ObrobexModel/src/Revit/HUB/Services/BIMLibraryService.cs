@@ -284,7 +284,7 @@ namespace Obrobex.Model.Revit.HUB.Services
             ObservableCollection<Family> retCollection = new ObservableCollection<Family>();
 
             string Content = "";
-            string url = @"http://library.example/Update/Revit/FamilyList.php";
+            string url = Environment.GetEnvironmentVariable("FAMILY_LIST_URL") ?? @"http://library.example/Update/Revit/FamilyList.php";
             try
             {
                 WebClient webClient = new WebClient();
@@ -318,7 +318,7 @@ namespace Obrobex.Model.Revit.HUB.Services
             List<CategoryFVM> retCollection = new List<CategoryFVM>();
 
             string Content = "";
-            string url = @"http://library.example/Update/Revit/FamilyList.php";
+            string url = Environment.GetEnvironmentVariable("FAMILY_LIST_URL") ?? @"http://library.example/Update/Revit/FamilyList.php";
             try
             {
                 WebClient webClient = new WebClient();

@@ -1,0 +1,10 @@
+// The HUB window (012) opens these namespaces with `using` but takes no member from them.
+namespace Obrobex.Model.Revit.Global
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace Obrobex.Model.Revit.Global.ViewModels.HUB
+{
+    internal static class NamespaceMarker { }
+}

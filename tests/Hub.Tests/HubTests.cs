@@ -1,0 +1,138 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using netDumbster.smtp;
+using Obrobex.Model.Config;
+using Obrobex.Model.Log;
+using Obrobex.Model.Revit.HUB.Services;
+using Xunit;
+using Zaltafen.Common;
+using LibraryFamily = Obrobex.Model.Revit.HUB.Models.Family;
+
+namespace Hub.Tests
+{
+    // The non-WPF steps under the HUB pages (012): the BIM library read from stubs/LocalServer serving
+    // the hand-made Library folder, a family downloaded into a stand-in project and its history entry,
+    // and the support page's mail sent with the config's mail host.
+    public class HubTests
+    {
+        static readonly Application app = new Application();
+
+        // The translations the code's messages come from: English settings, as the add-in writes them;
+        // dialogs read no answer.
+        static HubTests()
+        {
+            var language = new Obrobex.Model.Config.Models.Application.Language { CultureCode = "en" };
+            var settings = new Obrobex.Model.Config.Models.Application.ApplicationSettings { LanguageSettings = new Obrobex.Model.Config.Models.Application.LanguageSettings { SelectedLanguage = language, DefaultLanguage = language } };
+            UtilitiesZaltafen.SerializeXml(settings, LocalApplicationDataKV.GetFilePathVersoRevit("Bin", "ApplicationSettings.xml"), true);
+            LocalApplicationDataKV.UpdateSettings();
+            Console.SetIn(new StringReader(""));
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        // The Library folder served on a free port, its addresses (written for port 8765) moved there.
+        static LocalServer.FileServer Library()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var server = new LocalServer.FileServer(folder, FreePort());
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Library")))
+                File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("http://127.0.0.1:8765/", server.BaseUrl));
+            Environment.SetEnvironmentVariable("FAMILY_LIST_URL", server.BaseUrl + "FamilyList.php");
+            return server.Start();
+        }
+
+        [Fact]
+        public void LibraryIsGroupedByCategoryAndModelWithTheTypeListColumns()
+        {
+            using (Library())
+            {
+                var categories = BIMLibraryService.GetLibraryDataVM(null, out string error);
+                Assert.Null(error);
+                Assert.Equal(new[] { "Air handling units", "Silencers" }, categories.Select(c => c.Category));
+
+                DataTable unit = categories[0].Models.Single().GridData;
+                Assert.Equal("R", unit.Rows.Cast<DataRow>().Single()["Series"]);
+
+                // a family with parameters shows only the listed columns of its CSV type list, one row per type
+                DataTable silencer = categories[1].Models.Single().GridData;
+                Assert.Equal(new[] { "d", "L", "Weight", "Category", "Model", "Picture", "_Family", "_FamilyType" }, silencer.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(new[] { "S-100", "S-160" }, silencer.Rows.Cast<DataRow>().Select(r => r["_FamilyType"]));
+                // weights are read with a decimal point and rounded to two decimals
+                Assert.Equal(2.35.ToString(), silencer.Rows[0]["Weight"]);
+                Assert.Equal("Silencers", ((LibraryFamily)silencer.Rows[0]["_Family"]).Category);
+            }
+        }
+
+        [Fact]
+        public void UnreachableLibraryGivesTheNoConnectionMessage()
+        {
+            Environment.SetEnvironmentVariable("FAMILY_LIST_URL", "http://127.0.0.1:" + FreePort() + "/FamilyList.php");
+            Assert.Empty(BIMLibraryService.GetLibraryData(null, out string error));
+            Assert.Equal("No internet connection", error);
+        }
+
+        [Fact]
+        public void ChosenTypeIsDownloadedLoadedAndLogged()
+        {
+            using (Library())
+            {
+                LibraryFamily silencer = BIMLibraryService.GetLibraryData(null, out _).Single(f => f.Model == "Silencer");
+                var project = new Document("Project", false, app);
+                var command = new ExternalCommandData(new UIApplication(app) { ActiveUIDocument = new UIDocument(project) });
+
+                Assert.False(BIMLibraryService.FamilyIsInDocument(command, silencer, "S-100"));
+                Assert.Equal(Result.Succeeded, BIMLibraryService.AddNewFamilyToProject(command, silencer, out Family family, "S-100"));
+                Assert.Equal("Silencer", family.Name);
+                Assert.True(BIMLibraryService.FamilyIsInDocument(command, silencer, "S-100"));
+                // another type of a loaded family is not in the project yet
+                Assert.False(BIMLibraryService.FamilyIsInDocument(command, silencer, "S-160"));
+
+                // the downloaded file is removed; the history keeps its own copy
+                Assert.False(File.Exists(LocalApplicationDataKV.GetFilePathVersoRevit("TMP", "Silencer.rfa")));
+                var entry = BIMLibraryService.GetHistoryData(null).First(h => h.FamilyAndType == "Silencer - S-100");
+                Assert.Equal(ActionTypeEnum.Downloaded, entry.ActionType);
+                Assert.Equal("Silencer.rfa", Path.GetFileName(entry.LogHistory.OutputXMLPath));
+                Assert.True(File.Exists(entry.LogHistory.OutputXMLPath));
+            }
+        }
+
+        [Fact]
+        public void SupportMailGoesThroughTheConfiguredHostToEachAddress()
+        {
+            int port = FreePort();
+            Environment.SetEnvironmentVariable("MAIL_SMTP_HOST", "127.0.0.1");
+            Environment.SetEnvironmentVariable("MAIL_SMTP_PORT", port.ToString());
+            using (var server = SimpleSmtpServer.Start(port))
+            {
+                // as the support page builds it
+                var config = LocalApplicationDataKV.ObrobexConfig;
+                config.Mail.To += ";second@vendor.example";
+                var mail = new MailMessageZaltafen { SMTP = config.Mail.SMTP, port = config.Mail.port, Usr = config.Mail.Usr };
+                config.Mail.SetAddreses(ref mail.MailMessage);
+                mail.MailMessage.Subject = "Mail received from Revit add-in";
+                mail.MailMessage.Body = config.Mail.Body;
+                mail.Send();
+
+                var received = server.ReceivedEmail.Single();
+                Assert.Equal("Mail received from Revit add-in", received.Subject);
+                Assert.Equal("sender@mailhost.example", received.FromAddress.Address);
+                Assert.Equal(new[] { "support@vendor.example", "second@vendor.example" }, received.ToAddresses.Select(a => a.Address));
+            }
+        }
+    }
+}
