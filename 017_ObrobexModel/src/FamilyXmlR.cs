@@ -45,7 +45,7 @@ namespace Obrobex.Model
             item.Elements.Add(element);
         }
 
-        public static Result Create(ExternalCommandData commandData, string xml, bool promptForFamilyInstancePlacement, out FamilySymbol familySymbol, PCWViewModel versoData = null, bool forceDelete = false)
+        public static Result Create(ExternalCommandData commandData, string xml, bool promptForFamilyInstancePlacement, ref FamilySymbol familySymbol, PCWViewModel versoData = null, bool forceDelete = false)
         {
             familySymbol = null;
             Document document = commandData.Application.ActiveUIDocument.Document;

@@ -72,6 +72,27 @@ namespace Autodesk.Revit.UI
 
         public Selection.Selection Selection { get; }
 
+        /// <summary>
+        /// The user places instances of the symbol, one each time the prompt is answered, at the project origin
+        /// (the stand-in has no view to click in); closing the prompt ends the placement as Esc does in Revit,
+        /// with an OperationCanceledException.
+        /// </summary>
+        public void PromptForFamilyInstancePlacement(FamilySymbol familySymbol)
+        {
+            if (familySymbol == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException("familySymbol");
+            var choices = new List<KeyValuePair<int, string>> { new KeyValuePair<int, string>(1, "Place at the project origin") };
+            while (Autodesk.Revit.Proxy.UI.ConsoleDialogProxy.Ask("Place " + familySymbol.FamilyName + ": " + familySymbol.Name, new string[0], choices, null) != null)
+            {
+                using (var transaction = new Transaction(Document, "Place " + familySymbol.Name))
+                {
+                    transaction.Start();
+                    if (!familySymbol.IsActive) familySymbol.Activate();
+                    Document.Create.NewFamilyInstance(XYZ.Zero, familySymbol, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                    transaction.Commit();
+                }
+            }
+            throw new Autodesk.Revit.Exceptions.OperationCanceledException("The user ended the placement.");
+        }
     }
 
     /// <summary>Argument checks the 009 sources call.</summary>

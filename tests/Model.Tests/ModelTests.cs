@@ -51,9 +51,10 @@ namespace Model.Tests
             var project = new Document("Project", false, app);
             var command = Command(project);
 
-            Assert.Equal(Result.Succeeded, FamilyXmlR.Create(command, boxXml, true, out FamilySymbol symbol));
+            FamilySymbol symbol = null;
+            Assert.Equal(Result.Succeeded, FamilyXmlR.Create(command, boxXml, true, ref symbol));
             // a second run replaces the family of that name
-            Assert.Equal(Result.Succeeded, FamilyXmlR.Create(command, boxXml, true, out symbol, null, true));
+            Assert.Equal(Result.Succeeded, FamilyXmlR.Create(command, boxXml, true, ref symbol, null, true));
 
             var family = new FilteredElementCollector(project).OfClass(typeof(Family)).Single();
             Assert.Equal("Box", family.Name);

@@ -11,7 +11,6 @@ using Obrobex.Revit.Addin.HUB;
 using Obrobex.Model.Revit.HUB.Services;
 using System.Windows;
 using Zaltafen.Common;
-using Zaltafen.Revit.UI.TaskDialogZaltafen;
 
 namespace Zaltafen.Obrobex.Verso.ExternalCommand
 {

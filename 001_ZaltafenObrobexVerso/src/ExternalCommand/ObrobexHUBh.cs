@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 using System.IO;
 using Zaltafen.Revit.DB;
-using Zaltafen.Revit.UI.TaskDialogZaltafen;
 using Obrobex.Revit.Addin.HUB;
 using System.Collections.Generic;
 using System.Linq;
@@ -62,7 +61,7 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
 
 
                     Family fam = null;
-                    FamilyZaltafen.LoadWithTransaction(commandData.Application.ActiveUIDocument.Document, windowHUB.RevitOutputXml, out fam);
+                    FamilyZaltafen.LoadWithTransaction(commandData.Application.ActiveUIDocument.Document, windowHUB.RevitOutputXml, ref fam);
                     if (fam != null)
                     {
                         List<ElementId> elements = fam.GetFamilySymbolIds().ToList();
