@@ -586,7 +586,7 @@ namespace Zaltafen.Obrobex.Verso
                         case ExtractionErrorType.Flow:
                             errorMessage += translation.NotificationFlowNotRead1 + " " + item.MechanicalSystemName + " " + translation.NotificationFlowNotRead2 + " " + Environment.NewLine;
                             break;
-                        case ExtractionErrorType.StaticPressure:
+                        case ExtractionErrorType.Pressure:
                             errorMessage += translation.NotificationPressureNotRead1 + " " + item.MechanicalSystemName + " " + translation.NotificationPressureNotRead2 + " " + Environment.NewLine;
                             break;
                         default:

@@ -3,6 +3,7 @@
 // Documents are made from the template or file name only: the stand-in reads no file content.
 using System;
 using System.IO;
+using System.Linq;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.ApplicationServices
@@ -29,7 +30,12 @@ namespace Autodesk.Revit.ApplicationServices
             if (templateFileName == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException("templateFileName");
             if (!templateFileName.EndsWith(".rft", StringComparison.OrdinalIgnoreCase))
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The file is not a family template (.rft).", "templateFileName");
-            return new Document("Family" + ++familyCount, true, this);
+            var document = new Document("Family" + ++familyCount, true, this);
+            // the template sets the family's category: "Metric Mechanical Equipment.rft" makes mechanical equipment
+            string template = Path.GetFileNameWithoutExtension(templateFileName.Replace('\\', '/'));
+            Category category = Category.All.Where(c => template.EndsWith(c.Name, StringComparison.OrdinalIgnoreCase)).OrderByDescending(c => c.Name.Length).FirstOrDefault();
+            if (category != null) document.OwnerFamily.SetCategoryInternal(category);
+            return document;
         }
 
         /// <summary>Opens a project, or a family document for a .rfa file, titled after the file.</summary>

@@ -19,6 +19,7 @@ namespace Autodesk.Revit.DB
             get => familyCategory;
             set { Document?.CheckModifiable(); familyCategory = value ?? throw new Autodesk.Revit.Exceptions.ArgumentNullException("value"); }
         }
+        internal void SetCategoryInternal(Category category) => familyCategory = category;
         public ISet<ElementId> GetFamilySymbolIds() => new HashSet<ElementId>(Document.Elements.OfType<FamilySymbol>().Where(s => s.Family == this).Select(s => s.Id));
 
         internal override Dictionary<string, object> SaveState() { var s = base.SaveState(); s["familyCategory"] = familyCategory; return s; }

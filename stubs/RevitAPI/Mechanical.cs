@@ -40,5 +40,17 @@ namespace Autodesk.Revit.DB.Mechanical
         public MechanicalSystem(DuctSystemType systemType) { Category = Category.GetCategory(null, BuiltInCategory.OST_DuctSystem); SystemType = systemType; }
         /// <summary>Settable as stand-in plumbing (Revit takes it from the system's type).</summary>
         public DuctSystemType SystemType { get; set; }
+
+        /// <summary>The ducts of the system (the stand-in's network holds ducts only).</summary>
+        public ElementSet DuctNetwork
+        {
+            get
+            {
+                var network = new ElementSet();
+                foreach (Element e in Document.Elements)
+                    if (e is MEPCurve curve && curve.MEPSystem == this) network.Insert(e);
+                return network;
+            }
+        }
     }
 }
