@@ -20,7 +20,7 @@ namespace Addin.Tests
         [InlineData("1.0.0.1", false)]
         public void CheckVersion_PassesUnlessVersoIsMissingOrNeedsANewerAddin(string installed, bool expected)
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName);
+            UserData.Install();
             if (installed != null)
                 File.WriteAllText(LocalApplicationDataKV.GetFilePathVersoRevit("Version.xml"),
                     UtilitiesIXVITOR.SerializeXml(new VersoVersionControl { ObrobexVersoVersion = installed, CompatibleRevitAddinVersion = installed }));

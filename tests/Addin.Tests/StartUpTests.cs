@@ -17,12 +17,7 @@ namespace Addin.Tests
     {
         public StartUpTests()
         {
-            // Under Mono the local application data is XDG_DATA_HOME: a fresh folder holding the installed settings.
-            string data = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
-            Directory.CreateDirectory(Path.GetDirectoryName(LocalApplicationDataKV.SettingsFile));
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ApplicationSettings.xml"), LocalApplicationDataKV.SettingsFile);
-            LocalApplicationDataKV.UpdateSettings();
+            UserData.Install();
         }
 
         // Revit starts the add-in as the host example does; under Mono AddMenu then fails on WPF's BitmapImage,
