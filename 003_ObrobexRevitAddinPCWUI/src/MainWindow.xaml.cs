@@ -10,8 +10,6 @@ using IXVITOR.Common;
 using Obrobex.Model;
 using Obrobex.Model.Config.Models.Translations;
 using Obrobex.Model.Interfaces;
-using Obrobex.Model.Services;
-using Obrobex.Model.UI.ViewModels;
 using Obrobex.Revit.Addin.UI.Common;
 using System;
 using System.ComponentModel;

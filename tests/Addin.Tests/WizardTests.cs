@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.UI;
+using Obrobex.Model;
+using Obrobex.Model.Config;
+using Obrobex.Model.Input.v1._01;
+using Obrobex.RevitAddin.PCW;
+using Xunit;
+using Zaltafen.Common;
+using Zaltafen.Revit.DB;
+
+namespace Addin.Tests
+{
+    // The wizard (ParameterCollectionWizzard) holds its WPF window in a field, so under Mono the class does not
+    // load: these tests take the steps of its RunVerso and FamilyInstancePlacement through the code they call.
+    [Collection("user data")]
+    public class WizardTests
+    {
+        private readonly Document document = new Document("Project1", false, new Autodesk.Revit.ApplicationServices.Application());
+        private readonly ExternalCommandData commandData;
+
+        public WizardTests()
+        {
+            commandData = new ExternalCommandData(new UIApplication(document.Application) { ActiveUIDocument = new UIDocument(document) });
+            Console.SetOut(new StringWriter());
+            Console.SetIn(new StringReader(""));
+        }
+
+        [Fact]
+        public void TheAhuOutputBecomesAMechanicalEquipmentTypeHoldingThePickedSystems()
+        {
+            string verso = UserData.Install();
+            foreach (string file in new[] { "AHU.exe", "Obrobex.Model.dll", "Zaltafen.Common.dll", "RevitAPI.dll" })
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(verso, file), true);
+            MechanicalSystem supply = document.AddElement(new MechanicalSystem(DuctSystemType.SupplyAir) { Name = "SA 01" });
+            MechanicalSystem extract = document.AddElement(new MechanicalSystem(DuctSystemType.ReturnAir) { Name = "RA 01" });
+            var data = new PCWViewModel { VersoInput = new VersoInputFromRevit { Version = "1.01" } };
+            data.AddMechanicalSystem("PickSupplyAirPressure", supply, supply.Name);
+            data.AddMechanicalSystem("PickExtractAirPressure", extract, extract.Name);
+            data.VersoInput.SetParameterValue("SupplyAirFlow", 3200, UnitTypeId.CubicMetersPerHour);
+            data.VersoInput.SetParameterValue("ExtractAirFlow", 2900, UnitTypeId.CubicMetersPerHour);
+            data.VersoInput.SetParameterValue("SupplyAirPressure", 250, UnitTypeId.Pascals);
+
+            // RunVerso: the input written where AHU.exe reads it, the program run in its folder (under Mono it is
+            // found in the current directory only), its output read back.
+            UtilitiesZaltafen.SerializeXml(data.VersoInput, LocalApplicationDataKV.GetFilePathVersoRevit("Verso.xml", true), false);
+            Environment.CurrentDirectory = verso;
+            Process ahu = Process.Start(new ProcessStartInfo { FileName = "AHU.exe", WorkingDirectory = verso, Arguments = @"-Verso .\Revit\Verso.xml" });
+            ahu.WaitForExit();
+            string output = File.ReadAllText(Path.Combine(verso, @"Revit\Output\Output.xml"));
+
+            FamilySymbol symbol = null;
+            Assert.Equal(Result.Succeeded, FamilyXmlR.Create(commandData, output, true, ref symbol, data, false));
+
+            Assert.StartsWith("Verso AHU ", symbol.FamilyName);
+            Assert.Equal("Supply 3200 Extract 2900", symbol.Name);
+            Assert.Equal(BuiltInCategory.OST_MechanicalEquipment, symbol.Category.BuiltInCategory);
+            Assert.Equal(250, UnitUtils.ConvertFromInternalUnits(symbol.LookupParameter("Supply Air Pressure").AsDouble(), UnitTypeId.Pascals), 3);
+            // FamilyInstancePlacement: the user places one unit, then ends the placement
+            Console.SetIn(new StringReader("1\n"));
+            FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(commandData, symbol);
+            FamilyInstance unit = new FilteredElementCollector(document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single();
+            Assert.Equal(supply.Id.IntegerValue, unit.LookupParameter("System 2").AsInteger());
+            Assert.Equal(extract.Id.IntegerValue, unit.LookupParameter("System 3").AsInteger());
+        }
+
+        [Fact]
+        public void TheRunIsRecordedInSharedParametersOfTheProjectInformation()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ObrobexVerso_SharedParam.txt");
+            string copy = Path.GetTempFileName();
+            File.Copy(file, copy, true);
+            Parameter launch, again;
+            using (var shared = new ParameterSharedZaltafen(commandData, copy))
+            using (var transaction = new Transaction(document, "Verso Launch"))
+            {
+                transaction.Start();
+                launch = shared.GetOrCreateElemSharedParam(document.ProjectInformation, "Verso Launch", "Project Information", SpecTypeId.String.Text, true, true);
+                ParameterZaltafen.Set(launch, "2026-12-25 10:00:00");
+                again = shared.GetOrCreateElemSharedParam(document.ProjectInformation, "Verso Launch", "Project Information", SpecTypeId.String.Text, true, true);
+                shared.GetOrCreateElemSharedParam(document.ProjectInformation, "Verso Note", "Project Information", SpecTypeId.String.Text, true, true);
+                transaction.Commit();
+            }
+
+            // the shipped definition is used (its GUID), not a new one; a missing one is added to the file
+            Assert.Same(launch, again);
+            Assert.Equal("2026-12-25 10:00:00", document.ProjectInformation.LookupParameter("Verso Launch").AsString());
+            Assert.Contains(launch.GUID.ToString(), File.ReadAllText(file));
+            Assert.Contains("\tVerso Note\tTEXT", File.ReadAllText(copy));
+            Assert.Equal("", document.Application.SharedParametersFilename);
+        }
+    }
+}
