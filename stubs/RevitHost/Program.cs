@@ -30,7 +30,7 @@ namespace RevitHost
 
             var app = new Autodesk.Revit.ApplicationServices.Application(language);
             var uiControlled = new UIControlledApplication(new ControlledApplication(app));
-            var applications = LoadableTypes(addin).Where(t => typeof(IExternalApplication).IsAssignableFrom(t) && !t.IsAbstract)
+            var applications = LoadableTypes(addin).Where(t => Implements<IExternalApplication>(t) && !t.IsAbstract)
                 .Select(t => (IExternalApplication)Activator.CreateInstance(t)).ToList();
             foreach (IExternalApplication external in applications)
                 Run("OnStartup", () => external.OnStartup(uiControlled));
@@ -39,7 +39,7 @@ namespace RevitHost
 
             if (args.Length > 1)
             {
-                Type type = addin.GetType(args[1]) ?? LoadableTypes(addin).FirstOrDefault(t => t.Name == args[1] && typeof(IExternalCommand).IsAssignableFrom(t));
+                Type type = addin.GetType(args[1]) ?? LoadableTypes(addin).FirstOrDefault(t => t.Name == args[1] && Implements<IExternalCommand>(t));
                 if (type == null)
                     Console.WriteLine("No command " + args[1] + " in " + addin.GetName().Name + ".");
                 else
@@ -68,6 +68,13 @@ namespace RevitHost
         {
             try { return assembly.GetTypes(); }
             catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); }
+        }
+
+        /// <summary>False also for a type that does not load here (one holding a WPF type in a field, under Mono).</summary>
+        static bool Implements<T>(Type type)
+        {
+            try { return typeof(T).IsAssignableFrom(type); }
+            catch (TypeLoadException) { return false; }
         }
 
         /// <summary>Runs one call into the add-in; an exception is printed with its type and message, and the host goes on.</summary>
