@@ -86,6 +86,7 @@ namespace Installer.Tests
             string manifest2020 = DirectoryHelperPath(products[0].ManifestDestinationEnvironment, products[0].ManifestDestinationDirectory, products[0].ManifestName);
             string addin2020 = Path.Combine(localData.AddinDestinationFolder, "2020");
             Assert.Contains(Path.Combine(addin2020, "Zaltafen.Obrobex.Verso.dll"), File.ReadAllText(manifest2020));
+            Assert.True(File.Exists(Path.Combine(addin2020, "Zaltafen.Obrobex.Verso.dll")));
             Assert.True(File.Exists(Path.Combine(addin2020, "Docs", "Licence", "Eula.rtf")));
             Assert.True(File.Exists(localData.ApplicationSettingsDestinationFile));
             Assert.Equal(2, logger.Logs.Count);
