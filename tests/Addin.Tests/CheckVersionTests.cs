@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using IXVITOR.Common;
 using Obrobex.Model.Config;
 using Obrobex.Model.Config.Models.VersoVersionControl;
@@ -31,6 +33,38 @@ namespace Addin.Tests
 
             Assert.Equal(expected, UtilitiesVerso.CheckVersion());
             Assert.Equal(!expected, output.ToString().Contains("Download"));
+        }
+
+        [Fact]
+        public void WithoutVersoTheDownloadIsFetchedFromTheConfiguredAddress_OrTheUserIsToldThereIsNoConnection()
+        {
+            UserData.Install();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string served = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            File.WriteAllText(Path.Combine(served, "get_Verso.php"), "verso setup " + port);
+            Environment.SetEnvironmentVariable("VERSO_DOWNLOAD_URL", "http://127.0.0.1:" + port + "/Update/get_Verso.php");
+            string downloaded = Path.Combine(Path.GetTempPath(), @"IXVITOR\Installer", "VersoAddIn.exe");
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                // the user picks Download; the setup is then started (here it cannot be, and the check fails)
+                Console.SetIn(new StringReader("1\n"));
+                using (new LocalServer.FileServer(served, port).Start())
+                    Assert.False(UtilitiesVerso.CheckVersion());
+                Assert.Equal("verso setup " + port, File.ReadAllText(downloaded));
+
+                Console.SetIn(new StringReader("1\n"));
+                Assert.False(UtilitiesVerso.DownloadVersoDialog("Verso", "Verso was not found"));
+                Assert.Contains(new Obrobex.Model.Config.Models.Translations.NoInternetConnectionTranslation().NotificationNoInternet, output.ToString());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("VERSO_DOWNLOAD_URL", null);
+            }
         }
     }
 }
