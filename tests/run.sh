@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds the solution and runs every test project under Mono; ends with "N passed, N failed".
+# Builds the solution (the programs the README starts too) and runs every test project under Mono;
+# ends with "N passed, N failed".
 set -uo pipefail
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
@@ -7,7 +8,8 @@ export MONO_IOMAP=all
 # under Mono that is XDG_DATA_HOME, pointed at a temporary folder here.
 export XDG_DATA_HOME="${XDG_DATA_HOME:-$(mktemp -d)}"
 log=$(mktemp)
-run=(dotnet test Obrobex.slnx)
+dotnet build Obrobex.slnx || exit 1
+run=(dotnet test Obrobex.slnx --no-build)
 if [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null; then run=(xvfb-run -a "${run[@]}"); fi
 "${run[@]}" 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}
