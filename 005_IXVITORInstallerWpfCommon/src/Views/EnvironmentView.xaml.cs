@@ -48,11 +48,11 @@ namespace IXVITOR.Installer.Wpf.Common.Views
             }
             else
             {
-                if (wizardType == WizardType.Extended) {
+                if (wizardType == WizardType.Installer) {
                     var okview = new OkView(checkerSettings.RevitResult.InstalledProducts, checkerSettings.ExternalResult.Programs);
                     NavigationFrame.Navigate(okview);
                 }
-                else if(wizardType == WizardType.Construction) {
+                else if(wizardType == WizardType.Uninstaller) {
                     var okview = new OkView(checkerSettings.RevitResult.InstalledProducts, null);
                     NavigationFrame.Navigate(okview);
                 }

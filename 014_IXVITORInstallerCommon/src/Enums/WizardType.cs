@@ -7,8 +7,6 @@ namespace IXVITOR.Installer.Common.Enums
     {
         Undefined,
         Installer,
-        Uninstaller,
-        Extended,
-        Construction
+        Uninstaller
     }
 }
