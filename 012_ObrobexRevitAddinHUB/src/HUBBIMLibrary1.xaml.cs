@@ -23,7 +23,7 @@ namespace Obrobex.Revit.Addin.HUB
     public partial class HUBBIMLibrary1 : Page
     {
         /// <summary>
-        /// Holds the localized strings that the XAML binds through Translation.Title and
+        /// Holds the localized strings that the XAML binds through Translation.TextblockTitle and
         /// Translation.ButtonAdd.
         /// </summary>
         private HubBimLibraryTranslation _translation;
@@ -92,7 +92,9 @@ namespace Obrobex.Revit.Addin.HUB
 
             ViewModel = mw.hubBIMLibraryDataVM;
 
-            grid.ItemsSource = ViewModel;
+            // The master grid's rows are the models (with their category); the detail grids bind the
+            // current model's ...Data members.
+            grid.ItemsSource = ViewModel?.SelectMany(c => c.Models).ToList();
             
             try
             {

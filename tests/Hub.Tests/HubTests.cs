@@ -6,6 +6,8 @@ using System.Net;
 using System.Net.Sockets;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using netDumbster.smtp;
 using Obrobex.Model.Config;
@@ -76,6 +78,55 @@ namespace Hub.Tests
                 Assert.Equal(2.35.ToString(), silencer.Rows[0]["Weight"]);
                 Assert.Equal("Silencers", ((LibraryFamily)silencer.Rows[0]["_Family"]).Category);
             }
+        }
+
+        [Fact]
+        public void BimPageShowsEachModelsTypeListInTheGridOfItsGridType()
+        {
+            using (Library())
+            {
+                // as the page joins them: the master grid's rows are the models, the detail grids bind their ...Data
+                var models = BIMLibraryService.GetLibraryDataVM(null, out _).SelectMany(c => c.Models).ToList();
+                Assert.Equal(new[] { "Air handling units", "Silencers" }, models.Select(m => m.Category));
+                Assert.Same(models[0].GridData, models[0].DefaultData);
+                Assert.Same(models[1].GridData, models[1].AData);
+                Assert.Null(models[1].DefaultData);
+            }
+        }
+
+        [Fact]
+        public void BomPricesTheMakersTypesByLengthAndByNumber()
+        {
+            var project = new Document("Project", false, app);
+            T Priced<T>(T type, string maker, string units, double cost) where T : Element
+            {
+                type.AddParameter(BuiltInParameter.ALL_MODEL_MANUFACTURER, maker);
+                type.AddParameter(BuiltInParameter.ALL_MODEL_URL, "https://www.obrobex.example/");
+                type.AddParameter(BuiltInParameter.ALL_MODEL_MODEL, type.Name);
+                type.AddParameter("Quantity Type", SpecTypeId.String.Text, units);
+                type.AddParameter("Cost per Quantity", SpecTypeId.Number, cost);
+                return type;
+            }
+            void Lay(DuctType type, double metres) => project.AddElement(new Duct(type) { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(UnitUtils.ConvertToInternalUnits(metres, UnitTypeId.Meters), 0, 0))) });
+            DuctType ours = Priced(project.AddElement(new DuctType { Name = "Ours" }), "Obrobex", "Length", 12.5);
+            DuctType theirs = Priced(project.AddElement(new DuctType { Name = "Theirs" }), "Other", "Length", 1);
+            Lay(ours, 2); Lay(ours, 1.5); Lay(theirs, 4);
+            using (var t = new Transaction(project, "Units"))
+            {
+                t.Start();
+                project.LoadFamily("Unit.rfa", out Family family);
+                var unit = Priced((FamilySymbol)project.GetElement(family.GetFamilySymbolIds().Single()), "Obrobex", "Number", 100);
+                unit.Category = Category.GetCategory(project, BuiltInCategory.OST_MechanicalEquipment);
+                unit.Activate();
+                project.Create.NewFamilyInstance(XYZ.Zero, unit, StructuralType.NonStructural);
+                project.Create.NewFamilyInstance(XYZ.BasisX, unit, StructuralType.NonStructural);
+                t.Commit();
+            }
+
+            var bom = BIMLibraryService.GetProjectData(new ExternalCommandData(new UIApplication(app) { ActiveUIDocument = new UIDocument(project) }));
+            Assert.Equal(new[] { "Ours", "Unit" }, bom.Select(r => r.Model));
+            Assert.Equal(new double?[] { 3.5, 2 }, bom.Select(r => r.QTY));
+            Assert.Equal(new double?[] { 43.75, 200 }, bom.Select(r => r.Price));
         }
 
         [Fact]

@@ -22,6 +22,7 @@
     <Family>
       <Category>Silencers</Category>
       <Model>Silencer</Model>
+      <GridType>A</GridType>
       <Picture>silencer.png</Picture>
       <Path>http://127.0.0.1:8765/Silencer.rfa?f=Silencer.rfa</Path>
       <Parameters>

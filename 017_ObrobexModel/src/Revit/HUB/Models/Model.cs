@@ -88,11 +88,22 @@ namespace Obrobex.Model.Revit.HUB.Models
     }
     public class ModelFVM
     {
+        public string Category { get; set; }
         public string Model { get; set; }
         /// <summary>
         /// Holds the grid rows shown for this model on the selection screen.
         /// </summary>
         public DataTable GridData { get; set; }
+        /// <summary>
+        /// The selection screen's detail grids: GridData is offered to the grid of its families'
+        /// GridType (its table name; empty for the Default grid), the other grids get null.
+        /// </summary>
+        public DataTable DefaultData => Data("");
+        public DataTable AData => Data("A");
+        public DataTable A1Data => Data("A1");
+        public DataTable SData => Data("S");
+        public DataTable DData => Data("D");
+        private DataTable Data(string gridType) => GridData.TableName == gridType ? GridData : null;
         public override string ToString()
         { 
             return "Model: " + this.Model; 

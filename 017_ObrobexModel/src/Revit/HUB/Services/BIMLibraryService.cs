@@ -352,6 +352,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                 foreach(string model in models)
                 {
                     ModelFVM newModel = new ModelFVM();
+                    newModel.Category = category;
                     newModel.Model = model;
                     newModel.GridData = new DataTable();
 
