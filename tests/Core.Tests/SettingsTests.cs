@@ -34,7 +34,7 @@ namespace Core.Tests
         public void TranslationIsLookedUpFromTheLanguageFile()
         {
             WriteSettings("en", "en");
-            Assert.Equal("Settings button cancel", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "SettingsButtonCancel"));
+            Assert.Equal("Cancel", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "SettingsButtonCancel"));
             Assert.Equal("fallback", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "NoSuchItem", "fallback"));
         }
     }

@@ -67,10 +67,8 @@ namespace Obrobex.Model.Config.Models.Translations
             NotificationPressureNotRead1 = LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "NotificationPressureNotRead1");
             NotificationPressureNotRead2 = LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "NotificationPressureNotRead2");
             NotificationFlowNotReadTitle= LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "NotificationFlowNotReadTitle");
-            // Both flow lines read the same key "NotificationFlowNotRead", so they hold the same
-            // text.
-            NotificationFlowNotRead1= LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "NotificationFlowNotRead");
-            NotificationFlowNotRead2 = LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "NotificationFlowNotRead");
+            NotificationFlowNotRead1= LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "NotificationFlowNotRead1");
+            NotificationFlowNotRead2 = LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "NotificationFlowNotRead2");
 
             TextBlockLoading = LocalApplicationDataKV.Translation.GetItem("CommonTranslations", "TextBlockLoading");
         }
