@@ -270,7 +270,7 @@ namespace Autodesk.Revit.DB
         public double Elevation { get; set; }
     }
 
-    public partial class ElementSet : APIObject, IEnumerable<Element>
+    public partial class ElementSet : APIObject, IEnumerable
     {
         readonly List<Element> items = new List<Element>();
         public int Size => items.Count;
@@ -279,8 +279,7 @@ namespace Autodesk.Revit.DB
         public bool Contains(Element element) => items.Contains(element);
         public int Erase(Element element) => items.Remove(element) ? 1 : 0;
         public void Clear() => items.Clear();
-        public IEnumerator<Element> GetEnumerator() => items.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
         public ElementSetIterator ForwardIterator() => new ElementSetIterator(items);
     }
 

@@ -4,9 +4,9 @@ namespace Zaltafen.Revit.DB
 {
     public static class ParameterZaltafen
     {
-        /// <summary>The built-in parameter, or with INVALID the parameter named name.</summary>
-        public static Parameter GetParameter(Element element, BuiltInParameter builtInParameter, string name)
-            => builtInParameter != BuiltInParameter.INVALID ? element.get_Parameter(builtInParameter) : element.LookupParameter(name);
+        /// <summary>The element's built-in parameter, or with INVALID its parameter named name (an ElementSet hands out objects).</summary>
+        public static Parameter GetParameter(object element, BuiltInParameter builtInParameter, string name)
+            => builtInParameter != BuiltInParameter.INVALID ? ((Element)element).get_Parameter(builtInParameter) : ((Element)element).LookupParameter(name);
 
         public static object Get(Element element, BuiltInParameter builtInParameter) => Get(element.get_Parameter(builtInParameter));
 
