@@ -659,8 +659,9 @@ namespace Zaltafen.Obrobex.Verso
                     FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(_commandData, sym);
 
                     //Write Verso exist to project information
-                    string sharedParametersFileLocation = @".\Data\ObrobexVerso_SharedParam.txt";
-                    // The shared-parameter file path is relative to the process working directory.
+                    string sharedParametersFileLocation = Path.Combine(StartUp.ExecutingAssemblyFolder, @"Data\ObrobexVerso_SharedParam.txt");
+                    // The shared-parameter file is resolved next to the add-in assembly, like the weather
+                    // file, not in the working directory.
                     using (ParameterSharedZaltafen versoShareParam = new ParameterSharedZaltafen(_commandData, sharedParametersFileLocation))
                     {
                         using (Transaction tr = new Transaction(_commandData.Application.ActiveUIDocument.Document, "Verso Launch"))

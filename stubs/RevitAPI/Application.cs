@@ -1,6 +1,6 @@
 // Stand-in of the host's Revit API (RevitAPI.dll): Autodesk.Revit.ApplicationServices. The application (language,
 // new family documents, opening documents) and the controlled application handed to add-ins at startup.
-// Documents are made from the template or file name only: the stand-in reads no file content.
+// Documents are made from the template or file name only: the stand-in reads no file content (a template must exist).
 using System;
 using System.IO;
 using System.Linq;
@@ -30,6 +30,7 @@ namespace Autodesk.Revit.ApplicationServices
             if (templateFileName == null) throw new Autodesk.Revit.Exceptions.ArgumentNullException("templateFileName");
             if (!templateFileName.EndsWith(".rft", StringComparison.OrdinalIgnoreCase))
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The file is not a family template (.rft).", "templateFileName");
+            if (!File.Exists(templateFileName)) throw new Autodesk.Revit.Exceptions.FileNotFoundException("The family template file does not exist: " + templateFileName);
             var document = new Document("Family" + ++familyCount, true, this);
             // the template sets the family's category: "Metric Mechanical Equipment.rft" makes mechanical equipment
             string template = Path.GetFileNameWithoutExtension(templateFileName.Replace('\\', '/'));

@@ -71,11 +71,11 @@ namespace Addin.Tests
         [Fact]
         public void TheRunIsRecordedInSharedParametersOfTheProjectInformation()
         {
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ObrobexVerso_SharedParam.txt");
-            string copy = Path.GetTempFileName();
-            File.Copy(file, copy, true);
+            // the file the add-in ships, taken from the add-in's folder as the wizard takes it
+            string file = Path.Combine(Zaltafen.Obrobex.Verso.StartUp.ExecutingAssemblyFolder, @"Data\ObrobexVerso_SharedParam.txt");
+            string shipped = File.ReadAllText(file);
             Parameter launch, again;
-            using (var shared = new ParameterSharedZaltafen(commandData, copy))
+            using (var shared = new ParameterSharedZaltafen(commandData, file))
             using (var transaction = new Transaction(document, "Verso Launch"))
             {
                 transaction.Start();
@@ -86,11 +86,14 @@ namespace Addin.Tests
                 transaction.Commit();
             }
 
+            string written = File.ReadAllText(file);
+            File.WriteAllText(file, shipped);
+
             // the shipped definition is used (its GUID), not a new one; a missing one is added to the file
             Assert.Same(launch, again);
             Assert.Equal("2026-12-25 10:00:00", document.ProjectInformation.LookupParameter("Verso Launch").AsString());
-            Assert.Contains(launch.GUID.ToString(), File.ReadAllText(file));
-            Assert.Contains("\tVerso Note\tTEXT", File.ReadAllText(copy));
+            Assert.Contains(launch.GUID.ToString(), shipped);
+            Assert.Contains("\tVerso Note\tTEXT", written);
             Assert.Equal("", document.Application.SharedParametersFilename);
         }
     }

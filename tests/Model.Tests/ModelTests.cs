@@ -31,7 +31,7 @@ namespace Model.Tests
         static string Ln(string a, string b) => $"<CurveXml><Type>Line</Type><Point0>{a}</Point0><Point1>{b}</Point1></CurveXml>";
 
         // A box family: one type-parameter (air flow, 100 L/s), one type, one 1000 x 500 x 300 mm extrusion.
-        static readonly string boxXml = "<FamilyXml><Template>Unit</Template><Name>Box</Name>"
+        static readonly string boxXml = "<FamilyXml><Template>Metric Mechanical Equipment</Template><Name>Box</Name>"
             + "<Types><FamilyTypeXml><Name>A</Name></FamilyTypeXml></Types>"
             + "<FamilyParameters><FamilyParameterXml><Name>Air</Name><BuiltInParameterGroup>PG_MECHANICAL_AIRFLOW</BuiltInParameterGroup><ParameterType>HVACAirflow</ParameterType><isInstance>false</isInstance></FamilyParameterXml></FamilyParameters>"
             + "<FamilyTypeParameterValues><FamilyTypeParameterValueXml><ParameterName>Air</ParameterName><ValueDouble>100</ValueDouble></FamilyTypeParameterValueXml></FamilyTypeParameterValues>"
@@ -42,6 +42,9 @@ namespace Model.Tests
             + "<Profile><Curves><ArrayOfCurveXml>" + Ln(P(0, 0, 0), P(1000, 0, 0)) + Ln(P(1000, 0, 0), P(1000, 500, 0))
             + Ln(P(1000, 500, 0), P(0, 500, 0)) + Ln(P(0, 500, 0), P(0, 0, 0)) + "</ArrayOfCurveXml></Curves></Profile>"
             + "</ElementXml></Elements><ElementsV01 /></FamilyXml>";
+
+        // the family template shipped beside Obrobex.Model.dll
+        static readonly string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RTF", "Metric Mechanical Equipment.rft");
 
         static ExternalCommandData Command(Document document) => new ExternalCommandData(new UIApplication(app) { ActiveUIDocument = new UIDocument(document) });
 
@@ -64,7 +67,7 @@ namespace Model.Tests
 
             // the geometry part of the same XML, built in a family document
             var item = (FamilyXml)Zaltafen.Common.UtilitiesZaltafen.DeserializeXml(typeof(FamilyXml), boxXml);
-            var familyDocument = app.NewFamilyDocument("Unit.rft");
+            var familyDocument = app.NewFamilyDocument(template);
             using (var t = new Transaction(familyDocument, "Build"))
             {
                 t.Start();
@@ -76,6 +79,15 @@ namespace Model.Tests
             Assert.Equal(Mm(300), extrusion.EndOffset, 9);
             var solid = extrusion.get_Geometry(new Options()).OfType<Solid>().Single();
             Assert.Equal(Mm(1000) * Mm(500) * Mm(300), solid.Volume, 9);
+        }
+
+        [Fact]
+        public void AMissingTemplateFailsTheFamilyCreation()
+        {
+            var project = new Document("Project", false, app);
+            FamilySymbol symbol = null;
+            Assert.Throws<Autodesk.Revit.Exceptions.FileNotFoundException>(() => FamilyXmlR.Create(Command(project), boxXml.Replace("Metric Mechanical Equipment", "Unit"), true, ref symbol));
+            Assert.Empty(new FilteredElementCollector(project).OfClass(typeof(Family)));
         }
 
         [Fact]
@@ -127,7 +139,7 @@ namespace Model.Tests
         [Fact]
         public void ExportedBoxBecomesAnExtrusionOfItsOutline()
         {
-            var familyDocument = app.NewFamilyDocument("Unit.rft");
+            var familyDocument = app.NewFamilyDocument(template);
             // a box standing on the YZ plane: a 400 wide, 200 high outline (width along normal x Z) extruded 300 along X
             var box = new ElementVerso { ElementType = "Extrusion", Geometry = new Geometry { Type = "Box", ZDirection = "Heigth", Heigth = 200, Width = 400, Depth = 300, Solid = true, Origin = new XYZXml(), Normal = new XYZXml { X = 1 } } };
             using (var t = new Transaction(familyDocument, "Build"))
