@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using IXVITOR.Common;
 using Obrobex.Model.Config;
 using Obrobex.Model.Config.Models.VersoVersionControl;
@@ -39,10 +37,7 @@ namespace Addin.Tests
         public void WithoutVersoTheDownloadIsFetchedFromTheConfiguredAddress_OrTheUserIsToldThereIsNoConnection()
         {
             UserData.Install();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = LocalPorts.FreePort();
             string served = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.WriteAllText(Path.Combine(served, "get_Verso.php"), "verso setup " + port);
             Environment.SetEnvironmentVariable("VERSO_DOWNLOAD_URL", "http://127.0.0.1:" + port + "/Update/get_Verso.php");

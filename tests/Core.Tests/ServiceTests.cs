@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using IXVITOR.Common;
 using IXVITOR.Installer.Common.Models.Checkers.External;
 using netDumbster.smtp;
@@ -14,19 +12,10 @@ namespace Core.Tests
 {
     public class ServiceTests
     {
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void MailIsSentToTheConfiguredHost()
         {
-            int port = FreePort();
+            int port = LocalPorts.FreePort();
             using (var server = SimpleSmtpServer.Start(port))
             {
                 var mail = new MailMessageZaltafen { SMTP = "127.0.0.1", port = port, Usr = "sender@local" };
@@ -43,7 +32,7 @@ namespace Core.Tests
         [Fact]
         public void ConnectionCheckAsksTheConfiguredAddress()
         {
-            int port = FreePort();
+            int port = LocalPorts.FreePort();
             try
             {
                 Environment.SetEnvironmentVariable("CONNECTION_CHECK_URL", "http://127.0.0.1:" + port + "/generate_204");

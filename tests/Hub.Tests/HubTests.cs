@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
@@ -37,21 +35,12 @@ namespace Hub.Tests
             Console.SetIn(new StringReader(""));
         }
 
-        static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         // The Library folder served on a free port, its addresses (written for port 8765) moved there.
         static LocalServer.FileServer Library()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            var server = new LocalServer.FileServer(folder, FreePort());
+            var server = new LocalServer.FileServer(folder, LocalPorts.FreePort());
             foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Library")))
                 File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("http://127.0.0.1:8765/", server.BaseUrl));
             Environment.SetEnvironmentVariable("FAMILY_LIST_URL", server.BaseUrl + "FamilyList.php");
@@ -132,7 +121,7 @@ namespace Hub.Tests
         [Fact]
         public void UnreachableLibraryGivesTheNoConnectionMessage()
         {
-            Environment.SetEnvironmentVariable("FAMILY_LIST_URL", "http://127.0.0.1:" + FreePort() + "/FamilyList.php");
+            Environment.SetEnvironmentVariable("FAMILY_LIST_URL", "http://127.0.0.1:" + LocalPorts.FreePort() + "/FamilyList.php");
             Assert.Empty(BIMLibraryService.GetLibraryData(null, out string error));
             Assert.Equal("No internet connection", error);
         }
@@ -165,7 +154,7 @@ namespace Hub.Tests
         [Fact]
         public void SupportMailGoesThroughTheConfiguredHostToEachAddress()
         {
-            int port = FreePort();
+            int port = LocalPorts.FreePort();
             Environment.SetEnvironmentVariable("MAIL_SMTP_HOST", "127.0.0.1");
             Environment.SetEnvironmentVariable("MAIL_SMTP_PORT", port.ToString());
             using (var server = SimpleSmtpServer.Start(port))

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using IXVITOR.Installer.Common.Config;
 using IXVITOR.Installer.Common.Config.RegistryInfo;
@@ -111,10 +110,7 @@ namespace Installer.Tests
         [Fact]
         public void VersoDownloadUsesTheConfiguredAddressAndFailsWhenTheServerIsDown()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = LocalPorts.FreePort();
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.WriteAllText(Path.Combine(folder, "get_Verso.php"), "verso setup");
             MethodInfo download = typeof(InstallationProcess).Assembly.GetType("IXVITOR.Installer.Wpf.Models.Services.InstallViewService")
