@@ -87,6 +87,7 @@ namespace Installer.Tests
             Assert.Contains(Path.Combine(addin2020, "Zaltafen.Obrobex.Verso.dll"), File.ReadAllText(manifest2020));
             Assert.True(File.Exists(Path.Combine(addin2020, "Zaltafen.Obrobex.Verso.dll")));
             Assert.True(File.Exists(Path.Combine(addin2020, "Docs", "Licence", "Eula.rtf")));
+            AssertReferencesShipped(addin2020);
             Assert.True(File.Exists(localData.ApplicationSettingsDestinationFile));
             Assert.Equal(2, logger.Logs.Count);
             var entry = ReadEntry();
@@ -103,6 +104,27 @@ namespace Installer.Tests
             new UninstallProcess(products.Skip(1).ToList(), new List<IXVITOR.Installer.Common.Models.Checkers.Revit.ProductData>()).UninstallRevitAddins();
             Assert.Empty(ReadEntry());
         }
+
+        // Each assembly the installed add-in loads, followed through the references of those it ships, lies in its folder,
+        // unless it is Revit's (in Revit's folder) or the framework's.
+        private static void AssertReferencesShipped(string folder)
+        {
+            var seen = new HashSet<string> { "RevitAPI", "RevitAPIUI" };
+            var pending = new Queue<string>(new[] { "Zaltafen.Obrobex.Verso" });
+            while (pending.Count > 0)
+                foreach (AssemblyName reference in Assembly.ReflectionOnlyLoadFrom(Path.Combine(folder, pending.Dequeue() + ".dll")).GetReferencedAssemblies())
+                {
+                    if (!seen.Add(reference.Name)) continue;
+                    if (File.Exists(Path.Combine(folder, reference.Name + ".dll"))) pending.Enqueue(reference.Name);
+                    else Assert.True(InFramework(reference), reference.FullName + " is not shipped");
+                }
+        }
+
+        // The framework's: an assembly of that name and key among net48's reference assemblies (the build lists their folders).
+        private static bool InFramework(AssemblyName reference) =>
+            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FrameworkFolders.txt"))
+                .Select(folder => Path.Combine(folder, reference.Name + ".dll")).Where(File.Exists)
+                .Any(file => AssemblyName.GetAssemblyName(file).GetPublicKeyToken().SequenceEqual(reference.GetPublicKeyToken() ?? new byte[0]));
 
         private static string DirectoryHelperPath(int environment, string folder, string file) =>
             Path.Combine(Environment.GetFolderPath((Environment.SpecialFolder)environment), folder, file);

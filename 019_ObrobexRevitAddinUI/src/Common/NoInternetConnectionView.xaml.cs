@@ -11,7 +11,7 @@ namespace Obrobex.Revit.Addin.UI.Common
             InitializeComponent();
             NoInternetConnectionTranslation translation = new NoInternetConnectionTranslation();
             textblockTitle.Text = translation.NotificationNoInternetTitle;
-            textblockDescription.Text = translation.NotificationNoInternet;
+            textblockDescription.Text = translation.TextblockDescription;
         }
     }
 }
