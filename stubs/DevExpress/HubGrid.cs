@@ -34,10 +34,13 @@ namespace DevExpress.Xpf.Grid
             DataGridColumn column = CellTemplate == null
                 ? new DataGridTextColumn { Binding = new Binding(FieldName) }
                 : new TemplateColumn { Column = this, CellTemplate = CellTemplate };
-            column.Header = Header ?? FieldName;
+            column.Header = Title;
             column.Visibility = Visible ? Visibility.Visible : Visibility.Collapsed;
             return column;
         }
+
+        // The column's title on screen and in the export: its header, else its field name.
+        internal object Title => Header ?? FieldName;
 
         internal object Value(object row) => TypeDescriptor.GetProperties(row)[FieldName]?.GetValue(row);
     }
@@ -73,7 +76,7 @@ namespace DevExpress.Xpf.Grid
                 IXLWorksheet sheet = book.Worksheets.Add(options?.SheetName ?? "Sheet1");
                 for (int c = 0; c < columns.Count; c++)
                 {
-                    sheet.Cell(1, c + 1).Value = (columns[c].Header ?? columns[c].FieldName).ToString();
+                    sheet.Cell(1, c + 1).Value = columns[c].Title.ToString();
                     int r = 2;
                     foreach (object row in Grid.Rows)
                     {
