@@ -109,6 +109,7 @@ namespace Installer.Tests
         // unless it is Revit's (in Revit's folder) or the framework's.
         private static void AssertReferencesShipped(string folder)
         {
+            string[] frameworkFolders = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FrameworkFolders.txt"));
             var seen = new HashSet<string> { "RevitAPI", "RevitAPIUI" };
             var pending = new Queue<string>(new[] { "Zaltafen.Obrobex.Verso" });
             while (pending.Count > 0)
@@ -116,14 +117,13 @@ namespace Installer.Tests
                 {
                     if (!seen.Add(reference.Name)) continue;
                     if (File.Exists(Path.Combine(folder, reference.Name + ".dll"))) pending.Enqueue(reference.Name);
-                    else Assert.True(InFramework(reference), reference.FullName + " is not shipped");
+                    else Assert.True(InFramework(reference, frameworkFolders), reference.FullName + " is not shipped");
                 }
         }
 
         // The framework's: an assembly of that name and key among net48's reference assemblies (the build lists their folders).
-        private static bool InFramework(AssemblyName reference) =>
-            File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FrameworkFolders.txt"))
-                .Select(folder => Path.Combine(folder, reference.Name + ".dll")).Where(File.Exists)
+        private static bool InFramework(AssemblyName reference, string[] frameworkFolders) =>
+            frameworkFolders.Select(folder => Path.Combine(folder, reference.Name + ".dll")).Where(File.Exists)
                 .Any(file => AssemblyName.GetAssemblyName(file).GetPublicKeyToken().SequenceEqual(reference.GetPublicKeyToken() ?? new byte[0]));
 
         private static string DirectoryHelperPath(int environment, string folder, string file) =>
