@@ -21,9 +21,11 @@ namespace Zaltafen.Common
         /// </summary>
         public void Send()
         {
-            SmtpClient client = new SmtpClient(SMTP, port);
-            client.Credentials = new System.Net.NetworkCredential(Usr, Psw);
-            client.Send(MailMessage);
+            using (SmtpClient client = new SmtpClient(SMTP, port))
+            {
+                client.Credentials = new System.Net.NetworkCredential(Usr, Psw);
+                client.Send(MailMessage);
+            }
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Zaltafen.Common
 
         public static string GetUrlParameter(string url, string parameterName)
         {
-            var urlQuery = System.Web.HttpUtility.ParseQueryString(url);
+            var urlQuery = System.Web.HttpUtility.ParseQueryString(url.Contains("?") ? url.Substring(url.IndexOf('?') + 1) : url);
             var value = urlQuery.Get(parameterName);
             return value;
         }

@@ -218,15 +218,15 @@ namespace Obrobex.Model.Config
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(settings.LanguageSettings.SelectedLanguage.CultureCode);
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo(settings.LanguageSettings.SelectedLanguage.CultureCode);
 
-                translation = UtilitiesZaltafen.DeserializeXml(selectedFilePath, typeof(Translation)) as Translation;
-                // The default-language file is kept alongside as a fallback; this line runs only
-                // after the selected file loads, since translation is dereferenced.
+                // A selected file that is missing or unreadable falls back to the default-language file.
+                translation = UtilitiesZaltafen.DeserializeXml(selectedFilePath, typeof(Translation)) as Translation ?? UtilitiesZaltafen.DeserializeXml(defaultFilePath, typeof(Translation)) as Translation;
+                // The default-language file is kept alongside as a fallback for single texts.
                 translation.DefaultTranslation = UtilitiesZaltafen.DeserializeXml(defaultFilePath, typeof(Translation)) as Translation;
 
             }
             else
             {
-                new Exception("Application settings for Obrobex Verso were not found");
+                throw new Exception("Application settings for Obrobex Verso were not found");
             }
 
         }

@@ -30,6 +30,12 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void UrlParameterIsReadFromAFullUrl()
+        {
+            Assert.Equal("Unit.rfa", UtilitiesZaltafen.GetUrlParameter("http://127.0.0.1/get?filename=Unit.rfa&size=2", "filename"));
+        }
+
+        [Fact]
         public void ConnectionCheckAsksTheConfiguredAddress()
         {
             int port = LocalPorts.FreePort();

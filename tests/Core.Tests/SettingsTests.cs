@@ -36,6 +36,18 @@ namespace Core.Tests
             WriteSettings("en", "en");
             Assert.Equal("Cancel", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "SettingsButtonCancel"));
             Assert.Equal("fallback", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "NoSuchItem", "fallback"));
+            var common = new Obrobex.Model.Config.Models.Translations.CommonTranslation();
+            Assert.Equal("The air flow of the system could not be read.", common.NotificationFlowNotRead1 + " " + common.NotificationFlowNotRead2);
+        }
+
+        [Fact]
+        public void TranslationFallsBackToTheDefaultLanguageAndFailsWithoutSettings()
+        {
+            WriteSettings("de", "en");
+            Assert.Equal("Cancel", LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", "SettingsButtonCancel"));
+            File.Delete(LocalApplicationDataKV.SettingsFile);
+            LocalApplicationDataKV.UpdateSettings();
+            Assert.Throws<Exception>(() => LocalApplicationDataKV.Translation);
         }
     }
 }

@@ -14,13 +14,13 @@ namespace Obrobex.Model.Config.Models.Config
     public string To;
 
     /// <summary>
-    /// To may list several recipients separated by ';', e.g. "a@x;b@y" adds two. Each part goes to
-    /// MailAddressCollection.Add, which throws on an empty part such as one left by a trailing ';'.
+    /// To may list several recipients separated by ';', e.g. "a@x;b@y" adds two. Empty parts, such as
+    /// one left by a trailing ';', are skipped.
     /// </summary>
     public void SetAddreses(ref MailMessage mailMessage)
     {
       mailMessage.From = new MailAddress(this.From);
-      foreach (string address in this.To.Split(';'))
+      foreach (string address in this.To.Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
         mailMessage.To.Add(address);
     }
   }
