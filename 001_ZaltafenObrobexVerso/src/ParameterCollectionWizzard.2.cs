@@ -186,6 +186,9 @@ namespace Zaltafen.Obrobex.Verso
                 while (true)
                 {
                     _mw.ShowDialog();
+                    // A window closed without a command (Alt+F4) still holds its starting state and
+                    // cannot be shown again.
+                    if (_mw.MSselect == "PickObject" || _mw.MSselect == "GoLocation") _mw.MSselect = "Undefined";
                     if (_mw.MSselect == "RunVerso")
                     {
                         return RunVerso(_mw.VersoData);
@@ -269,7 +272,7 @@ namespace Zaltafen.Obrobex.Verso
             // ShowExtractionError. The list lives for the whole wizard, so errors from every
             // system are reported together.
             double pressure = UnitZaltafen.CovertFromAPI(DisplayUnitType.DUT_PASCALS, MechanicalSystemZaltafen.GetStaticPressure(ms1, ref _extractionErrorList));
-            double flow = UnitZaltafen.CovertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND, MechanicalSystemZaltafen.GetFlow(ms1, ref _extractionErrorList));
+            double flow = UnitZaltafen.CovertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR, MechanicalSystemZaltafen.GetFlow(ms1, ref _extractionErrorList));
 
             // With the MagiCAD option on, the system's static-pressure reading is replaced by the
             // largest MagiCAD duct pressure.
@@ -280,12 +283,12 @@ namespace Zaltafen.Obrobex.Verso
 
             if (ms.Name == "PickSupplyAirPressure")
             {
-                vp.SetParameterValue("SupplyAirFlow", flow, DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND);
+                vp.SetParameterValue("SupplyAirFlow", flow, DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR);
                 vp.SetParameterValue("SupplyAirPressure", pressure, DisplayUnitType.DUT_PASCALS);
             }
             if (ms.Name == "PickExtractAirPressure")
             {
-                vp.SetParameterValue("ExtractAirFlow", flow, DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND);
+                vp.SetParameterValue("ExtractAirFlow", flow, DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR);
                 vp.SetParameterValue("ExtractAirPressure", pressure, DisplayUnitType.DUT_PASCALS);
             }
             if (ms.Name == "PickOutdoorAirPressure")
@@ -381,8 +384,8 @@ namespace Zaltafen.Obrobex.Verso
             vp.SetParameterValue("IndoorAirTemperatureSummer", 20, DisplayUnitType.DUT_CELSIUS);
             vp.SetParameterValue("IndoorAirHumidityWinter", 50, DisplayUnitType.DUT_PERCENTAGE);
             vp.SetParameterValue("IndoorAirHumiditySummer", 50, DisplayUnitType.DUT_PERCENTAGE);
-            vp.SetParameterValue("SupplyAirFlow", 1500, DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND);
-            vp.SetParameterValue("ExtractAirFlow", 1500, DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND);
+            vp.SetParameterValue("SupplyAirFlow", 1500, DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR);
+            vp.SetParameterValue("ExtractAirFlow", 1500, DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR);
             vp.SetParameterValue("OutdoorAirPressure", 0, DisplayUnitType.DUT_PASCALS);
             vp.SetParameterValue("SupplyAirPressure", 0, DisplayUnitType.DUT_PASCALS);
             vp.SetParameterValue("ExtractAirPressure", 0, DisplayUnitType.DUT_PASCALS);
@@ -445,7 +448,7 @@ namespace Zaltafen.Obrobex.Verso
         {
             _selFilter.SystemType2Select = ds;
 
-            Reference reference = _uidoc.PickObject(ObjectType.Element, _selFilter, statusPrompt);
+            Reference reference = UIDocumentZaltafen.PickObject(_uidoc, ObjectType.Element, _selFilter, statusPrompt);
             if (reference != null)
             {
                 Duct ductReference = _uidoc.Document.GetElement(reference.ElementId) as Duct;
@@ -455,7 +458,15 @@ namespace Zaltafen.Obrobex.Verso
                 _data.AddMechanicalSystem(command, ms, ms.Name);
             }
 
-            f = new MainWindow(_data, _activeProjectLocation);
+            f = new MainWindow(_data, _activeProjectLocation)
+            {
+                Latitude = f.Latitude,
+                Longitude = f.Longitude,
+                ExecutingAssemblyPath = f.ExecutingAssemblyPath,
+                kvHubProjectLocation = f.kvHubProjectLocation,
+                VersoLaunch = f.VersoLaunch,
+                UpdateElement = f.UpdateElement
+            };
             f.MSselect = "PickObject";
         }
 
@@ -496,9 +507,11 @@ namespace Zaltafen.Obrobex.Verso
                     WorkingDirectory = pathExecutingAssembly,
                     Arguments = "-Verso .\\Revit\\Verso.xml"
                 };
-                Process process = new Process() { StartInfo = startInfo };
-                process.Start();
-                process.WaitForExit();
+                using (Process process = new Process() { StartInfo = startInfo })
+                {
+                    process.Start();
+                    process.WaitForExit();
+                }
             }
             catch
             {
@@ -556,9 +569,8 @@ namespace Zaltafen.Obrobex.Verso
                 {
                     XYZ xyzPosition = _updateElement.GetLocationPoint().Point;
                     int intUpdateElementId = _updateElement.Id.IntegerValue;
-                    // fs is assumed to be filled by Create even when its result is not checked; a
-                    // null fs would throw at IsActive.
                     ret = FamilyXmlR.Create(_commandData, versoResults, true, ref fs, versoData, true);
+                    if (ret != Result.Succeeded) return ret;
                     using (Transaction transaction = new Transaction(_doc, "FamilyEdit"))
                     {
                         transaction.Start();
@@ -603,7 +615,7 @@ namespace Zaltafen.Obrobex.Verso
                     kvLogService.Write(fnOutput, fs, ActionTypeEnum.Generated);
 
                     FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(_commandData, fs);
-                    string fnParameters = ".\\Data\\ObrobexVerso_SharedParam.txt";
+                    string fnParameters = Path.Combine(StartUp.ExecutingAssemblyFolder, "Data\\ObrobexVerso_SharedParam.txt");
                     using (ParameterSharedZaltafen psp = new ParameterSharedZaltafen(_commandData, fnParameters))
                     {
                         using (Transaction transaction = new Transaction(_commandData.Application.ActiveUIDocument.Document, "Verso Launch"))
@@ -695,7 +707,7 @@ namespace Zaltafen.Obrobex.Verso
         /// </summary>
         internal Result RunUpdate()
         {
-            Reference reference = _uidoc.PickObject(ObjectType.Element, _selUpdateFilter, "Select component");
+            Reference reference = UIDocumentZaltafen.PickObject(_uidoc, ObjectType.Element, _selUpdateFilter, "Select component");
             if (reference != null)
             {
                 _updateElement = _uidoc.Document.GetElement(reference.ElementId) as FamilyInstance;

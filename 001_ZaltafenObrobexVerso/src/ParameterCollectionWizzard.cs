@@ -205,11 +205,13 @@ namespace Zaltafen.Obrobex.Verso
                     _mw.MSselect = _MSSelect;
                 }
                 // Each Pick branch replaces _mw with a fresh window whose MSselect is
-                // "PickObject", so the loop shows that new window; a value matching no branch and
-                // not "Undefined" also shows the dialog again.
+                // "PickObject", so the loop shows that new window.
                 while (true)
                 {
                     _mw.ShowDialog();
+                    // A window closed without a command (Alt+F4) still holds its starting state and
+                    // cannot be shown again.
+                    if (_mw.MSselect == "PickObject" || _mw.MSselect == "GoLocation") _mw.MSselect = "Undefined";
                     if (_mw.MSselect == "RunVerso")
                     {
                         retVal = RunVerso(_mw.VersoData);
@@ -507,10 +509,17 @@ namespace Zaltafen.Obrobex.Verso
                 MechanicalSystem mSystem = d.MEPSystem as MechanicalSystem;
                 _data.AddMechanicalSystem(command, mSystem, mSystem.Name);
             }
-            // The window is rebuilt in every case so it shows the updated view model; only _data
-            // and the project location reach it, not the Latitude, ExecutingAssemblyPath,
-            // kvHubProjectLocation, VersoLaunch or UpdateElement values that Run assigns.
-            mw = new global::Obrobex.RevitAddin.PCW.UI.MainWindow(_data, _activeProjectLocation);
+            // The window is rebuilt in every case so it shows the updated view model; it takes
+            // over the values that Run assigned to the closed one.
+            mw = new global::Obrobex.RevitAddin.PCW.UI.MainWindow(_data, _activeProjectLocation)
+            {
+                Latitude = mw.Latitude,
+                Longitude = mw.Longitude,
+                ExecutingAssemblyPath = mw.ExecutingAssemblyPath,
+                kvHubProjectLocation = mw.kvHubProjectLocation,
+                VersoLaunch = mw.VersoLaunch,
+                UpdateElement = mw.UpdateElement
+            };
             mw.MSselect = "PickObject";
         }
 
@@ -548,7 +557,7 @@ namespace Zaltafen.Obrobex.Verso
             {
                 // The argument path is relative to WorkingDirectory, the directory that holds
                 // AHU.exe.
-                var p = new System.Diagnostics.Process()
+                using (var p = new System.Diagnostics.Process()
                 {
                     StartInfo = new System.Diagnostics.ProcessStartInfo()
                     {
@@ -556,10 +565,12 @@ namespace Zaltafen.Obrobex.Verso
                         WorkingDirectory = _execPathDir,
                         Arguments = @"-Verso .\Revit\Verso.xml"
                     }
-                };
-                p.Start();
-                // Blocks until the external tool exits.
-                p.WaitForExit();
+                })
+                {
+                    p.Start();
+                    // Blocks until the external tool exits.
+                    p.WaitForExit();
+                }
             }
             catch
             {
@@ -617,6 +628,7 @@ namespace Zaltafen.Obrobex.Verso
                     XYZ point = ElementZaltafen.GetLocationPoint(this._updateElement).Point;
                     int id = this._updateElement.Id.IntegerValue;
                     res = FamilyXmlR.Create(_commandData, s, true, ref sym, versoData, true);
+                    if (res != Result.Succeeded) return res;
                     using (Transaction tr = new Transaction(_doc, "FamilyEdit"))
                     {
                         tr.Start();

@@ -21,8 +21,8 @@ namespace Zaltafen.Obrobex.Verso
 
         // Download addresses; the VERSO_DOWNLOAD_URL and VERSO_ADDIN_DOWNLOAD_URL environment variables point them
         // elsewhere (e.g. the local server).
-        static string VersoDownloadUrl => Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "http://updates.example/Update/get_Verso.php";
-        static string AddinDownloadUrl => Environment.GetEnvironmentVariable("VERSO_ADDIN_DOWNLOAD_URL") ?? "http://updates.example/Update/get_Revit_add_on.php";
+        static string VersoDownloadUrl => Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "https://updates.example/Update/get_Verso.php";
+        static string AddinDownloadUrl => Environment.GetEnvironmentVariable("VERSO_ADDIN_DOWNLOAD_URL") ?? "https://updates.example/Update/get_Revit_add_on.php";
 
         public static bool CheckVersion()
         {
@@ -107,10 +107,12 @@ namespace Zaltafen.Obrobex.Verso
 
                 if (!string.IsNullOrEmpty(fileVerso))
                 {
-                    Process p = new Process();
-                    p.StartInfo = new ProcessStartInfo(fileVerso) { };
-                    p.Start();
-                    p.WaitForExit();
+                    using (Process p = new Process())
+                    {
+                        p.StartInfo = new ProcessStartInfo(fileVerso) { };
+                        p.Start();
+                        p.WaitForExit();
+                    }
                 }
 
 

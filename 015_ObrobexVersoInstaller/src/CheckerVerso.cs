@@ -7,7 +7,7 @@ namespace Obrobex.Verso.Installer
 	public class CheckerVerso
 	{
 		// The download address; the VERSO_DOWNLOAD_URL environment variable points it elsewhere (e.g. the local server).
-		private static string ActionURL => Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "http://www.updates.example/Update/get_Verso.php";
+		private static string ActionURL => Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "https://www.updates.example/Update/get_Verso.php";
 
 		public ProgramData Check()
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,14 +10,16 @@ using Obrobex.Model;
 using Obrobex.Model.Config;
 using Obrobex.Model.Input.v1._01;
 using Obrobex.RevitAddin.PCW;
+using Obrobex.RevitAddin.PCW.UI;
 using Xunit;
 using Zaltafen.Common;
+using Zaltafen.Obrobex.Verso;
 using Zaltafen.Revit.DB;
 
 namespace Addin.Tests
 {
-    // The wizard (ParameterCollectionWizzard) holds its WPF window in a field, so under Mono the class does not
-    // load: these tests take the steps of its RunVerso and FamilyInstancePlacement through the code they call.
+    // The wizard (ParameterCollectionWizzard) holds its WPF window in a field, so under Mono the add-in's class does
+    // not load: these tests run its source against WizardWindow.cs, or take its steps through the code they call.
     [Collection("user data")]
     public class WizardTests
     {
@@ -30,12 +33,70 @@ namespace Addin.Tests
             Console.SetIn(new StringReader(""));
         }
 
-        [Fact]
-        public void TheAhuOutputBecomesAMechanicalEquipmentTypeHoldingThePickedSystems()
+        private static string InstallAhu()
         {
             string verso = UserData.Install();
             foreach (string file in new[] { "AHU.exe", "Obrobex.Model.dll", "Zaltafen.Common.dll", "RevitAPI.dll" })
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file), Path.Combine(verso, file), true);
+            return verso;
+        }
+
+        // VersoUpdate on a placed unit; each step is what the user does in the next window shown.
+        private Result Update(out FamilyInstance unit, params Action<MainWindow>[] steps)
+        {
+            Environment.CurrentDirectory = InstallAhu();
+            using (var transaction = new Transaction(document, "Unit"))
+            {
+                transaction.Start();
+                document.SiteLocation.Latitude = document.SiteLocation.Longitude = 0.5;
+                document.ProjectInformation.AddParameter("Verso Launch", SpecTypeId.String.Text, "2026-12-25 10:00:00");
+                document.LoadFamily("Unit.rfa", out Family family);
+                var symbol = (FamilySymbol)document.GetElement(family.GetFamilySymbolIds().Single());
+                symbol.Activate();
+                unit = document.Create.NewFamilyInstance(XYZ.BasisX, symbol, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                unit.Category = Category.GetCategory(document, BuiltInCategory.OST_MechanicalEquipment);
+                for (int i = 1; i <= 4; i++) unit.AddParameter("System " + i, SpecTypeId.Int.Integer, 0);
+                transaction.Commit();
+            }
+            MainWindow.Steps = new Queue<Action<MainWindow>>(steps);
+            Console.SetIn(new StringReader("1\n")); // the unit is picked; a later pick is cancelled
+            return new ParameterCollectionWizzard(commandData).RunUpdate();
+        }
+
+        [Fact]
+        public void TheWindowRebuiltAfterAPickKeepsItsValuesAndTheUnitIsReplaced()
+        {
+            object[] Values(MainWindow w) => new object[] { w.Latitude, w.Longitude, w.ExecutingAssemblyPath, w.kvHubProjectLocation, w.VersoLaunch, w.UpdateElement };
+            object[] first = null;
+            Assert.Equal(Result.Succeeded, Update(out FamilyInstance old,
+                w => { first = Values(w); w.MSselect = "PickSupplyAirPressure"; },
+                w => { Assert.Equal(first, Values(w)); w.MSselect = "RunVerso"; }));
+
+            FamilyInstance unit = new FilteredElementCollector(document).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Single();
+            Assert.Equal("Supply 1500 Extract 1500", unit.Symbol.Name);
+            Assert.False(document.Contains(old));
+        }
+
+        [Fact]
+        public void AFamilyThatDoesNotLoadFailsTheUpdateAndLeavesTheUnit()
+        {
+            // no family loads into a project that is in a transaction
+            Assert.Equal(Result.Failed, Update(out FamilyInstance old, w => { new Transaction(document, "Busy").Start(); w.MSselect = "RunVerso"; }));
+            Assert.True(document.Contains(old));
+        }
+
+        [Theory]
+        [InlineData("PickSupplyAirPressure")]
+        [InlineData("RunSaveLocation")]
+        public void ARebuiltWindowClosedWithoutACommandEndsTheWizard(string command)
+        {
+            Assert.Equal(Result.Succeeded, Update(out _, w => w.MSselect = command, w => { }));
+        }
+
+        [Fact]
+        public void TheAhuOutputBecomesAMechanicalEquipmentTypeHoldingThePickedSystems()
+        {
+            string verso = InstallAhu();
             MechanicalSystem supply = document.AddElement(new MechanicalSystem(DuctSystemType.SupplyAir) { Name = "SA 01" });
             MechanicalSystem extract = document.AddElement(new MechanicalSystem(DuctSystemType.ReturnAir) { Name = "RA 01" });
             var data = new PCWViewModel { VersoInput = new VersoInputFromRevit { Version = "1.01" } };

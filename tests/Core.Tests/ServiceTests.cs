@@ -55,6 +55,7 @@ namespace Core.Tests
             string versionFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Verso", "Revit", "Version.xml");
             if (File.Exists(versionFile)) File.Delete(versionFile);
             Assert.Equal(ExternalCheckAction.DownloadAndInstall, new CheckerVerso().Check().Action);
+            Assert.StartsWith("https://", new CheckerVerso().Check().ActionURL);
             File.WriteAllText(versionFile, "<Version />");
             Assert.Equal(ExternalCheckAction.Installed, new CheckerVerso().Check().Action);
             File.Delete(versionFile);

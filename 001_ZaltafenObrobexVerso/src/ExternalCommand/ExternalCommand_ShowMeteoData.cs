@@ -119,8 +119,10 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
 
             // The dialog is modal, so Revit waits until the user closes it; no transaction is
             // opened because the model is only read.
-            ShowTemperature form = new ShowTemperature(sd.station, tvm);
-            form.ShowDialog();
+            using (ShowTemperature form = new ShowTemperature(sd.station, tvm))
+            {
+                form.ShowDialog();
+            }
 
             Result res = Result.Succeeded;
             return res;
