@@ -67,8 +67,8 @@ namespace Obrobex.RevitAddin.PCW.UI
 
             // Assigning IsChecked here fires Checked or Unchecked, which writes the same value
             // straight back.
-            this.CheckBoxMagiCADQuestion.IsChecked = mw.VersoData.VersoMagiCADQuestion;
-            this.CheckBoxMagiCADQuestion.IsEnabled = mw.VersoData.VersoMagiCADQuestionVisible;
+            this.CheckBoxMagiCADQuestion.IsChecked = mw.VersoData?.VersoMagiCADQuestion ?? false;
+            this.CheckBoxMagiCADQuestion.IsEnabled = mw.VersoData?.VersoMagiCADQuestionVisible ?? false;
             if (mw.VersoData != null)
             {
                 if (mw.VersoData.MechanicalSystems != null)

@@ -57,7 +57,7 @@ namespace Obrobex.RevitAddin.PCW.UI
             double val;
             // Parsing uses the current thread culture, not the cultureInfo argument, so the
             // decimal separator follows the user's regional settings.
-            if (!Double.TryParse(value as string, out val))
+            if (!Double.TryParse(value as string, out val) || Double.IsNaN(val))
                 return new ValidationResult(false, "Input value should be a floating point number.");
             if (val > max || val < min)
                 return new ValidationResult(false, string.Format("Input value should be larger than or equals to 0 and les than or equals to {0}", max));

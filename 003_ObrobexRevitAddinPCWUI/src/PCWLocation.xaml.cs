@@ -80,10 +80,8 @@ namespace Obrobex.RevitAddin.PCW.UI
 
             if (result != null)
             {
-                // Every result with a location overwrites LocationNew, but the flag is never
-                // cleared in the loop: if the first result lies 250 m away and the second 50 m,
-                // LocationNew ends on the second while LocationNeedSave stays true with the first
-                // one's display name.
+                // Every result with a location overwrites LocationNew, so the last one also decides
+                // the flag and the caption.
                 foreach (LocationInformation info in result.SearchResults)
                 {
                     if (info.Location != null)
@@ -97,6 +95,11 @@ namespace Obrobex.RevitAddin.PCW.UI
                             _mw.PCWMainButtonScan.Content = _mw.Translation.PCWMainButtonScan3;
                             _mw.LocationNeedSave = true;
                             _mw.LocationNewDisplayName = info.DisplayName;                                                                               
+                        }
+                        else
+                        {
+                            _mw.PCWMainButtonScan.Content = _mw.Translation.PCWMainButtonScan;
+                            _mw.LocationNeedSave = false;
                         }
                     }
                 }
@@ -140,13 +143,14 @@ namespace Obrobex.RevitAddin.PCW.UI
 
             MapItemStorage storage = new MapItemStorage();
 
-            // An existing storage on the layer is reused, so each load of the page adds one more
-            // pushpin at the current location.
+            // An existing storage on the layer is reused, so the pushpin of an earlier load is
+            // cleared before the current one is added.
             if (vectorLayer.Data == null)
                 vectorLayer.Data = storage;
             else
                 storage = vectorLayer.Data as MapItemStorage;
 
+            storage.Items.Clear();
             storage.Items.Add(new MapPushpin() { Location = _mw.Location });
         }
 

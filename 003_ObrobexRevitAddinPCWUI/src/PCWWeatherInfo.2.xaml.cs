@@ -74,7 +74,7 @@ namespace Obrobex.RevitAddin.PCW.UI
 
             var page = sender as PCWWeatherInfo;
 
-            if (page != null)
+            if (page != null && _mw.VersoData != null)
             {
                 // Each key string must match the key written back in Page_Unloaded; otherwise the
                 // value loaded here and the value saved there would be different inputs.
@@ -189,18 +189,29 @@ namespace Obrobex.RevitAddin.PCW.UI
         {
             var page = sender as PCWWeatherInfo;
 
-            if (page != null)
+            if (page != null && _mw.VersoData != null)
             {
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirTemperatureWinter", Convert.ToDouble(PCWOutsideAirTempWin_Text.Text), DisplayUnitType.DUT_CELSIUS);
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirTemperatureSummer", Convert.ToDouble(PCWOutsideAirTemSum_Text.Text), DisplayUnitType.DUT_CELSIUS);
+                SaveValue("OutdoorAirTemperatureWinter", PCWOutsideAirTempWin_Text, DisplayUnitType.DUT_CELSIUS);
+                SaveValue("OutdoorAirTemperatureSummer", PCWOutsideAirTemSum_Text, DisplayUnitType.DUT_CELSIUS);
                 // Humidity is stored with a percentage unit and temperature with Celsius, so 45 in
                 // the box is saved as 45 %.
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirHumidityWinter", Convert.ToDouble(PCWOutsideHumWin_Text.Text), DisplayUnitType.DUT_PERCENTAGE);
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirHumiditySummer", Convert.ToDouble(PCWOutsideHumSum_Text.Text), DisplayUnitType.DUT_PERCENTAGE);
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirTemperatureWinter", Convert.ToDouble(PCWInsideAirTempWin_Text.Text), DisplayUnitType.DUT_CELSIUS);
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirTemperatureSummer", Convert.ToDouble(PCWInsideAirTempSum_Text.Text), DisplayUnitType.DUT_CELSIUS);
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirHumidityWinter", Convert.ToDouble(PCWInsideAirHumWin_Text.Text), DisplayUnitType.DUT_PERCENTAGE);
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirHumiditySummer", Convert.ToDouble(PCWInsideAirHumSum_Text.Text), DisplayUnitType.DUT_PERCENTAGE);
+                SaveValue("OutdoorAirHumidityWinter", PCWOutsideHumWin_Text, DisplayUnitType.DUT_PERCENTAGE);
+                SaveValue("OutdoorAirHumiditySummer", PCWOutsideHumSum_Text, DisplayUnitType.DUT_PERCENTAGE);
+                SaveValue("IndoorAirTemperatureWinter", PCWInsideAirTempWin_Text, DisplayUnitType.DUT_CELSIUS);
+                SaveValue("IndoorAirTemperatureSummer", PCWInsideAirTempSum_Text, DisplayUnitType.DUT_CELSIUS);
+                SaveValue("IndoorAirHumidityWinter", PCWInsideAirHumWin_Text, DisplayUnitType.DUT_PERCENTAGE);
+                SaveValue("IndoorAirHumiditySummer", PCWInsideAirHumSum_Text, DisplayUnitType.DUT_PERCENTAGE);
+            }
+        }
+
+        /// <summary>
+        /// A box that holds no number leaves the stored value as it was.
+        /// </summary>
+        private void SaveValue(string parameterName, TextBox textBox, DisplayUnitType unit)
+        {
+            if (UtilitiesZaltafenWPF.TryGetValue(textBox, out double value))
+            {
+                _mw.VersoData.VersoInput.SetParameterValue(parameterName, value, unit);
             }
         }
     }

@@ -57,7 +57,7 @@ namespace Obrobex.RevitAddin.PCW.UI
             // Both handlers are attached on the Page root, so sender is this page and the check
             // passes in normal use.
             PCWWeatherInfo page = sender as PCWWeatherInfo;
-            if (page != null)
+            if (page != null && _mw.VersoData != null)
             {
                 // These parameter names must match those written in Page_Unloaded, or a value
                 // would be read from one parameter and saved to another.
@@ -166,19 +166,30 @@ namespace Obrobex.RevitAddin.PCW.UI
         private void Page_Unloaded(object sender, RoutedEventArgs e)
         {
             PCWWeatherInfo page = sender as PCWWeatherInfo;
-            if (page != null)
+            if (page != null && _mw.VersoData != null)
             {
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirTemperatureWinter", Convert.ToDouble(PCWOutsideAirTempWin_Text.Text), Autodesk.Revit.DB.UnitTypeId.Celsius);
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirTemperatureSummer", Convert.ToDouble(PCWOutsideAirTemSum_Text.Text), Autodesk.Revit.DB.UnitTypeId.Celsius);
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirHumidityWinter", Convert.ToDouble(PCWOutsideHumWin_Text.Text), Autodesk.Revit.DB.UnitTypeId.Percentage);
-                _mw.VersoData.VersoInput.SetParameterValue("OutdoorAirHumiditySummer", Convert.ToDouble(PCWOutsideHumSum_Text.Text), Autodesk.Revit.DB.UnitTypeId.Percentage);
+                SaveValue("OutdoorAirTemperatureWinter", PCWOutsideAirTempWin_Text, Autodesk.Revit.DB.UnitTypeId.Celsius);
+                SaveValue("OutdoorAirTemperatureSummer", PCWOutsideAirTemSum_Text, Autodesk.Revit.DB.UnitTypeId.Celsius);
+                SaveValue("OutdoorAirHumidityWinter", PCWOutsideHumWin_Text, Autodesk.Revit.DB.UnitTypeId.Percentage);
+                SaveValue("OutdoorAirHumiditySummer", PCWOutsideHumSum_Text, Autodesk.Revit.DB.UnitTypeId.Percentage);
 
                 // Indoor values keep the same units as outdoor ones: temperatures with
                 // UnitTypeId.Celsius, humidities with UnitTypeId.Percentage.
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirTemperatureWinter", Convert.ToDouble(PCWInsideAirTempWin_Text.Text), Autodesk.Revit.DB.UnitTypeId.Celsius);
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirTemperatureSummer", Convert.ToDouble(PCWInsideAirTempSum_Text.Text), Autodesk.Revit.DB.UnitTypeId.Celsius);
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirHumidityWinter", Convert.ToDouble(PCWInsideAirHumWin_Text.Text), Autodesk.Revit.DB.UnitTypeId.Percentage);
-                _mw.VersoData.VersoInput.SetParameterValue("IndoorAirHumiditySummer", Convert.ToDouble(PCWInsideAirHumSum_Text.Text), Autodesk.Revit.DB.UnitTypeId.Percentage);
+                SaveValue("IndoorAirTemperatureWinter", PCWInsideAirTempWin_Text, Autodesk.Revit.DB.UnitTypeId.Celsius);
+                SaveValue("IndoorAirTemperatureSummer", PCWInsideAirTempSum_Text, Autodesk.Revit.DB.UnitTypeId.Celsius);
+                SaveValue("IndoorAirHumidityWinter", PCWInsideAirHumWin_Text, Autodesk.Revit.DB.UnitTypeId.Percentage);
+                SaveValue("IndoorAirHumiditySummer", PCWInsideAirHumSum_Text, Autodesk.Revit.DB.UnitTypeId.Percentage);
+            }
+        }
+
+        /// <summary>
+        /// A box that holds no number leaves the stored value as it was.
+        /// </summary>
+        private void SaveValue(string parameterName, TextBox textBox, Autodesk.Revit.DB.ForgeTypeId unit)
+        {
+            if (UtilitiesZaltafenWPF.TryGetValue(textBox, out double value))
+            {
+                _mw.VersoData.VersoInput.SetParameterValue(parameterName, value, unit);
             }
         }
     }

@@ -1,14 +1,16 @@
-using System;
 using System.Globalization;
 using System.Threading;
+using System.Windows.Controls;
 using Autodesk.Revit.DB;
 using Obrobex.Model.Input.v1._01;
 using Obrobex.RevitAddin.PCW;
+using Obrobex.RevitAddin.PCW.UI;
 using Xunit;
 
 namespace Pcw.Tests
 {
-    // 003's pages are WPF and do not load under Mono; these take the calls they make on the wizard's data.
+    // 003's pages are WPF and do not load under Mono; these take the calls they make on the wizard's data,
+    // and run the weather page's code against WeatherPageMarkup.cs.
     public class WizardDataTests
     {
         [Fact]
@@ -34,15 +36,19 @@ namespace Pcw.Tests
         {
             var data = new PCWViewModel { VersoInput = new VersoInputFromRevit { Version = "1.01" } };
             data.VersoInput.SetParameterValue("OutdoorAirHumidityWinter", 90, UnitTypeId.Percentage);
+            data.VersoInput.SetParameterValue("OutdoorAirTemperatureWinter", -21, UnitTypeId.Celsius);
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             try
             {
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
                 data.VersoInput.SetParameterValue("OutdoorAirHumidityWinter", 87.5, UnitTypeId.Percentage);
-                // Page_Loaded fills the box with this text; Page_Unloaded parses the box with Convert.ToDouble
-                string box = data.VersoInput.GetParameterValueString("OutdoorAirHumidityWinter");
-                Assert.Equal("87,5", box);
-                data.VersoInput.SetParameterValue("OutdoorAirHumidityWinter", Convert.ToDouble(box), UnitTypeId.Percentage);
+                var page = new PCWWeatherInfo { Host = new MainWindow { VersoData = data } };
+                page.Load();
+                Assert.Equal("87,5", page.PCWOutsideHumWin_Text.Text);
+                page.PCWOutsideAirTempWin_Text.Text = "";
+                page.PCWOutsideAirTemSum_Text.Text = "warm";
+                page.PCWInsideAirTempWin_Text.Text = "21.5";
+                page.Unload();
             }
             finally
             {
@@ -50,9 +56,32 @@ namespace Pcw.Tests
             }
 
             // one entry, its value overwritten by the page
-            ObjectParameter humidity = Assert.Single(data.VersoInput.MainParameters);
+            ObjectParameter humidity = Assert.Single(data.VersoInput.MainParameters, p => p.Name == "OutdoorAirHumidityWinter");
             Assert.Equal(87.5, humidity.Value);
             Assert.Equal(UnitTypeId.Percentage, humidity.Unit);
+            // a box without a number keeps its value, and the boxes after it are saved
+            Assert.Equal(-21, data.VersoInput.GetParameterValue("OutdoorAirTemperatureWinter"));
+            Assert.Equal(21.5, data.VersoInput.GetParameterValue("IndoorAirTemperatureWinter"));
+        }
+
+        [Theory]
+        [InlineData("ru-RU", "21.4", "22")]
+        [InlineData("en-US", "21,4", "22")]
+        [InlineData("en-US", "", "")]
+        public void PlusStepsADecimalWithEitherSeparatorAndLeavesAnEmptyBox(string userCulture, string text, string expected)
+        {
+            var box = new TextBox { Text = text };
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(userCulture);
+                UtilitiesZaltafenWPF.Increase(ref box, 1);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(expected, box.Text);
         }
 
         [Fact]
