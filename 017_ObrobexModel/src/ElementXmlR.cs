@@ -197,6 +197,8 @@ namespace Obrobex.Model
             elem.OriginalId = e.OriginalId;
             elem.OriginalUniqueId = e.OriginalUniqueId;
             var profile = CurveArrArrayXmlR.GetCurves(e, document);
+            if (profile == null)
+                return null;
             var plane = PlaneXmlR.ToXml(e, document);
             elem.Profile = profile;
             elem.Plane = plane;
@@ -247,7 +249,7 @@ namespace Obrobex.Model
         {
             var elem = new ElementXml();
             // ElementType strings are matched exactly. An unknown type returns null, and Create
-            // then dereferences that null.
+            // then skips the element.
             switch (e.ElementType)
             {
                 case nameof(Model.v01.ElementVerso.ElementTypeEnum.Extrusion):
@@ -452,6 +454,8 @@ namespace Obrobex.Model
         {
             // elemXml may be null for unsupported types.
             var elemXml = Convert(e, familyDocument);
+            if (elemXml == null)
+                return;
 
             elemXml.Parent = e.Parent;
 
@@ -489,12 +493,13 @@ namespace Obrobex.Model
         }
 
         /// <summary>
-        /// This is the ElementXml variant. Unlike the other overload, it has no null check on the
-        /// created element and does not set RelatedParent.
+        /// This is the ElementXml variant. Unlike the other overload, it does not set RelatedParent.
         /// </summary>
         public static void Create(Autodesk.Revit.UI.ExternalCommandData commandData, Document familyDocument, ElementXml e)
         {
             var element = CreateElement(commandData, familyDocument, e);
+            if (element == null)
+                return;
 
             if (e.ElementParameters != null)
             {

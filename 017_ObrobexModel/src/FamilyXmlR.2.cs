@@ -91,186 +91,194 @@ namespace Obrobex.Model
             }
 
             FamilyManager familyManager = document.FamilyManager;
-            using (Transaction t = new Transaction(document, "FamilyEdit"))
+            try
             {
-                t.Start();
-
-                // Warnings raised during family editing are swallowed by the preprocessor so the
-                // batch of edits commits without user prompts.
-                FailureHandlingOptions failOpt = t.GetFailureHandlingOptions();
-                failOpt.SetFailuresPreprocessor(new DeleteAllWarnings());
-                t.SetFailureHandlingOptions(failOpt);
-
-                Family family = document.OwnerFamily;
-                // The name set here inside the family document is set again after loading, because
-                // the loaded family's name is what the project uses.
-                family.Name = familyXml.Name;
-                foreach (FamilyParameterXml fpXml in familyXml.FamilyParameters)
+                using (Transaction t = new Transaction(document, "FamilyEdit"))
                 {
-                    CreateFamilyParameter(familyManager, fpXml);
-                }
+                    t.Start();
 
-                //Create family type parameters using the data from the family parameters data file
-                if (!string.IsNullOrEmpty(familyXml.FamilyTypeName))
-                {
-                    string fileNameFamilyData = Path.Combine(sExecutingPath, @"Data\FamilyParametersData.xml");
-                    FamilyParametersData fpData = Zaltafen.Common.UtilitiesZaltafen.DeserializeXml(fileNameFamilyData, typeof(FamilyParametersData)) as FamilyParametersData;
-                    foreach (Obrobex.Model.Revit.Data.ParameterData.FamilyParameter f in fpData.FamilyParameters)
+                    // Warnings raised during family editing are swallowed by the preprocessor so the
+                    // batch of edits commits without user prompts.
+                    FailureHandlingOptions failOpt = t.GetFailureHandlingOptions();
+                    failOpt.SetFailuresPreprocessor(new DeleteAllWarnings());
+                    t.SetFailureHandlingOptions(failOpt);
+
+                    Family family = document.OwnerFamily;
+                    // The name set here inside the family document is set again after loading, because
+                    // the loaded family's name is what the project uses.
+                    family.Name = familyXml.Name;
+                    foreach (FamilyParameterXml fpXml in familyXml.FamilyParameters)
                     {
-                        FamilyParameterXml fp = new FamilyParameterXml()
-                        {
-                            Name = f.Name,
-                            BuiltInParameterGroup = f.BuiltInParameterGroup.ToString(),
-                            isInstance = f.IsInstance,
-                            ParameterType = f.ParameterType.ToString()
-                        };
-                        CreateFamilyParameter(familyManager, fp);
+                        CreateFamilyParameter(familyManager, fpXml);
                     }
 
-                    // Values set below apply to the current type, which NewType makes this new
-                    // type.
-                    FamilyType type = familyManager.NewType(familyXml.FamilyTypeName);
-
-                    //Assing values to the family type parameters
-                    foreach (Obrobex.Model.v01.ObjectParameter oParam in familyXml.ObjectParameters)
+                    //Create family type parameters using the data from the family parameters data file
+                    if (!string.IsNullOrEmpty(familyXml.FamilyTypeName))
                     {
-                        // Any failure for one object parameter, such as a unit or storage
-                        // mismatch, is ignored so the remaining parameters still get values.
-                        try
+                        string fileNameFamilyData = Path.Combine(sExecutingPath, @"Data\FamilyParametersData.xml");
+                        FamilyParametersData fpData = Zaltafen.Common.UtilitiesZaltafen.DeserializeXml(fileNameFamilyData, typeof(FamilyParametersData)) as FamilyParametersData;
+                        foreach (Obrobex.Model.Revit.Data.ParameterData.FamilyParameter f in fpData.FamilyParameters)
                         {
-                            Obrobex.Model.Revit.Data.ParameterData.FamilyParameter familyParameter = fpData.GetFamilyParameter(oParam.Name);
-                            // Only parameters listed in the shared data file receive values; other
-                            // names are skipped silently.
-                            if (familyParameter == null)
+                            FamilyParameterXml fp = new FamilyParameterXml()
                             {
-                                continue;
-                            }
+                                Name = f.Name,
+                                BuiltInParameterGroup = f.BuiltInParameterGroup.ToString(),
+                                isInstance = f.IsInstance,
+                                ParameterType = f.ParameterType.ToString()
+                            };
+                            CreateFamilyParameter(familyManager, fp);
+                        }
 
-                            // An empty ValueString means a numeric value given in display units,
-                            // which is converted to internal units before setting.
-                            if (string.IsNullOrEmpty(oParam.ValueString))
+                        // Values set below apply to the current type, which NewType makes this new
+                        // type.
+                        FamilyType type = familyManager.NewType(familyXml.FamilyTypeName);
+
+                        //Assing values to the family type parameters
+                        foreach (Obrobex.Model.v01.ObjectParameter oParam in familyXml.ObjectParameters)
+                        {
+                            // Any failure for one object parameter, such as a unit or storage
+                            // mismatch, is ignored so the remaining parameters still get values.
+                            try
                             {
-                                FamilyTypeParameterValueXml pv = new FamilyTypeParameterValueXml()
+                                Obrobex.Model.Revit.Data.ParameterData.FamilyParameter familyParameter = fpData.GetFamilyParameter(oParam.Name);
+                                // Only parameters listed in the shared data file receive values; other
+                                // names are skipped silently.
+                                if (familyParameter == null)
                                 {
-                                    ParameterName = oParam.Name,
-                                    ValueDouble = oParam.ValueDouble,
-                                    StorageType = "Double",
-                                    Type = familyXml.FamilyTypeName
-                                };
-                                // pv.Type is taken from FamilyTypeName, which is non-empty in this
-                                // branch, so the equality branch is the one normally taken.
-                                if (pv.Type == null)
+                                    continue;
+                                }
+
+                                // An empty ValueString means a numeric value given in display units,
+                                // which is converted to internal units before setting.
+                                if (string.IsNullOrEmpty(oParam.ValueString))
                                 {
-                                    var parameters = familyManager
-                                        .Parameters
-                                        .OfType<FamilyParameter>()
-                                        .Where(x => x.Definition.Name == pv.ParameterName)
-                                        .ToList();
-                                    foreach (var parameter in parameters)
+                                    FamilyTypeParameterValueXml pv = new FamilyTypeParameterValueXml()
                                     {
-                                        double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
-                                        familyManager.Set(parameter, convertedValue);
+                                        ParameterName = oParam.Name,
+                                        ValueDouble = oParam.ValueDouble,
+                                        StorageType = "Double",
+                                        Type = familyXml.FamilyTypeName
+                                    };
+                                    // pv.Type is taken from FamilyTypeName, which is non-empty in this
+                                    // branch, so the equality branch is the one normally taken.
+                                    if (pv.Type == null)
+                                    {
+                                        var parameters = familyManager
+                                            .Parameters
+                                            .OfType<FamilyParameter>()
+                                            .Where(x => x.Definition.Name == pv.ParameterName)
+                                            .ToList();
+                                        foreach (var parameter in parameters)
+                                        {
+                                            double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                            familyManager.Set(parameter, convertedValue);
+                                        }
+                                    }
+                                    else if (pv.Type == type.Name)
+                                    {
+                                        var parameters = familyManager
+                                            .Parameters
+                                            .OfType<FamilyParameter>()
+                                            .Where(x => x.Definition.Name == pv.ParameterName)
+                                            .ToList();
+                                        foreach (var parameter in parameters)
+                                        {
+                                            double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                            familyManager.Set(parameter, convertedValue);
+                                        }
                                     }
                                 }
-                                else if (pv.Type == type.Name)
+                                else
                                 {
                                     var parameters = familyManager
                                         .Parameters
                                         .OfType<FamilyParameter>()
-                                        .Where(x => x.Definition.Name == pv.ParameterName)
+                                        .Where(x => x.Definition.Name == oParam.Name)
                                         .ToList();
                                     foreach (var parameter in parameters)
                                     {
-                                        double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
-                                        familyManager.Set(parameter, convertedValue);
+                                        familyManager.Set(parameter, oParam.ValueString);
                                     }
                                 }
                             }
-                            else
+                            catch (Exception)
+                            {
+                            }
+                        }
+                        // The four System parameters hold the element ids of the chosen air systems,
+                        // in the order outdoor, supply, extract, exhaust.
+                        if (versoData != null)
+                        {
+                            for (int i = 1; i <= 4; i++)
+                            {
+                                CreateFamilyParameterSystem(familyManager, i);
+                            }
+                            SetFamilyParameterSystem(familyManager, versoData, "PickOutdoorAirPressure", 1);
+                            SetFamilyParameterSystem(familyManager, versoData, "PickSupplyAirPressure", 2);
+                            SetFamilyParameterSystem(familyManager, versoData, "PickExtractAirPressure", 3);
+                            SetFamilyParameterSystem(familyManager, versoData, "PickExhaustAirPressure", 4);
+                        }
+
+                    }
+
+                    // Each NewType becomes the current type, so values are written to it before the
+                    // next type is created.
+                    foreach (FamilyTypeXml ftXml in familyXml.Types)
+                    {
+                        FamilyType ftype = familyManager.NewType(ftXml.Name);
+                        foreach (FamilyTypeParameterValueXml pv in familyXml.FamilyTypeParameterValues)
+                        {
+                            // A value without a type name is written to every type in turn, because it
+                            // is set once per created type.
+                            if (pv.Type == null)
                             {
                                 var parameters = familyManager
                                     .Parameters
                                     .OfType<FamilyParameter>()
-                                    .Where(x => x.Definition.Name == oParam.Name)
+                                    .Where(x => x.Definition.Name == pv.ParameterName)
                                     .ToList();
                                 foreach (var parameter in parameters)
                                 {
-                                    familyManager.Set(parameter, oParam.ValueString);
+                                    double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                    familyManager.Set(parameter, convertedValue);
+                                }
+                            }
+                            else if (pv.Type == ftype.Name)
+                            {
+                                var parameters = familyManager
+                                    .Parameters
+                                    .OfType<FamilyParameter>()
+                                    .Where(x => x.Definition.Name == pv.ParameterName)
+                                    .ToList();
+                                foreach (var parameter in parameters)
+                                {
+                                    double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                    familyManager.Set(parameter, convertedValue);
                                 }
                             }
                         }
-                        catch (Exception)
-                        {
-                        }
                     }
-                    // The four System parameters hold the element ids of the chosen air systems,
-                    // in the order outdoor, supply, extract, exhaust.
-                    if (versoData != null)
-                    {
-                        for (int i = 1; i <= 4; i++)
-                        {
-                            CreateFamilyParameterSystem(familyManager, i);
-                        }
-                        SetFamilyParameterSystem(familyManager, versoData, "PickOutdoorAirPressure", 1);
-                        SetFamilyParameterSystem(familyManager, versoData, "PickSupplyAirPressure", 2);
-                        SetFamilyParameterSystem(familyManager, versoData, "PickExtractAirPressure", 3);
-                        SetFamilyParameterSystem(familyManager, versoData, "PickExhaustAirPressure", 4);
-                    }
-
-                }
-
-                // Each NewType becomes the current type, so values are written to it before the
-                // next type is created.
-                foreach (FamilyTypeXml ftXml in familyXml.Types)
-                {
-                    FamilyType ftype = familyManager.NewType(ftXml.Name);
-                    foreach (FamilyTypeParameterValueXml pv in familyXml.FamilyTypeParameterValues)
-                    {
-                        // A value without a type name is written to every type in turn, because it
-                        // is set once per created type.
-                        if (pv.Type == null)
-                        {
-                            var parameters = familyManager
-                                .Parameters
-                                .OfType<FamilyParameter>()
-                                .Where(x => x.Definition.Name == pv.ParameterName)
-                                .ToList();
-                            foreach (var parameter in parameters)
-                            {
-                                double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
-                                familyManager.Set(parameter, convertedValue);
-                            }
-                        }
-                        else if (pv.Type == ftype.Name)
-                        {
-                            var parameters = familyManager
-                                .Parameters
-                                .OfType<FamilyParameter>()
-                                .Where(x => x.Definition.Name == pv.ParameterName)
-                                .ToList();
-                            foreach (var parameter in parameters)
-                            {
-                                double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
-                                familyManager.Set(parameter, convertedValue);
-                            }
-                        }
-                    }
-                }
                 
 
-                foreach (ElementXml eXml in familyXml.Elements)
-                {
-                    ElementXmlR.Create(commandData, document, eXml);
-                }
-                foreach (ElementVerso eVerso in familyXml.ElementsV01)
-                {
-                    ElementXmlR.Create(commandData, document, eVerso);
-                }
-                // Regeneration before commit makes the new geometry and parameters consistent
-                // before the document is loaded elsewhere.
-                document.Regenerate();
+                    foreach (ElementXml eXml in familyXml.Elements)
+                    {
+                        ElementXmlR.Create(commandData, document, eXml);
+                    }
+                    foreach (ElementVerso eVerso in familyXml.ElementsV01)
+                    {
+                        ElementXmlR.Create(commandData, document, eVerso);
+                    }
+                    // Regeneration before commit makes the new geometry and parameters consistent
+                    // before the document is loaded elsewhere.
+                    document.Regenerate();
 
-                t.Commit();
+                    t.Commit();
+                }
+            }
+            catch
+            {
+                document.Close(false);
+                throw;
             }
 
 

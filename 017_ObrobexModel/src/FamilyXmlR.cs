@@ -92,72 +92,61 @@ namespace Obrobex.Model
                 throw new Exception("Cannot open family document");
             }
             FamilyManager familyManager = familyDocument.FamilyManager;
-            using (Transaction transaction = new Transaction(familyDocument, "FamilyEdit"))
+            try
             {
-                transaction.Start();
-                FailureHandlingOptions failureHandlingOptions = transaction.GetFailureHandlingOptions();
-                // Failures raised in this transaction are passed to the DeleteAllWarnings
-                // preprocessor.
-                failureHandlingOptions.SetFailuresPreprocessor(new DeleteAllWarnings());
-                transaction.SetFailureHandlingOptions(failureHandlingOptions);
-                var fam = familyDocument.OwnerFamily;
-                fam.Name = item.Name;
-
-                // Parameters are added before any type is created, so the value loops below can
-                // find them by name. Names already in the template are skipped.
-                foreach (var p in item.FamilyParameters)
+                using (Transaction transaction = new Transaction(familyDocument, "FamilyEdit"))
                 {
-                    CreateFamilyParameter(familyManager, p);
-                }
+                    transaction.Start();
+                    FailureHandlingOptions failureHandlingOptions = transaction.GetFailureHandlingOptions();
+                    // Failures raised in this transaction are passed to the DeleteAllWarnings
+                    // preprocessor.
+                    failureHandlingOptions.SetFailuresPreprocessor(new DeleteAllWarnings());
+                    transaction.SetFailureHandlingOptions(failureHandlingOptions);
+                    var fam = familyDocument.OwnerFamily;
+                    fam.Name = item.Name;
 
-                if (!string.IsNullOrEmpty(item.FamilyTypeName))
-                {
-                    string pathZeroParameter = Path.Combine(path, "Data\\FamilyParametersData.xml");
-                    // The file is read from Data\FamilyParametersData.xml beside the assembly.
-                    // Every parameter in it is added, whether or not the XML gives it a value.
-                    FamilyParametersData zpd = UtilitiesZaltafen.DeserializeXml(pathZeroParameter, typeof(FamilyParametersData)) as FamilyParametersData;
-                    foreach (Obrobex.Model.Revit.Data.ParameterData.FamilyParameter p in zpd.FamilyParameters)
+                    // Parameters are added before any type is created, so the value loops below can
+                    // find them by name. Names already in the template are skipped.
+                    foreach (var p in item.FamilyParameters)
                     {
-                        // Enum fields are turned into their names, because CreateFamilyParameter
-                        // matches group and type by string.
-                        FamilyParameterXml pXml = new FamilyParameterXml() { Name = p.Name, BuiltInParameterGroup = p.BuiltInParameterGroup.ToString(), isInstance = p.IsInstance, ParameterType = p.ParameterType.ToString() };
-                        CreateFamilyParameter(familyManager, pXml);
+                        CreateFamilyParameter(familyManager, p);
                     }
 
-                    // NewType also makes the new type current, so every Set below writes into this
-                    // type.
-                    FamilyType newType = familyManager.NewType(item.FamilyTypeName);
-
-                    foreach (ObjectParameter op in item.ObjectParameters)
+                    if (!string.IsNullOrEmpty(item.FamilyTypeName))
                     {
-                        // An exception while setting one parameter skips only that parameter, so
-                        // one bad value does not abort the family.
-                        try
+                        string pathZeroParameter = Path.Combine(path, "Data\\FamilyParametersData.xml");
+                        // The file is read from Data\FamilyParametersData.xml beside the assembly.
+                        // Every parameter in it is added, whether or not the XML gives it a value.
+                        FamilyParametersData zpd = UtilitiesZaltafen.DeserializeXml(pathZeroParameter, typeof(FamilyParametersData)) as FamilyParametersData;
+                        foreach (Obrobex.Model.Revit.Data.ParameterData.FamilyParameter p in zpd.FamilyParameters)
                         {
-                            Obrobex.Model.Revit.Data.ParameterData.FamilyParameter fp = zpd.GetFamilyParameter(op.Name);
-                            // Only object parameters listed in the data file are applied; the
-                            // others are skipped silently.
-                            if (fp == null) continue;
-                            // An empty ValueString means a numeric value: ValueDouble is converted
-                            // with the parameter's own unit type id before Set. A non-empty one is
-                            // written as text through the string overload of Set.
-                            if (string.IsNullOrEmpty(op.ValueString))
+                            // Enum fields are turned into their names, because CreateFamilyParameter
+                            // matches group and type by string.
+                            FamilyParameterXml pXml = new FamilyParameterXml() { Name = p.Name, BuiltInParameterGroup = p.BuiltInParameterGroup.ToString(), isInstance = p.IsInstance, ParameterType = p.ParameterType.ToString() };
+                            CreateFamilyParameter(familyManager, pXml);
+                        }
+
+                        // NewType also makes the new type current, so every Set below writes into this
+                        // type.
+                        FamilyType newType = familyManager.NewType(item.FamilyTypeName);
+
+                        foreach (ObjectParameter op in item.ObjectParameters)
+                        {
+                            // An exception while setting one parameter skips only that parameter, so
+                            // one bad value does not abort the family.
+                            try
                             {
-                                FamilyTypeParameterValueXml pv = new FamilyTypeParameterValueXml() { ParameterName = op.Name, ValueDouble = op.ValueDouble, StorageType = "Double", Type = item.FamilyTypeName };
-                                if (pv.Type == null)
+                                Obrobex.Model.Revit.Data.ParameterData.FamilyParameter fp = zpd.GetFamilyParameter(op.Name);
+                                // Only object parameters listed in the data file are applied; the
+                                // others are skipped silently.
+                                if (fp == null) continue;
+                                // An empty ValueString means a numeric value: ValueDouble is converted
+                                // with the parameter's own unit type id before Set. A non-empty one is
+                                // written as text through the string overload of Set.
+                                if (string.IsNullOrEmpty(op.ValueString))
                                 {
-                                    var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
-                                              where x.Definition.Name == pv.ParameterName
-                                              select x;
-                                    foreach (FamilyParameter p in key.ToList())
-                                    {
-                                        double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
-                                        familyManager.Set(p, value);
-                                    }
-                                }
-                                else
-                                {
-                                    if (pv.Type == newType.Name)
+                                    FamilyTypeParameterValueXml pv = new FamilyTypeParameterValueXml() { ParameterName = op.Name, ValueDouble = op.ValueDouble, StorageType = "Double", Type = item.FamilyTypeName };
+                                    if (pv.Type == null)
                                     {
                                         var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
                                                   where x.Definition.Name == pv.ParameterName
@@ -168,70 +157,70 @@ namespace Obrobex.Model
                                             familyManager.Set(p, value);
                                         }
                                     }
+                                    else
+                                    {
+                                        if (pv.Type == newType.Name)
+                                        {
+                                            var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
+                                                      where x.Definition.Name == pv.ParameterName
+                                                      select x;
+                                            foreach (FamilyParameter p in key.ToList())
+                                            {
+                                                double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
+                                                familyManager.Set(p, value);
+                                            }
+                                        }
+                                    }
                                 }
-                            }
-                            else
-                            {
-                                var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
-                                          where x.Definition.Name == op.Name
-                                          select x;
-                                foreach (FamilyParameter p in key.ToList())
+                                else
                                 {
-                                    familyManager.Set(p, op.ValueString);
+                                    var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
+                                              where x.Definition.Name == op.Name
+                                              select x;
+                                    foreach (FamilyParameter p in key.ToList())
+                                    {
+                                        familyManager.Set(p, op.ValueString);
+                                    }
                                 }
                             }
-                        }
-                        catch (Exception)
-                        {
-                            /// invalid parameter
-                        }
-                    }
-
-                    if (versoData != null)
-                    {
-                        // Integer instance parameters System 1 to System 4 are added if missing.
-                        // They are then filled with the ids of the outdoor, supply, extract and
-                        // exhaust air systems, in that order.
-                        for (int x = 1; x <= 4; x++)
-                        {
-                            CreateFamilyParameterSystem(familyManager, x);
-                        }
-                        SetFamilyParameterSystem(familyManager, versoData, "PickOutdoorAirPressure", 1);
-                        SetFamilyParameterSystem(familyManager, versoData, "PickSupplyAirPressure", 2);
-                        SetFamilyParameterSystem(familyManager, versoData, "PickExtractAirPressure", 3);
-                        SetFamilyParameterSystem(familyManager, versoData, "PickExhaustAirPressure", 4);
-                    }
-                }
-
-
-
-
-                // Each type from the XML is created and made current in turn, then receives the
-                // values meant for it.
-                foreach (FamilyTypeXml ft in item.Types)
-                {
-                    FamilyType newType = familyManager.NewType(ft.Name);
-
-                    foreach (FamilyTypeParameterValueXml pv in item.FamilyTypeParameterValues)
-                    {
-                        // A value with no Type is written to every type as each one becomes
-                        // current; a named value goes only to the type of that name. For example,
-                        // with types A and B, a null-Type value is set on both, and a value with
-                        // Type "B" only on B.
-                        if (pv.Type == null)
-                        {
-                            var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
-                                      where x.Definition.Name == pv.ParameterName
-                                      select x;
-                            foreach (FamilyParameter p in key.ToList())
+                            catch (Exception)
                             {
-                                double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
-                                familyManager.Set(p, value);
+                                /// invalid parameter
                             }
                         }
-                        else
+
+                        if (versoData != null)
                         {
-                            if (pv.Type == newType.Name)
+                            // Integer instance parameters System 1 to System 4 are added if missing.
+                            // They are then filled with the ids of the outdoor, supply, extract and
+                            // exhaust air systems, in that order.
+                            for (int x = 1; x <= 4; x++)
+                            {
+                                CreateFamilyParameterSystem(familyManager, x);
+                            }
+                            SetFamilyParameterSystem(familyManager, versoData, "PickOutdoorAirPressure", 1);
+                            SetFamilyParameterSystem(familyManager, versoData, "PickSupplyAirPressure", 2);
+                            SetFamilyParameterSystem(familyManager, versoData, "PickExtractAirPressure", 3);
+                            SetFamilyParameterSystem(familyManager, versoData, "PickExhaustAirPressure", 4);
+                        }
+                    }
+
+
+
+
+                    // Each type from the XML is created and made current in turn, then receives the
+                    // values meant for it.
+                    foreach (FamilyTypeXml ft in item.Types)
+                    {
+                        FamilyType newType = familyManager.NewType(ft.Name);
+
+                        foreach (FamilyTypeParameterValueXml pv in item.FamilyTypeParameterValues)
+                        {
+                            // A value with no Type is written to every type as each one becomes
+                            // current; a named value goes only to the type of that name. For example,
+                            // with types A and B, a null-Type value is set on both, and a value with
+                            // Type "B" only on B.
+                            if (pv.Type == null)
                             {
                                 var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
                                           where x.Definition.Name == pv.ParameterName
@@ -242,28 +231,47 @@ namespace Obrobex.Model
                                     familyManager.Set(p, value);
                                 }
                             }
+                            else
+                            {
+                                if (pv.Type == newType.Name)
+                                {
+                                    var key = from x in familyManager.Parameters.OfType<FamilyParameter>()
+                                              where x.Definition.Name == pv.ParameterName
+                                              select x;
+                                    foreach (FamilyParameter p in key.ToList())
+                                    {
+                                        double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
+                                        familyManager.Set(p, value);
+                                    }
+                                }
+                            }
                         }
                     }
+
+                    #region Elements
+
+                    // Geometry is built last, inside the same transaction, from both element lists.
+                    foreach (ElementXml ex in item.Elements)
+                    {
+                        ElementXmlR.Create(commandData, familyDocument, ex);
+                    }
+                    #endregion
+
+                    #region Elements
+                    foreach (ElementVerso ex in item.ElementsV01)
+                    {
+                        ElementXmlR.Create(commandData, familyDocument, ex);
+                    }
+                    #endregion
+
+                    familyDocument.Regenerate();
+                    transaction.Commit();
                 }
-
-                #region Elements
-
-                // Geometry is built last, inside the same transaction, from both element lists.
-                foreach (ElementXml ex in item.Elements)
-                {
-                    ElementXmlR.Create(commandData, familyDocument, ex);
-                }
-                #endregion
-
-                #region Elements
-                foreach (ElementVerso ex in item.ElementsV01)
-                {
-                    ElementXmlR.Create(commandData, familyDocument, ex);
-                }
-                #endregion
-
-                familyDocument.Regenerate();
-                transaction.Commit();
+            }
+            catch
+            {
+                familyDocument.Close(false);
+                throw;
             }
 
 

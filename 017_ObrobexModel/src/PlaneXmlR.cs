@@ -26,8 +26,8 @@ namespace Obrobex.Model
 
         /// <summary>
         /// Keeps the XML normal and origin and builds the in-plane axes from world Z. For a normal
-        /// of (1,0,0) the Y axis is (1,0,0)×(0,0,1) = (0,-1,0). A vertical normal gives a zero
-        /// cross product.
+        /// of (1,0,0) the Y axis is (1,0,0)×(0,0,1) = (0,-1,0). A vertical normal would give a
+        /// zero cross product, so world X is used for it instead.
         /// </summary>
         internal static PlaneXml ToXml(v01.ElementVerso eVerso, Document document)
         {
@@ -40,10 +40,11 @@ namespace Obrobex.Model
             //o leisti viršugaliui susikirsti su užrašomuoju horizontaliu vektoriumi ir gausime kitą plokštumą, Y koord.           
 
             XYZ vectorZ = XYZXmlR.GetVectorZ();
+            if (XYZXmlR.GetVector(item.Normal).CrossProduct(vectorZ).IsZeroLength()) vectorZ = XYZ.BasisX;
 
             XYZ vectorYZ = XYZXmlR.ToXyz(item.Normal, document).CrossProduct(vectorZ);
-            // X takes world Z and Y takes normal × Z, so the plane axes depend on the normal being
-            // horizontal.
+            // X takes that world axis and Y takes normal × X, so the plane axes depend on the normal
+            // being horizontal or vertical.
             item.XVec = XYZXmlR.ToXml(vectorZ, document);
             item.YVec = XYZXmlR.ToXml(vectorYZ, document);
             return item;

@@ -58,6 +58,7 @@ namespace Hub.Tests
 
                 DataTable unit = categories[0].Models.Single().GridData;
                 Assert.Equal("R", unit.Rows.Cast<DataRow>().Single()["Series"]);
+                Assert.Equal("1200", unit.Rows[0]["CostPerQuantity"]);
 
                 // a family with parameters shows only the listed columns of its CSV type list, one row per type
                 DataTable silencer = categories[1].Models.Single().GridData;
@@ -99,6 +100,8 @@ namespace Hub.Tests
             void Lay(DuctType type, double metres) => project.AddElement(new Duct(type) { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(UnitUtils.ConvertToInternalUnits(metres, UnitTypeId.Meters), 0, 0))) });
             DuctType ours = Priced(project.AddElement(new DuctType { Name = "Ours" }), "Obrobex", "Length", 12.5);
             DuctType theirs = Priced(project.AddElement(new DuctType { Name = "Theirs" }), "Other", "Length", 1);
+            // a type of the maker's without an address is passed over
+            project.AddElement(new DuctType { Name = "No URL" }).AddParameter(BuiltInParameter.ALL_MODEL_MANUFACTURER, "Obrobex");
             Lay(ours, 2); Lay(ours, 1.5); Lay(theirs, 4);
             using (var t = new Transaction(project, "Units"))
             {

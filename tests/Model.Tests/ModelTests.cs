@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -122,6 +123,7 @@ namespace Model.Tests
             var element = document.AddElement(new Element());
             element.AddParameter(BuiltInParameter.RBS_DUCT_FLOW_PARAM);
             element.AddParameter("Width", SpecTypeId.Length);
+            element.AddParameter("Note", SpecTypeId.String.Text);
             using (var t = new Transaction(document, "Set"))
             {
                 t.Start();
@@ -132,6 +134,8 @@ namespace Model.Tests
                 // INVALID: found by name among the non-built-in parameters
                 ElementParameterXmlR.SetRevit(new ElementParameterXml { Name = "Width", BuiltInParameter = "INVALID", ValueDouble = 600 }, element);
                 Assert.Equal(Mm(600), element.LookupParameter("Width").AsDouble(), 9);
+                ElementParameterXmlR.SetRevit(new ElementParameterXml { Name = "Note", BuiltInParameter = "INVALID", ValueString = "Fan" }, element);
+                Assert.Equal("Fan", element.LookupParameter("Note").AsString());
                 t.Commit();
             }
         }
@@ -155,6 +159,29 @@ namespace Model.Tests
             Assert.Contains(solid.Faces.Cast<PlanarFace>(), f => f.FaceNormal.IsAlmostEqualTo(XYZ.BasisX) && Math.Abs(f.Origin.X - Mm(300)) < 1e-9);
         }
 
+        [Theory]
+        [InlineData("<ElementsV01><ElementVerso><ElementType>Sweep</ElementType></ElementVerso>")]
+        [InlineData("<ElementsV01><ElementVerso><ElementType>Extrusion</ElementType><Geometry><Type>Box</Type><Origin /><Normal><Z>1</Z></Normal></Geometry></ElementVerso>")]
+        [InlineData("<Elements><ElementXml><TypeName>FamilyInstance</TypeName><Properties><ElementParameterXml><Name>Symbol</Name><ValueString>Door</ValueString></ElementParameterXml></Properties>"
+            + "<ElementParameters><ElementParameterXml><Name>Width</Name><BuiltInParameter>INVALID</BuiltInParameter></ElementParameterXml></ElementParameters></ElementXml>")]
+        public void AnUnknownTypeOutlineOrSymbolIsSkippedAndTheFamilyIsBuilt(string listWithElement)
+        {
+            string list = listWithElement.Substring(0, listWithElement.IndexOf('>') + 1);
+            string xml = boxXml.Replace("<ElementsV01 />", "<ElementsV01></ElementsV01>").Replace(list, listWithElement);
+            FamilySymbol symbol = null;
+            Assert.Equal(Result.Succeeded, FamilyXmlR.Create(Command(new Document("Project", false, app)), xml, true, ref symbol));
+        }
+
+        [Fact]
+        public void AHorizontalPlaneGetsAxesThatLieInIt()
+        {
+            var circle = new ElementVerso { Geometry = new Geometry { Type = "Circle", Origin = new XYZXml(), Normal = new XYZXml { Z = 1 } } };
+            var plane = (PlaneXml)typeof(PlaneXmlR).GetMethod("ToXml", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { circle, new Document("Project", false, app) });
+            XYZ x = new XYZ(plane.XVec.X, plane.XVec.Y, plane.XVec.Z), y = new XYZ(plane.YVec.X, plane.YVec.Y, plane.YVec.Z);
+            Assert.True(x.CrossProduct(y).Normalize().IsAlmostEqualTo(XYZ.BasisZ));
+        }
+
         [Fact]
         public void LoggedHistoryIsReadBack()
         {
@@ -170,8 +197,14 @@ namespace Model.Tests
             Assert.Equal("Box - A", entry.FamilyAndType);
             Assert.Equal(date, entry.Date);
             Assert.Equal("<FamilyXml />", File.ReadAllText(entry.LogHistory.OutputXMLPath));
-            // a second output of the same second collides with the first copy
-            Assert.Throws<IOException>(() => kvLogService.Write(category, "Box - A", ActionTypeEnum.Generated, date, "Success", output));
+
+            // further entries of the same second, with or without an output, are kept beside the first
+            kvLogService.Write(category, "Box - B", ActionTypeEnum.Generated, date, "Success");
+            Assert.Equal(2, BIMLibraryService.GetHistoryData(null).Count(h => h.Category == category));
+            File.WriteAllText(output, "<Second />");
+            kvLogService.Write(category, "Box - C", ActionTypeEnum.Generated, date, "Success", output);
+            Assert.Equal("<Second />", File.ReadAllText(BIMLibraryService.GetHistoryData(null).Single(h => h.Category == category && h.FamilyAndType == "Box - C").LogHistory.OutputXMLPath));
+            Assert.Equal("<FamilyXml />", File.ReadAllText(entry.LogHistory.OutputXMLPath));
         }
     }
 }

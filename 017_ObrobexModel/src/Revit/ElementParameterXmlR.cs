@@ -52,6 +52,9 @@ namespace Obrobex.Model.Revit
                 case StorageType.Integer:
                     value = item.ValueInteger;
                     break;
+                case StorageType.String:
+                    value = item.ValueString;
+                    break;
 
                 case StorageType.ElementId:
                     // An element-id value is set only when exactly one element or type matches by

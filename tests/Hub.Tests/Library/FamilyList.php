@@ -16,6 +16,7 @@
       <Exchanger>Rotor</Exchanger>
       <Options>-</Options>
       <Description>Unit R 500</Description>
+      <CostPerQuantity>1200</CostPerQuantity>
       <Picture>unit.png</Picture>
       <Path>http://127.0.0.1:8765/Unit.rfa?f=Unit.rfa</Path>
     </Family>

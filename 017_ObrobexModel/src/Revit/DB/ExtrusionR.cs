@@ -22,11 +22,10 @@ namespace Obrobex.Model.Revit.DB
                 // The extrusion end is fixed at 1 internal unit, one foot, whatever the XML holds.
                 extrusion = document.FamilyCreate.NewExtrusion(isSolid, caa, sketch, 1);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                throw new Exception("Create new Extrusion failed.", ex);
             }
-            // Any API exception above becomes this single generic failure, so the reason from the
-            // API is not passed on.
             if (extrusion == null)
             {
                 throw new Exception("Create new Extrusion failed.");

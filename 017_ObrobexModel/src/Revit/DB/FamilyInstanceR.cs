@@ -29,12 +29,13 @@ namespace Obrobex.Model.Revit.DB
     {
         /// <summary>
         /// Places the first symbol matching the stored name at the stored location point, as
-        /// non-structural, with no host face.
+        /// non-structural, with no host face. With no matching symbol it returns null.
         /// </summary>
         public static FamilyInstance Create(Autodesk.Revit.UI.ExternalCommandData commandData, Autodesk.Revit.DB.Document familyDocument, ElementXml e)
         {
             string symbolName = e.GetStringProperty("Symbol");
             var symbols = familyDocument.GetOfClass(typeof(FamilySymbol), symbolName).ToList();
+            if (symbols.Count == 0) return null;
             XYZ locationPoint = e.GetXyzPropertyR("LocationPoint", familyDocument);
             Autodesk.Revit.DB.FamilyInstance instance = familyDocument.FamilyCreate.NewFamilyInstance(locationPoint, symbols[0] as FamilySymbol, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
             return instance;

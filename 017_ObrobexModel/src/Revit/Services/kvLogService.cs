@@ -43,8 +43,8 @@ namespace Obrobex.Model.Revit.Services
 
         /// <summary>
         /// An XML output file is copied under a timestamped name, and an rfa file keeps its own
-        /// name. The log file name carries the second and action, so two logs of one action in the
-        /// same second collide.
+        /// name. The log file name carries the second and action; a timestamped name that is
+        /// already taken gets a number.
         /// </summary>
         public static void Write(string category, string familyAndType, ActionTypeEnum actionType, DateTime dt, string msg, string outputFileName=null)
         {
@@ -57,9 +57,7 @@ namespace Obrobex.Model.Revit.Services
                 if(ext ==".xml")
                 {
                     ofn = dt.ToString("yyMMdd_HHmmss") + "_output.xml";
-                    fullOutputPath = LocalApplicationDataKV.GetFilePathVersoRevit("History", ofn);
-                    // File.Copy without overwrite throws when the target exists, so a repeat
-                    // within one second fails here.
+                    fullOutputPath = GetFreePath("History", ofn);
                     File.Copy(outputFileName,fullOutputPath);
                 }
                 else if (ext==".rfa")
@@ -82,7 +80,7 @@ namespace Obrobex.Model.Revit.Services
             // ofn and fullOutputPath are reused for the log file after the history already holds
             // the output path.
             ofn = dt.ToString("yyMMdd_HHmmss") + "_log_" + actionType.ToString() + ".xml";
-            fullOutputPath = LocalApplicationDataKV.GetFilePathVersoRevit("Log", ofn);
+            fullOutputPath = GetFreePath("Log", ofn);
             Zaltafen.Common.UtilitiesZaltafen.SerializeXml(history, fullOutputPath);
         }
 
@@ -95,6 +93,16 @@ namespace Obrobex.Model.Revit.Services
                 DateTime.Now,
                 "Success",
                 fnOutput);
+        }
+
+        private static string GetFreePath(string folder, string fileName)
+        {
+            string path = LocalApplicationDataKV.GetFilePathVersoRevit(folder, fileName);
+            for (int i = 2; File.Exists(path); i++)
+            {
+                path = LocalApplicationDataKV.GetFilePathVersoRevit(folder, Path.GetFileNameWithoutExtension(fileName) + "_" + i.ToString("000") + Path.GetExtension(fileName));
+            }
+            return path;
         }
     }
 }

@@ -287,10 +287,12 @@ namespace Obrobex.Model.Revit.HUB.Services
             string url = Environment.GetEnvironmentVariable("FAMILY_LIST_URL") ?? @"http://library.example/Update/Revit/FamilyList.php";
             try
             {
-                WebClient webClient = new WebClient();
-                System.IO.Stream str = webClient.OpenRead(url);
-                System.IO.StreamReader rd = new System.IO.StreamReader(str);
-                Content = rd.ReadToEnd();
+                using(WebClient webClient = new WebClient())
+                using(System.IO.Stream str = webClient.OpenRead(url))
+                using(System.IO.StreamReader rd = new System.IO.StreamReader(str))
+                {
+                    Content = rd.ReadToEnd();
+                }
             }
             catch(System.Net.WebException)
             {
@@ -321,10 +323,12 @@ namespace Obrobex.Model.Revit.HUB.Services
             string url = Environment.GetEnvironmentVariable("FAMILY_LIST_URL") ?? @"http://library.example/Update/Revit/FamilyList.php";
             try
             {
-                WebClient webClient = new WebClient();
-                System.IO.Stream str = webClient.OpenRead(url);
-                System.IO.StreamReader rd = new System.IO.StreamReader(str);
-                Content = rd.ReadToEnd();
+                using(WebClient webClient = new WebClient())
+                using(System.IO.Stream str = webClient.OpenRead(url))
+                using(System.IO.StreamReader rd = new System.IO.StreamReader(str))
+                {
+                    Content = rd.ReadToEnd();
+                }
             }
             catch(System.Net.WebException)
             {
@@ -392,7 +396,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                                 dr["Model"] = item.Model.ToString();
                                 dr["Options"] = item.Options.ToString();
                                 dr["Description"] = item.Description.ToString();
-                                dr["CostPerQuantity"] = item.Description.ToString();
+                                dr["CostPerQuantity"] = item.CostPerQuantity.ToString();
                                 dr["Picture"] = item.Picture.ToString();
                                 dr["_Family"] = item;
 
@@ -557,7 +561,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                     {
                         string TypeURL = (string) ParameterZaltafen.Get(elem, BuiltInParameter.ALL_MODEL_URL);
 
-                        if(TypeURL.IndexOf(".obrobex.") == -1)
+                        if(TypeURL == null || TypeURL.IndexOf(".obrobex.") == -1)
                         {
                             continue;
                         }
@@ -574,7 +578,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                         {
                             string revitDescription = (string) ParameterZaltafen.Get(elem, BuiltInParameter.ALL_MODEL_DESCRIPTION);
                             string quantityType = (string) ParameterZaltafen.Get(elem, "Quantity Type");
-                            double? pricePU = (double?) ParameterZaltafen.Get(elem, "Cost per Quantity");
+                            double? pricePU = ParameterZaltafen.Get(elem, "Cost per Quantity") as double?;
 
                             oc.Add(new HUBBIMLibraryData()
                             {
