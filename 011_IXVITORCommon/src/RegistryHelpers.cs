@@ -26,10 +26,11 @@ namespace IXVITOR.Common
 
         public static object GetRegistryValue(string keyPath, string keyName)
         {
-            // A missing key path yields null here, so the next call throws rather than returning
-            // null.
-            var key = GetRegistryKey(keyPath);
-            return key.GetValue(keyName);
+            // A missing key path yields null, as a missing value does.
+            using (var key = GetRegistryKey(keyPath))
+            {
+                return key?.GetValue(keyName);
+            }
         }
     }
 }

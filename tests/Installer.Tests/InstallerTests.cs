@@ -55,11 +55,13 @@ namespace Installer.Tests
             var hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
             hklm.DeleteSubKeyTree(revitKey, false);
             Assert.Empty(settings.RevitResult.InstalledProducts);
+            Assert.Null(IXVITOR.Common.RegistryHelpers.GetRegistryValue(revitKey, "DisplayName"));
             using (var key = hklm.CreateSubKey(revitKey)) key.SetValue("DisplayName", "Revit 2020");
             try
             {
                 var installed = settings.RevitResult.InstalledProducts.Single();
                 Assert.Equal("Revit 2020", installed.Name);
+                Assert.Equal("Revit 2020", IXVITOR.Common.RegistryHelpers.GetRegistryValue(revitKey, "DisplayName"));
                 Assert.Equal(@"Verso\Revit\Bin\2020", installed.AddinDestinationDirectory);
             }
             finally { hklm.DeleteSubKeyTree(revitKey, false); }
@@ -72,6 +74,8 @@ namespace Installer.Tests
             RegistryHelper.RegisterUninstallProgram(Constants.DisplayName, new Dictionary<string, string> { { "InstalledVersions", "2020" } });
             Assert.Equal("2020", ReadEntry()["InstalledVersions"]);
             Assert.Equal("", ReadEntry()["CheckerSettingsLocation"]);
+            // a value that cannot be written fails the registration
+            Assert.Throws<Exception>(() => RegistryHelper.RegisterUninstallProgram(Constants.DisplayName, new Dictionary<string, string> { { "DisplayIcon", null } }));
         }
 
         [Fact]

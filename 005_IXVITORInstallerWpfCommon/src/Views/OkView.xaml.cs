@@ -43,13 +43,14 @@ namespace IXVITOR.Installer.Wpf.Common.Views {
             this.RevitProducts = new ObservableCollection<ProductData>(revitProducts);
 
             if(programs != null && programs.Any()) {
-                foreach(ProgramData data in programs) {
-                    if(data.Action == ExternalCheckAction.Installed) {
-                        this.programsMessage = "External programs found:";
-                    }
-                    else {
-                        this.programsMessage = "External programs NOT found:";
-                    }
+                if(programs.All(x => x.Action == ExternalCheckAction.Installed)) {
+                    this.programsMessage = "External programs found:";
+                }
+                else if(programs.Any(x => x.Action == ExternalCheckAction.Installed)) {
+                    this.programsMessage = "Some external programs NOT found:";
+                }
+                else {
+                    this.programsMessage = "External programs NOT found:";
                 }
 
                 this.Programs = new ObservableCollection<ProgramData>(programs);
@@ -92,14 +93,14 @@ namespace IXVITOR.Installer.Wpf.Common.Views {
 
             if(!string.IsNullOrEmpty(filePath)) {
                 newWindowThread.Abort();
-                var process = new Process() {
+                using(var process = new Process() {
                     StartInfo = new ProcessStartInfo() {
                         FileName = filePath
                     }
-                };
-
-                process.Start();
-                process.WaitForExit();
+                }) {
+                    process.Start();
+                    process.WaitForExit();
+                }
 
                 button.Visibility = Visibility.Hidden;
             }

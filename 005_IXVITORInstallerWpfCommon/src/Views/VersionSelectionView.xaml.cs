@@ -31,7 +31,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views
             private set
             {
                 instruction = value;
-                OnPropertyChanged("InstructionTop"); // identifier for change
+                OnPropertyChanged("Instruction"); // identifier for change
             }
         }
 
@@ -53,12 +53,12 @@ namespace IXVITOR.Installer.Wpf.Common.Views
 
             if (wizardType == WizardType.Installer)
             {
-                instruction = "Choose versions to install:";
+                Instruction = "Choose versions to install:";
                 title = "Install versions";
             }
             else if (wizardType == WizardType.Uninstaller)
             {
-                instruction = "Choose versions to uninstall:";
+                Instruction = "Choose versions to uninstall:";
                 title = "Uninstall versions";
             }
             // Available versions with no installed entry of the same Version. They stay listed but

@@ -95,7 +95,7 @@ namespace IXVITOR.Installer.Wpf.Views
             // FileMode.Open requires the file to exist and throws otherwise. The stream is closed
             // as soon as the RTF has been loaded into the box's current selection, which in a
             // fresh box is its whole content.
-            using (FileStream eulaFileStream = new FileStream(eulaFileLocation, FileMode.Open))
+            using (FileStream eulaFileStream = new FileStream(eulaFileLocation, FileMode.Open, FileAccess.Read))
             {
                 richTextbox.Selection.Load(eulaFileStream, DataFormats.Rtf);
             }

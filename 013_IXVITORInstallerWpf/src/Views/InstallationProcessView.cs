@@ -4,7 +4,7 @@
  * installs each selected product in turn by copying and filling in its manifest and copying its
  * runtime tree. It then writes the uninstall registry entry and raises InstallComplete on the UI
  * thread. Each product's copied file names are gathered into one shared Logger, and a continuation
- * writes that log once the install task ends.
+ * writes that log once the install task ends. A failed install is logged and shown, and the wizard closes.
  */
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ using System.IO;
 using IXVITOR.Common.Utilities;
 using IXVITOR.Installer.Common.Config;
 using RegistryInfo = IXVITOR.Installer.Common.Config.RegistryInfo;
+using IXVITOR.Installer.Common.Enums;
 using IXVITOR.Installer.Common.Models.Checkers.Revit;
 using IXVITOR.Installer.Common.Models.Logs;
 using IXVITOR.Installer.Common.Utilities;
@@ -135,7 +136,18 @@ namespace IXVITOR.Installer.Wpf.Views
             // writes the log to the logger folder when that task ends, whether the task finished
             // or threw.
             Task installTask = Task.Factory.StartNew(() => InstallRevitAddins());
-            Task writeLogTask = installTask.ContinueWith(t => Logger.Log(installerLocalData.LoggerDestinationFolder));
+            Task writeLogTask = installTask.ContinueWith(t =>
+            {
+                Logger.Error = t.Exception?.InnerException.ToString();
+                Logger.Log(installerLocalData.LoggerDestinationFolder);
+            });
+            // The wizard's buttons are hidden on this page, so a failure is shown and ends the wizard.
+            writeLogTask.ContinueWith(t => Dispatcher.Invoke(new Action(() =>
+            {
+                if (!installTask.IsFaulted) return;
+                new MessageDialogView("Installation error", installTask.Exception.InnerException.Message, MessageDialogType.OK).ShowDialog();
+                Window.GetWindow(this).Close();
+            })));
         }
     }
 }

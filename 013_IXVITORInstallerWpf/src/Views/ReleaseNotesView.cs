@@ -41,7 +41,7 @@ namespace IXVITOR.Installer.Wpf.Views
             RichTextBox richTextbox = sender as RichTextBox;
             // The file is opened only when the box loads. FileMode.Open throws if the file is
             // missing, and the stream is closed once the RTF is loaded into the box's selection.
-            using (FileStream releaseNotesFileStream = new FileStream(releaseNotesSourceFile, FileMode.Open))
+            using (FileStream releaseNotesFileStream = new FileStream(releaseNotesSourceFile, FileMode.Open, FileAccess.Read))
             {
                 richTextbox.Selection.Load(releaseNotesFileStream, DataFormats.Rtf);
             }

@@ -93,9 +93,10 @@ namespace IXVITOR.Installer.Common.Utilities
                     RegistryKey skey = null;
                     try
                     {
-                        // The subkey is opened even when it is about to be deleted, so a missing
-                        // entry raises the not-found exception before DeleteSubKey runs.
+                        // A missing entry needs no deleting; it is an error only when its values
+                        // were to be rewritten.
                         skey = rk.OpenSubKey(subKeyName, true);
+                        if (skey == null && deleteSubKey) return;
                         if (skey == null)
                         {
                             var regpath = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
@@ -122,7 +123,7 @@ namespace IXVITOR.Installer.Common.Utilities
                     }
                     catch (Exception)
                     {
-                        
+                        throw;
                     }
                     finally
                     {
@@ -178,7 +179,7 @@ namespace IXVITOR.Installer.Common.Utilities
                     }
                     catch (Exception)
                     {
-                        
+                        throw;
                     }
                     finally
                     {

@@ -3,7 +3,7 @@
  * uninstall entry. It then raises a completion event back on the UI thread. The constructor works
  * out which installed versions remain. The uninstall entry is rewritten to list only those
  * versions, or removed when none remain. The wizard listens for the completion event to move to
- * the finish page.
+ * the finish page. A failed uninstall is shown, and the wizard closes.
  */
 namespace IXVITOR.Uninstaller.Wpf.Views
 {
@@ -15,8 +15,10 @@ namespace IXVITOR.Uninstaller.Wpf.Views
     using System.Windows.Controls;
     using IXVITOR.Common.Utilities;
     using IXVITOR.Installer.Common.Config.RegistryInfo;
+    using IXVITOR.Installer.Common.Enums;
     using IXVITOR.Installer.Common.Models.Checkers.Revit;
     using IXVITOR.Installer.Common.Utilities;
+    using IXVITOR.Installer.Wpf.Common.Views;
     using IXVITOR.Uninstaller.Wpf.Models.Services;
 
     /// <summary>
@@ -50,7 +52,14 @@ namespace IXVITOR.Uninstaller.Wpf.Views
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             // Runs on a thread-pool task so the page can show while the work runs.
-            Task.Factory.StartNew(() => this.UninstallRevitAddins());
+            Task uninstallTask = Task.Factory.StartNew(() => this.UninstallRevitAddins());
+
+            // The wizard's buttons are hidden on this page, so a failure is shown and ends the wizard.
+            uninstallTask.ContinueWith(t => this.Dispatcher.Invoke(() =>
+            {
+                new MessageDialogView("Uninstall error", t.Exception.InnerException.GetBaseException().Message, MessageDialogType.OK).ShowDialog();
+                Window.GetWindow(this).Close();
+            }), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void UninstallRevitAddins()

@@ -50,14 +50,16 @@ namespace IXVITOR.Uninstaller.Wpf.Views
             this.installedVersions = new List<ProductData>();
             foreach (var version in installedVersions)
             {
-                // SingleOrDefault gives null when no installed product has this version and throws
-                // if two do; a null is still added to the list.
-                ProductData product = installerLocalData.CheckerSettings.RevitResult.InstalledProducts.Where(x => x.Version == version).SingleOrDefault();
-                this.installedVersions.Add(product);
+                // Looked up among the configured releases, so the add-in of a Revit that has since
+                // been removed can still be uninstalled; an unknown version is skipped.
+                ProductData product = installerLocalData.CheckerSettings.RevitResult.AvailableProducts.Where(x => x.Version == version).SingleOrDefault();
+                if (product != null)
+                {
+                    this.installedVersions.Add(product);
+                }
             }
 
-            // Any also counts null entries, so this is false only when the incoming list was
-            // empty, which leaves RevitProducts null.
+            // With no known version, RevitProducts stays null.
             if (this.installedVersions.Any())
             {
                 this.RevitProducts = new ObservableCollection<ProductData>(this.installedVersions);

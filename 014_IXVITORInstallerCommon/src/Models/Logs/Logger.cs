@@ -26,6 +26,8 @@ namespace IXVITOR.Installer.Common.Models.Logs
 
         public string InstallTime { get; set; }
 
+        public string Error { get; set; }
+
         public List<LogData> Logs
         {
             get
@@ -41,7 +43,7 @@ namespace IXVITOR.Installer.Common.Models.Logs
             // The name has the form yyyyMMdd_HHmmss_Log with no extension. A second call within
             // the same second overwrites the earlier file, because StreamWriter truncates an
             // existing file.
-            var fileName = System.DateTime.Now.ToString("yyyyMMdd") + @"_" + System.DateTime.Now.ToString("HHmmss") +  @"_Log";
+            var fileName = System.DateTime.Now.ToString("yyyyMMdd_HHmmss") +  @"_Log";
             var logFile = Path.Combine(destinationFolder, fileName);
             using (var write = new StreamWriter(logFile))
             {

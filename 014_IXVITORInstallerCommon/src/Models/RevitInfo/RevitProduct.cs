@@ -499,8 +499,8 @@ namespace IXVITOR.Installer.Common.Models.RevitInfo
             {
                 case "01": return "Revit Architecture 20" + releaseVersion;
                 case "02": return "Revit Structure 20" + releaseVersion;
-                case "03": return "Revit 20" + releaseVersion;
-                case "05": return "Revit MEP 20" + releaseVersion;
+                case "03": return "Revit MEP 20" + releaseVersion;
+                case "05": return "Revit 20" + releaseVersion;
             }
             return "Revit Architecture 20" + releaseVersion;
         }
