@@ -108,14 +108,13 @@ namespace MapControl_SearchPanel {
     }
     /// <summary>
     /// The floating-point counterpart of the integer rule, with a range of 0 to Double.MaxValue.
-    /// NaN passes the range check, because both comparisons with NaN are false.
     /// </summary>
     internal class NonNegativeDoubleValidationRule : ValidationRule {
         public double Min { get { return min; } }
         public double Max { get { return max; } set { if (value == max) return; max = value; } }
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo) {
             double doubleValue;
-            if (!double.TryParse(value as string, out doubleValue))
+            if (!double.TryParse(value as string, out doubleValue) || double.IsNaN(doubleValue))
                 return new ValidationResult(false, "Input value should be a floating point number.");
             else if (doubleValue > max || doubleValue < min)
                 return new ValidationResult(false, string.Format("Input value should be larger than or equals to 0 and les than or equals to {0}", max));
