@@ -25,13 +25,13 @@ namespace Addin.Tests
         }
 
         [Theory]
-        [InlineData("003_ObrobexRevitAddinPCWUI", "Obrobex.RevitAddin.PCW.UI")]
-        [InlineData("012_ObrobexRevitAddinHUB", "Obrobex.Revit.Addin.HUB")]
-        public void EveryPageTheCodeNavigatesTo_IsInTheBuiltResources(string folder, string assemblyName)
+        [InlineData("Obrobex.RevitAddin.PCW.UI")]
+        [InlineData("Obrobex.Revit.Addin.HUB")]
+        public void EveryPageTheCodeNavigatesTo_IsInTheBuiltResources(string assemblyName)
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Obrobex.slnx"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            var addresses = Directory.GetFiles(Path.Combine(root, folder, "src"), "*.cs")
+            var addresses = Directory.GetFiles(Path.Combine(root, assemblyName), "*.cs")
                 .SelectMany(file => Regex.Matches(File.ReadAllText(file), assemblyName + @";component/([\w/]+)\.xaml").Cast<Match>())
                 .Select(match => match.Groups[1].Value.ToLowerInvariant() + ".baml").Distinct().ToList();
             Assembly assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assemblyName + ".dll"));
