@@ -1,4 +1,4 @@
-// The HUB window (012) names this namespace (`using E = Zaltafen.Common.Localization;`) but takes no member from it.
+// The HUB window names this namespace (`using E = Zaltafen.Common.Localization;`) but takes no member from it.
 namespace Zaltafen.Common.Localization
 {
     internal static class NamespaceMarker { }

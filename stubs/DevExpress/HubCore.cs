@@ -1,4 +1,4 @@
-// Compile-only stand-in of DevExpress WPF core (DevExpress.Xpf.Core): the splash screen the HUB pages (012)
+// Compile-only stand-in of DevExpress WPF core (DevExpress.Xpf.Core): the splash screen the HUB pages
 // show while they load (nothing is shown) and the floating container of the grid's column chooser.
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,5 @@
 // Compile-only stand-in of DevExpress WPF editors (DevExpress.Xpf.Editors): the text editor the HUB support
-// page (012) names, a plain WPF text box.
+// page names, a plain WPF text box.
 using System.Windows.Controls;
 using System.Windows.Markup;
 

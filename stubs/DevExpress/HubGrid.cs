@@ -1,5 +1,5 @@
 // Stand-in of DevExpress WPF (DevExpress.Xpf.Grid, DevExpress.Mvvm.UI.Interactivity, DevExpress.XtraPrinting):
-// the grid types and members the HUB pages (012) name. The grid shows the rows of its items source in a WPF
+// the grid types and members the HUB pages name. The grid shows the rows of its items source in a WPF
 // DataGrid with the declared columns (by field name, hidden when not visible, through a cell template whose
 // cells bind Value); the row the user picks is its CurrentItem and SelectedItems; the view exports the
 // visible columns and rows to an .xlsx file through ClosedXML.

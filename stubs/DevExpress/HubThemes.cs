@@ -1,5 +1,5 @@
 // Compile-only stand-in of DevExpress WPF themes (DevExpress.Xpf.Core): the theme registry and application
-// theme that UtilitiesModel (008) names. Registered themes are kept by name; nothing is drawn with them.
+// theme that UtilitiesModel names. Registered themes are kept by name; nothing is drawn with them.
 using System.Collections.Generic;
 
 namespace DevExpress.Xpf.Core

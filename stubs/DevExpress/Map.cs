@@ -1,5 +1,5 @@
 // Stand-in of the DevExpress WPF map (DevExpress.Xpf.Map, DevExpress.Map), compile-only: the types and
-// members the PCW location page (003) names. The map draws nothing; BingSearchDataProvider.Search only
+// members the PCW location page names. The map draws nothing; BingSearchDataProvider.Search only
 // raises SearchCompleted as cancelled, since no search service can be reached here.
 using System;
 using System.Collections.Generic;

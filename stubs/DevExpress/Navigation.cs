@@ -1,4 +1,4 @@
-// Stand-in of the DevExpress namespaces that the PCW wizard window (003) opens with `using` but takes
+// Stand-in of the DevExpress namespaces that the PCW wizard window opens with `using` but takes
 // no type from (DevExpress.Xpf.Navigation, DevExpress.Utils, DevExpress.Xpf.Themes): compile-only.
 namespace DevExpress.Xpf.Navigation
 {

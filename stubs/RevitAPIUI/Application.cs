@@ -1,4 +1,4 @@
-// Stand-in of the host's Revit UI API (RevitAPIUI.dll): the Autodesk.Revit.UI types that folder 009 does not
+// Stand-in of the host's Revit UI API (RevitAPIUI.dll): the types that the Autodesk.Revit.UI folder does not
 // hold and the add-in calls (external application/command, command data, UI application/document).
 // Revit itself is not rebuilt; the stand-in host (stubs/RevitHost) creates these objects.
 using System.Collections.Generic;
@@ -95,7 +95,7 @@ namespace Autodesk.Revit.UI
         }
     }
 
-    /// <summary>Argument checks the 009 sources call.</summary>
+    /// <summary>Argument checks the Autodesk.Revit.UI sources call.</summary>
     internal static class Argument
     {
         internal static void CheckStringForNull(string value, string name)

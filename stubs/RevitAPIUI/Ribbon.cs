@@ -1,5 +1,5 @@
-// Stand-in of the host's Revit UI API (RevitAPIUI.dll): ribbon types 009 does not hold (panel, item data,
-// push button data, item base). They wrap the native ribbon items of stubs/RevitNative and keep what is added.
+// Stand-in of the host's Revit UI API (RevitAPIUI.dll): ribbon types Autodesk.Revit.UI/ does not hold (panel,
+// item data, push button data, item base). They wrap the native ribbon items of stubs/RevitNative and keep what is added.
 using System.Collections.Generic;
 using System.Windows.Media;
 using Autodesk.Revit.Exceptions;
@@ -158,7 +158,7 @@ namespace Autodesk.Revit.UI
         public void AddSeparator() { }
     }
 
-    /// <summary>The parts of PushButton that 009's PushButton.cs leaves to its other half.</summary>
+    /// <summary>The parts of PushButton that Autodesk.Revit.UI/PushButton.cs leaves to its other half.</summary>
     public partial class PushButton
     {
         string m_assemblyName, m_className, m_availabilityClassName;

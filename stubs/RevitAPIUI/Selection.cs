@@ -1,4 +1,4 @@
-// Stand-in of the host's Revit UI API (RevitAPIUI.dll): Autodesk.Revit.UI.Selection. 009's Selection.cs
+// Stand-in of the host's Revit UI API (RevitAPIUI.dll): Autodesk.Revit.UI.Selection. Its own Selection.cs
 // reaches the native picker through raw pointers and stays out of the build; here a pick lists the
 // document's elements that pass the filter and reads the chosen id from standard input
 // (no input = the pick was cancelled, as when the user presses Esc).

@@ -1,5 +1,5 @@
 // Stand-in of the host's Revit UI API (RevitAPIUI.dll): the TaskDialog enums and the part of TaskDialog
-// that 009's TaskDialog.cs leaves to the native side (Show), answered on the console through stubs/RevitNative.
+// that Autodesk.Revit.UI/TaskDialog.cs leaves to the native side (Show), answered on the console through stubs/RevitNative.
 using System.Collections.Generic;
 using Autodesk.Revit.Proxy.UI;
 

@@ -1,5 +1,5 @@
 // Stand-in of the host's native ribbon layer (Autodesk.Windows, UIFramework, UIFrameworkServices) that the
-// 009 ribbon wrappers call: plain items that keep their properties and children. Revit itself is not rebuilt.
+// Autodesk.Revit.UI ribbon wrappers call: plain items that keep their properties and children. Revit itself is not rebuilt.
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Media;

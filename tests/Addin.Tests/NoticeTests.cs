@@ -11,7 +11,7 @@ namespace Addin.Tests
     public class NoticeTests
     {
         // BillMaterialsCost, History, Check4Updates, LoadXML and CheckProjectParameters each show one notice through
-        // 009's TaskDialog, which the host shows and the user closes.
+        // Autodesk.Revit.UI's TaskDialog, which the host shows and the user closes.
         [Fact]
         public void ANoticeCommandShowsItsNoticeAndSucceeds()
         {

@@ -1,4 +1,4 @@
-// Stand-in of the wizard's WPF window (003), for ParameterCollectionWizzard.cs as this project compiles it:
+// Stand-in of the wizard's WPF window (Obrobex.RevitAddin.PCW.UI), for ParameterCollectionWizzard.cs as this project compiles it:
 // each window shown takes the user's next step.
 using System;
 using System.Collections.Generic;

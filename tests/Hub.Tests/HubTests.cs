@@ -17,7 +17,7 @@ using LibraryFamily = Obrobex.Model.Revit.HUB.Models.Family;
 
 namespace Hub.Tests
 {
-    // The non-WPF steps under the HUB pages (012): the BIM library read from stubs/LocalServer serving
+    // The non-WPF steps under the HUB pages: the BIM library read from stubs/LocalServer serving
     // the hand-made Library folder, a family downloaded into a stand-in project and its history entry,
     // and the support page's mail sent with the config's mail host.
     public class HubTests

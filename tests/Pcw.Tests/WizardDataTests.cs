@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Pcw.Tests
 {
-    // 003's pages are WPF and do not load under Mono; these take the calls they make on the wizard's data,
+    // The wizard's pages are WPF and do not load under Mono; these take the calls they make on its data,
     // and run the weather page's code against WeatherPageMarkup.cs.
     public class WizardDataTests
     {

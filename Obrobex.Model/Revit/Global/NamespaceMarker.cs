@@ -1,4 +1,4 @@
-// The HUB window (012) opens these namespaces with `using` but takes no member from them.
+// The HUB window opens these namespaces with `using` but takes no member from them.
 namespace Obrobex.Model.Revit.Global
 {
     internal static class NamespaceMarker { }
