@@ -47,7 +47,7 @@ namespace Obrobex.Model
             XYZ center = g.Origin.ToXyz(document);
             // The diameter is converted to internal units before halving, e.g. 200 gives radius
             // 100 in document length units.
-            double radius = UnitZaltafen.CovertToAPI(g.Diameter, document) / 2.0d;
+            double radius = UnitZaltafen.ConvertToAPI(g.Diameter, document) / 2.0d;
             XYZ normal = g.Normal.GetVector();
             List<CurveXml> cs = new List<CurveXml>();
             // The stored normal is reversed so the circle's orientation is flipped relative to the
@@ -62,7 +62,7 @@ namespace Obrobex.Model
             item.Type = "Arc";
             item.Center = center.ToXml(document);
             item.Normal = normal.ToXml(document);
-            item.Radius = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, radius);
+            item.Radius = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, radius);
             // A full circle is written as two half arcs, 180 to 360 and 0 to 180 in stored angle
             // units, since one arc cannot span a whole closed circle.
             item.EndParameter0 = 180;
@@ -73,7 +73,7 @@ namespace Obrobex.Model
             item.Type = "Arc";
             item.Center = center.ToXml(document);
             item.Normal = normal.ToXml(document);
-            item.Radius = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, radius);
+            item.Radius = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, radius);
             item.EndParameter0 = 0;
             item.EndParameter1 = 180;
             cs.Add(item);
@@ -83,8 +83,8 @@ namespace Obrobex.Model
         {
             XYZ center = g.Origin.ToXyz(document);
             XYZ normal = g.Normal.GetVector();
-            double heigth = UnitZaltafen.CovertToAPI(g.Heigth, document);
-            double width = UnitZaltafen.CovertToAPI(g.Width, document);
+            double heigth = UnitZaltafen.ConvertToAPI(g.Heigth, document);
+            double width = UnitZaltafen.ConvertToAPI(g.Width, document);
             XYZ z = XYZXmlR.GetVectorZ();
             // Horizontal in-plane axis of the rectangle; only a full-width unit vector when the
             // normal is horizontal, which is why the caller requires Normal.Z to be zero.

@@ -50,7 +50,7 @@ namespace Obrobex.Model
         private static void GetCurvesCircle(ref CurveArrArrayXml result, Geometry g, Document document)
         {
             XYZ c = XYZXmlR.ToXyz(g.Origin, document);
-            double diameter = UnitZaltafen.CovertToAPI(g.Diameter, document, SpecTypeId.Length);
+            double diameter = UnitZaltafen.ConvertToAPI(g.Diameter, document, SpecTypeId.Length);
             XYZ normal = XYZXmlR.GetVector(g.Normal);
             List<CurveXml> cs = new List<CurveXml>();
             // The radius is half the converted diameter. The normal is reversed, so the arcs face
@@ -65,7 +65,7 @@ namespace Obrobex.Model
             cx.Type = "Arc";
             cx.Center = XYZXmlR.ToXml(center, document);
             cx.Normal = XYZXmlR.ToXml(normal, document);
-            cx.Radius = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, radius);
+            cx.Radius = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, radius);
             // The circle is stored as two half arcs with the same center, normal and radius, 180
             // to 360 and 0 to 180 in the XML angle unit. CurveXmlR.CreateArc converts these
             // through the Angle spec when the loop is rebuilt.
@@ -76,7 +76,7 @@ namespace Obrobex.Model
             cx.Type = "Arc";
             cx.Center = XYZXmlR.ToXml(center, document);
             cx.Normal = XYZXmlR.ToXml(normal, document);
-            cx.Radius = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, radius);
+            cx.Radius = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, radius);
             cx.EndParameter0 = 0;
             cx.EndParameter1 = 180;
             cs.Add(cx);
@@ -86,8 +86,8 @@ namespace Obrobex.Model
         {
             XYZ c = XYZXmlR.ToXyz(g.Origin, document);
             XYZ normal = XYZXmlR.GetVector(g.Normal);
-            double heigth = UnitZaltafen.CovertToAPI(g.Heigth, document, SpecTypeId.Length);
-            double width = UnitZaltafen.CovertToAPI(g.Width, document, SpecTypeId.Length);
+            double heigth = UnitZaltafen.ConvertToAPI(g.Heigth, document, SpecTypeId.Length);
+            double width = UnitZaltafen.ConvertToAPI(g.Width, document, SpecTypeId.Length);
             XYZ normalZ = XYZXmlR.GetVectorZ();
             // For normal (1,0,0) the width axis is (0,-1,0). Its length equals the normal's,
             // because GetVector does not normalize. With origin (0,0,0), height 2 and width 4 this

@@ -20,10 +20,10 @@ namespace Obrobex.Model
             // Rebuilds the arc plane from the stored center and normal, so the start and end
             // angles are measured in that plane's own axes.
             Plane plane = item.Normal.CreateNewPlane(item.Center, document);
-            double radius = UnitZaltafen.CovertToAPI(item.Radius, document);
+            double radius = UnitZaltafen.ConvertToAPI(item.Radius, document);
             // Stored angles are in document display units and are converted back to radians here.
-            double p0 = UnitZaltafen.CovertToAPI(item.EndParameter0, document, UnitType.UT_Angle);
-            double p1 = UnitZaltafen.CovertToAPI(item.EndParameter1, document, UnitType.UT_Angle);
+            double p0 = UnitZaltafen.ConvertToAPI(item.EndParameter0, document, UnitType.UT_Angle);
+            double p1 = UnitZaltafen.ConvertToAPI(item.EndParameter1, document, UnitType.UT_Angle);
 
             Arc result = Arc.Create(plane, radius, p0, p1);
             return result;
@@ -55,9 +55,9 @@ namespace Obrobex.Model
                     item.Type = "Arc";
                     item.Center = arc.Center.ToXml(document);
                     item.Normal = arc.Normal.ToXml(document);
-                    item.Radius = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, arc.Radius);
-                    item.EndParameter0 = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Angle, arc.GetEndParameter(0));
-                    item.EndParameter1 = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Angle, arc.GetEndParameter(1));
+                    item.Radius = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, arc.Radius);
+                    item.EndParameter0 = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Angle, arc.GetEndParameter(0));
+                    item.EndParameter1 = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Angle, arc.GetEndParameter(1));
 
                     return item;
                 }

@@ -27,9 +27,9 @@ namespace Obrobex.Model
             // end angles from that plane's X axis, in radians after conversion, and the end must
             // exceed the start.
             Plane p = PlaneXmlR.CreateNewPlane(item.Normal, item.Center, document);
-            double radius = UnitZaltafen.CovertToAPI(item.Radius, document, SpecTypeId.Length);
-            double endParameter0 = UnitZaltafen.CovertToAPI(item.EndParameter0, document, SpecTypeId.Angle);
-            double endParameter1 = UnitZaltafen.CovertToAPI(item.EndParameter1, document, SpecTypeId.Angle);
+            double radius = UnitZaltafen.ConvertToAPI(item.Radius, document, SpecTypeId.Length);
+            double endParameter0 = UnitZaltafen.ConvertToAPI(item.EndParameter0, document, SpecTypeId.Angle);
+            double endParameter1 = UnitZaltafen.ConvertToAPI(item.EndParameter1, document, SpecTypeId.Angle);
             Arc a = Arc.Create(p, radius, endParameter0, endParameter1);
             return a;
         }
@@ -53,9 +53,9 @@ namespace Obrobex.Model
                     item.Type = "Arc";
                     item.Center = XYZXmlR.ToXml(arc.Center, document);
                     item.Normal = XYZXmlR.ToXml(arc.Normal, document);
-                    item.Radius = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, arc.Radius);
-                    item.EndParameter0 = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Angle, arc.GetEndParameter(0));
-                    item.EndParameter1 = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Angle, arc.GetEndParameter(1));
+                    item.Radius = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, arc.Radius);
+                    item.EndParameter0 = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Angle, arc.GetEndParameter(0));
+                    item.EndParameter1 = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Angle, arc.GetEndParameter(1));
                     return item;
                 }
             }

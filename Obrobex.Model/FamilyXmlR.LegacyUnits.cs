@@ -170,7 +170,7 @@ namespace Obrobex.Model
                                             .ToList();
                                         foreach (var parameter in parameters)
                                         {
-                                            double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                            double convertedValue = UnitZaltafen.ConvertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
                                             familyManager.Set(parameter, convertedValue);
                                         }
                                     }
@@ -183,7 +183,7 @@ namespace Obrobex.Model
                                             .ToList();
                                         foreach (var parameter in parameters)
                                         {
-                                            double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                            double convertedValue = UnitZaltafen.ConvertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
                                             familyManager.Set(parameter, convertedValue);
                                         }
                                     }
@@ -239,7 +239,7 @@ namespace Obrobex.Model
                                     .ToList();
                                 foreach (var parameter in parameters)
                                 {
-                                    double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                    double convertedValue = UnitZaltafen.ConvertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
                                     familyManager.Set(parameter, convertedValue);
                                 }
                             }
@@ -252,7 +252,7 @@ namespace Obrobex.Model
                                     .ToList();
                                 foreach (var parameter in parameters)
                                 {
-                                    double convertedValue = UnitZaltafen.CovertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
+                                    double convertedValue = UnitZaltafen.ConvertToAPI(pv.ValueDouble, parameter.DisplayUnitType);
                                     familyManager.Set(parameter, convertedValue);
                                 }
                             }

@@ -153,7 +153,7 @@ namespace Obrobex.Model
                                                   select x;
                                         foreach (FamilyParameter p in key.ToList())
                                         {
-                                            double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
+                                            double value = UnitZaltafen.ConvertToAPI(pv.ValueDouble, p.GetUnitTypeId());
                                             familyManager.Set(p, value);
                                         }
                                     }
@@ -166,7 +166,7 @@ namespace Obrobex.Model
                                                       select x;
                                             foreach (FamilyParameter p in key.ToList())
                                             {
-                                                double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
+                                                double value = UnitZaltafen.ConvertToAPI(pv.ValueDouble, p.GetUnitTypeId());
                                                 familyManager.Set(p, value);
                                             }
                                         }
@@ -227,7 +227,7 @@ namespace Obrobex.Model
                                           select x;
                                 foreach (FamilyParameter p in key.ToList())
                                 {
-                                    double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
+                                    double value = UnitZaltafen.ConvertToAPI(pv.ValueDouble, p.GetUnitTypeId());
                                     familyManager.Set(p, value);
                                 }
                             }
@@ -240,7 +240,7 @@ namespace Obrobex.Model
                                               select x;
                                     foreach (FamilyParameter p in key.ToList())
                                     {
-                                        double value = UnitZaltafen.CovertToAPI(pv.ValueDouble, p.GetUnitTypeId());
+                                        double value = UnitZaltafen.ConvertToAPI(pv.ValueDouble, p.GetUnitTypeId());
                                         familyManager.Set(p, value);
                                     }
                                 }

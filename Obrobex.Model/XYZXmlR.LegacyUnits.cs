@@ -14,15 +14,15 @@ namespace Obrobex.Model
         {
             XYZXml item = new XYZXml();
 
-            item.X = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, xYZ.X);
-            item.Y = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, xYZ.Y);
-            item.Z = UnitZaltafen.CovertFromAPI(document, UnitType.UT_Length, xYZ.Z);
+            item.X = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xYZ.X);
+            item.Y = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xYZ.Y);
+            item.Z = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xYZ.Z);
             return item;
         }
 
         public static XYZ ToXyz(XYZXml item, Document document)
         {
-            XYZ result = new XYZ(UnitZaltafen.CovertToAPI(item.X, document, UnitType.UT_Length), UnitZaltafen.CovertToAPI(item.Y, document, UnitType.UT_Length), UnitZaltafen.CovertToAPI(item.Z, document, UnitType.UT_Length));
+            XYZ result = new XYZ(UnitZaltafen.ConvertToAPI(item.X, document, UnitType.UT_Length), UnitZaltafen.ConvertToAPI(item.Y, document, UnitType.UT_Length), UnitZaltafen.ConvertToAPI(item.Z, document, UnitType.UT_Length));
             return result;
         }
 

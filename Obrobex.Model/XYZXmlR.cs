@@ -13,15 +13,15 @@ namespace Obrobex.Model
         public static XYZXml ToXml(XYZ xYZ, Document document)
         {
             XYZXml result = new XYZXml();
-            result.X = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, xYZ.X);
-            result.Y = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, xYZ.Y);
-            result.Z = UnitZaltafen.CovertFromAPI(document, SpecTypeId.Length, xYZ.Z);
+            result.X = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xYZ.X);
+            result.Y = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xYZ.Y);
+            result.Z = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xYZ.Z);
             return result;
         }
 
         public static XYZ ToXyz(this XYZXml item, Document document)
         {
-            XYZ result = new XYZ(UnitZaltafen.CovertToAPI(item.X, document, SpecTypeId.Length), UnitZaltafen.CovertToAPI(item.Y, document, SpecTypeId.Length), UnitZaltafen.CovertToAPI(item.Z, document, SpecTypeId.Length));
+            XYZ result = new XYZ(UnitZaltafen.ConvertToAPI(item.X, document, SpecTypeId.Length), UnitZaltafen.ConvertToAPI(item.Y, document, SpecTypeId.Length), UnitZaltafen.ConvertToAPI(item.Z, document, SpecTypeId.Length));
             return result;
         }
 

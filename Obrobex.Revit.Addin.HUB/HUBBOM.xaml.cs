@@ -99,8 +99,8 @@ namespace Obrobex.Revit.Addin.HUB
         {
           // The site location is converted to degrees and rounded to five decimals, for example
           // 45.4642035 becomes 45.4642.
-          string str2 = Math.Round(UnitZaltafen.CovertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Latitude), 5).ToString();
-          string str3 = Math.Round(UnitZaltafen.CovertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Longitude), 5).ToString();
+          string str2 = Math.Round(UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Latitude), 5).ToString();
+          string str3 = Math.Round(UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Longitude), 5).ToString();
           str1 = str2 + ", " + str3;
           break;
         }

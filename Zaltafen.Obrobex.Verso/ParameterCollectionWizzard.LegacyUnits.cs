@@ -92,8 +92,8 @@ namespace Zaltafen.Obrobex.Verso
 
                 string pathExecutingAssembly = Assembly.GetExecutingAssembly().Location;
                 _activeProjectLocation = _commandData.Application.ActiveUIDocument.Document.ActiveProjectLocation;
-                double latitude = UnitZaltafen.CovertFromAPI(DisplayUnitType.DUT_DECIMAL_DEGREES, _activeProjectLocation.GetSiteLocation().Latitude);
-                double longitude = UnitZaltafen.CovertFromAPI(DisplayUnitType.DUT_DECIMAL_DEGREES, _activeProjectLocation.GetSiteLocation().Longitude);
+                double latitude = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_DECIMAL_DEGREES, _activeProjectLocation.GetSiteLocation().Latitude);
+                double longitude = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_DECIMAL_DEGREES, _activeProjectLocation.GetSiteLocation().Longitude);
                 // Any failure in this block (missing or unreadable XML, no stations, no CLINO row
                 // for the station) is swallowed, and the defaults set in SetVersoInputFromRevit
                 // stay in place.
@@ -271,8 +271,8 @@ namespace Zaltafen.Obrobex.Verso
             // Read errors are added to _extractionErrorList and shown later by
             // ShowExtractionError. The list lives for the whole wizard, so errors from every
             // system are reported together.
-            double pressure = UnitZaltafen.CovertFromAPI(DisplayUnitType.DUT_PASCALS, MechanicalSystemZaltafen.GetStaticPressure(ms1, ref _extractionErrorList));
-            double flow = UnitZaltafen.CovertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR, MechanicalSystemZaltafen.GetFlow(ms1, ref _extractionErrorList));
+            double pressure = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_PASCALS, MechanicalSystemZaltafen.GetStaticPressure(ms1, ref _extractionErrorList));
+            double flow = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR, MechanicalSystemZaltafen.GetFlow(ms1, ref _extractionErrorList));
 
             // With the MagiCAD option on, the system's static-pressure reading is replaced by the
             // largest MagiCAD duct pressure.
@@ -324,7 +324,7 @@ namespace Zaltafen.Obrobex.Verso
                     }
                 }
             }
-            return UnitZaltafen.CovertFromAPI(displayUnitType, pressure);
+            return UnitZaltafen.ConvertFromAPI(displayUnitType, pressure);
         }
 
         /// <summary>
@@ -353,8 +353,8 @@ namespace Zaltafen.Obrobex.Verso
         /// </summary>
         public void SetLocation()
         {
-            double longitude = UnitZaltafen.CovertToAPI(_mw.GetLocationNewLongitude(), DisplayUnitType.DUT_DECIMAL_DEGREES);
-            double latitude = UnitZaltafen.CovertToAPI(_mw.GetLocationNewLatitude(), DisplayUnitType.DUT_DECIMAL_DEGREES);
+            double longitude = UnitZaltafen.ConvertToAPI(_mw.GetLocationNewLongitude(), DisplayUnitType.DUT_DECIMAL_DEGREES);
+            double latitude = UnitZaltafen.ConvertToAPI(_mw.GetLocationNewLatitude(), DisplayUnitType.DUT_DECIMAL_DEGREES);
             using (Transaction transaction = new Transaction(_commandData.Application.ActiveUIDocument.Document, "SetNewProjectPosition"))
             {
                 transaction.Start();

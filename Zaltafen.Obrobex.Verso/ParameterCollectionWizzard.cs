@@ -91,7 +91,7 @@ namespace Zaltafen.Obrobex.Verso
                     }
                 }
             }
-            return UnitZaltafen.CovertFromAPI(displayUnitType, resultParameterValue);
+            return UnitZaltafen.ConvertFromAPI(displayUnitType, resultParameterValue);
         }
 
         public ParameterCollectionWizzard(ExternalCommandData commandData)
@@ -125,8 +125,8 @@ namespace Zaltafen.Obrobex.Verso
                 _activeProjectLocation = _commandData.Application.ActiveUIDocument.Document.ActiveProjectLocation;
                 // The site location stores latitude and longitude in internal units; they are
                 // converted to degrees for GeoCoordinate and the window.
-                double projectLatitude = UnitZaltafen.CovertFromAPI(UnitTypeId.Degrees, _activeProjectLocation.GetSiteLocation().Latitude);
-                double projectLongitude = UnitZaltafen.CovertFromAPI(UnitTypeId.Degrees, _activeProjectLocation.GetSiteLocation().Longitude);
+                double projectLatitude = UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, _activeProjectLocation.GetSiteLocation().Latitude);
+                double projectLongitude = UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, _activeProjectLocation.GetSiteLocation().Longitude);
                 try
                 {
                     string currentAssemblyDirectory = Path.GetDirectoryName(execPath);
@@ -292,8 +292,8 @@ namespace Zaltafen.Obrobex.Verso
             MechanicalSystem mSystem = ms.RevitObject as MechanicalSystem;
             // Both readings are converted from internal units; read failures are appended to
             // _extractionErrorList rather than thrown.
-            double static_pressure = UnitZaltafen.CovertFromAPI(UnitTypeId.Pascals, MechanicalSystemZaltafen.GetStaticPressure(mSystem, ref _extractionErrorList));
-            double flow = UnitZaltafen.CovertFromAPI(UnitTypeId.CubicMetersPerHour, MechanicalSystemZaltafen.GetFlow(mSystem, ref _extractionErrorList));
+            double static_pressure = UnitZaltafen.ConvertFromAPI(UnitTypeId.Pascals, MechanicalSystemZaltafen.GetStaticPressure(mSystem, ref _extractionErrorList));
+            double flow = UnitZaltafen.ConvertFromAPI(UnitTypeId.CubicMetersPerHour, MechanicalSystemZaltafen.GetFlow(mSystem, ref _extractionErrorList));
 
             // When the pressure-source question is answered yes, the system's own static pressure
             // is replaced by the larger MC duct pressure.
@@ -352,9 +352,9 @@ namespace Zaltafen.Obrobex.Verso
         /// </summary>
         public void SetLocation()
         {
-            // CovertToAPI takes the value first and the unit second, the reverse of CovertFromAPI.
-            double longitute = UnitZaltafen.CovertToAPI(_mw.GetLocationNewLongitude(), UnitTypeId.Degrees);
-            double latitude = UnitZaltafen.CovertToAPI(_mw.GetLocationNewLatitude(), UnitTypeId.Degrees);
+            // ConvertToAPI takes the value first and the unit second, the reverse of ConvertFromAPI.
+            double longitute = UnitZaltafen.ConvertToAPI(_mw.GetLocationNewLongitude(), UnitTypeId.Degrees);
+            double latitude = UnitZaltafen.ConvertToAPI(_mw.GetLocationNewLatitude(), UnitTypeId.Degrees);
 
             using (Transaction tr = new Transaction(_commandData.Application.ActiveUIDocument.Document, "SetNewProjectPosition"))
             {

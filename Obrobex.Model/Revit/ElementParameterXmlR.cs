@@ -47,7 +47,7 @@ namespace Obrobex.Model.Revit
                     // A unit named in the XML overrides the parameter's own display unit for the
                     // conversion.
                     if (!string.IsNullOrEmpty(item.DisplayUnitType)) displayUnitType = new ForgeTypeId(item.DisplayUnitType);
-                    value = UnitZaltafen.CovertToAPI(item.ValueDouble, displayUnitType);
+                    value = UnitZaltafen.ConvertToAPI(item.ValueDouble, displayUnitType);
                     break;
                 case StorageType.Integer:
                     value = item.ValueInteger;

@@ -40,8 +40,8 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
 
             // Site latitude and longitude come from the API in its internal angle unit and are
             // converted to decimal degrees, the unit GeoCoordinate requires.
-            double latitudeDeg = UnitZaltafen.CovertFromAPI(UnitTypeId.Degrees, pLocation.GetSiteLocation().Latitude);
-            double longitudeDeg = UnitZaltafen.CovertFromAPI(UnitTypeId.Degrees, pLocation.GetSiteLocation().Longitude);
+            double latitudeDeg = UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, pLocation.GetSiteLocation().Latitude);
+            double longitudeDeg = UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, pLocation.GetSiteLocation().Longitude);
 
             // GeoCoordinate rejects latitude outside -90..90 and longitude outside -180..180.
             GeoCoordinate plc = new GeoCoordinate(latitudeDeg, longitudeDeg);

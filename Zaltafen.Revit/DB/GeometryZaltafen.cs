@@ -15,17 +15,17 @@ namespace Zaltafen.Revit.DB
         public static PlanarFace GetNearest(this Element element, XYZ point)
         {
             PlanarFace nearest = null;
-            double best = double.MaxValue;
-            foreach (GeometryObject o in element.get_Geometry(new Options { ComputeReferences = true }))
+            double nearestDistance = double.MaxValue;
+            foreach (GeometryObject geometryObject in element.get_Geometry(new Options { ComputeReferences = true }))
             {
-                if (!(o is Solid solid)) continue;
+                if (!(geometryObject is Solid solid)) continue;
                 foreach (Face f in solid.Faces)
                 {
                     if (!(f is PlanarFace face)) continue;
                     // a point whose projection misses the face counts by its distance to the face's plane plus a margin
-                    IntersectionResult r = face.Project(point);
-                    double d = r != null ? r.Distance : Math.Abs((point - face.Origin).DotProduct(face.FaceNormal)) + 1e6;
-                    if (d < best) { best = d; nearest = face; }
+                    IntersectionResult projection = face.Project(point);
+                    double distance = projection != null ? projection.Distance : Math.Abs((point - face.Origin).DotProduct(face.FaceNormal)) + 1e6;
+                    if (distance < nearestDistance) { nearestDistance = distance; nearest = face; }
                 }
             }
             return nearest;

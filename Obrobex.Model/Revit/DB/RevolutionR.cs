@@ -46,9 +46,9 @@ namespace Obrobex.Model.Revit.DB
             double endAngleParam = element.GetDoubleProperty("EndAngle");
             // Stored angles are in display units and are converted to internal angle units before
             // use.
-            double endAngle = endAngleParam.CovertToAPI(document, SpecTypeId.Angle);
+            double endAngle = endAngleParam.ConvertToAPI(document, SpecTypeId.Angle);
             double startAngleParam = element.GetDoubleProperty("StartAngle");
-            double startAngle = startAngleParam.CovertToAPI(document, SpecTypeId.Angle);
+            double startAngle = startAngleParam.ConvertToAPI(document, SpecTypeId.Angle);
             // Returns null when the plane cannot be built, and NewRevolution then receives that
             // null.
             SketchPlane plane = SketchPlaneR.Create(commandData.Application, document, element.Plane);

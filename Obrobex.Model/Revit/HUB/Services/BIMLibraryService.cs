@@ -635,7 +635,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                             sum = sum + LocationCurveZaltafen.GetLength(duct);
                         }
 
-                        data.QTY = Math.Round(UnitZaltafen.CovertFromAPI(UnitTypeId.Meters, sum), 2);
+                        data.QTY = Math.Round(UnitZaltafen.ConvertFromAPI(UnitTypeId.Meters, sum), 2);
                         data.Price = data.PricePU * data.QTY;
                         data.Price = data.Price != null ? Math.Round(data.Price.Value, 2) : data.Price;
                     }
