@@ -374,7 +374,7 @@ namespace Obrobex.Model
         /// </summary>
         private static void SetFamilyParameterSystem(FamilyManager familyManager, PCWViewModel versoData, string msName, int index)
         {
-            PCWPCWViewModelItem ms = versoData.GetMechanicalSystem(msName);
+            PCWViewModelItem ms = versoData.GetMechanicalSystem(msName);
             if (ms != null)
             {
                 string parameterName = "System " + index.ToString();

@@ -360,7 +360,7 @@ namespace Obrobex.Model
 
         private static void SetFamilyParameterSystem(FamilyManager familyManager, PCWViewModel versoData, string msName, int index)
         {
-            PCWPCWViewModelItem ms = versoData.GetMechanicalSystem(msName);
+            PCWViewModelItem ms = versoData.GetMechanicalSystem(msName);
             // When the view model has no system of this name, the parameter is left unset.
             if (ms != null)
             {

@@ -72,7 +72,7 @@ namespace Obrobex.RevitAddin.PCW.UI
             if (mw.VersoData != null)
             {
                 if (mw.VersoData.MechanicalSystems != null)
-                    foreach (PCWPCWViewModelItem item in mw.VersoData.MechanicalSystems)
+                    foreach (PCWViewModelItem item in mw.VersoData.MechanicalSystems)
                     {
                         // Names that match no case are skipped, so only these four slots show a
                         // system.

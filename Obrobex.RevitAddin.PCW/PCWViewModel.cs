@@ -9,7 +9,7 @@ namespace Obrobex.RevitAddin.PCW
     {
         public VersoInputFromRevit VersoInput { get; set; }
 
-        public List<PCWPCWViewModelItem> MechanicalSystems;
+        public List<PCWViewModelItem> MechanicalSystems;
 
         public bool VersoMagiCADQuestion;
         public bool VersoMagiCADQuestionVisible;
@@ -19,7 +19,7 @@ namespace Obrobex.RevitAddin.PCW
             // The list starts null and is created on first add, so readers must allow for null.
             if(MechanicalSystems == null)
             {
-                MechanicalSystems = new List<PCWPCWViewModelItem>();
+                MechanicalSystems = new List<PCWViewModelItem>();
             }
 
             // SingleOrDefault throws if two items share this name; AddMechanicalSystem keeps names
@@ -34,7 +34,7 @@ namespace Obrobex.RevitAddin.PCW
             }
             else
             {
-                MechanicalSystems.Add(new PCWPCWViewModelItem
+                MechanicalSystems.Add(new PCWViewModelItem
                 {
                     Name = name,
                     RevitObject = obj,
@@ -43,7 +43,7 @@ namespace Obrobex.RevitAddin.PCW
             }
         }
 
-        public PCWPCWViewModelItem GetMechanicalSystem(string name)
+        public PCWViewModelItem GetMechanicalSystem(string name)
         {
             if(MechanicalSystems != null)
             {
@@ -58,7 +58,7 @@ namespace Obrobex.RevitAddin.PCW
         }
     }
     
-    public class PCWPCWViewModelItem
+    public class PCWViewModelItem
     {
         public string Name;
         public object RevitObject;

@@ -204,7 +204,7 @@ namespace Zaltafen.Obrobex.Verso
                     if (_mw.MSselect == "PickOutdoorAirPressure")
                     {
                         // Each pick command stores the chosen system under its command name;
-                        // SetData(PCWPCWViewModelItem, ...) later matches on that same name, so
+                        // SetData(PCWViewModelItem, ...) later matches on that same name, so
                         // the two sets of strings must stay in step.
                         SetData(DuctSystemType.SupplyAir, "PickOutdoorAirPressure", ref _mw, "Select Air Supplied to AHU");
                     }
@@ -265,7 +265,7 @@ namespace Zaltafen.Obrobex.Verso
         /// Writes flow and pressure from one chosen system into the input. Outdoor and exhaust
         /// picks supply pressure only, so the flows come from the supply and extract systems alone.
         /// </summary>
-        private void SetData(PCWPCWViewModelItem ms, ref VersoInputFromRevit vp)
+        private void SetData(PCWViewModelItem ms, ref VersoInputFromRevit vp)
         {
             MechanicalSystem ms1 = ms.RevitObject as MechanicalSystem;
             // Read errors are added to _extractionErrorList and shown later by
@@ -480,7 +480,7 @@ namespace Zaltafen.Obrobex.Verso
             VersoInputFromRevit vp = versoData.VersoInput;
             if (versoData.MechanicalSystems != null)
             {
-                foreach (PCWPCWViewModelItem ms in versoData.MechanicalSystems)
+                foreach (PCWViewModelItem ms in versoData.MechanicalSystems)
                 {
                     SetData(ms, ref vp);
                 }
@@ -666,7 +666,7 @@ namespace Zaltafen.Obrobex.Verso
         /// </summary>
         private static void SetSystemParameterValue(PCWViewModel versoData, ref Family family, string msName, int systemIndex)
         {
-            PCWPCWViewModelItem mechanicalSystem = versoData.GetMechanicalSystem(msName);
+            PCWViewModelItem mechanicalSystem = versoData.GetMechanicalSystem(msName);
             if (mechanicalSystem != null)
             {
                 #region Get the element id of the mechanical system.

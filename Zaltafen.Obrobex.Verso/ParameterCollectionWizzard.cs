@@ -287,7 +287,7 @@ namespace Zaltafen.Obrobex.Verso
         /// under keys chosen by the item's name, which is the Pick command that stored it; names
         /// matching no branch are ignored.
         /// </summary>
-        void SetData(global::Obrobex.RevitAddin.PCW.PCWPCWViewModelItem ms, ref global::Obrobex.Model.Input.v1._01.VersoInputFromRevit vp)
+        void SetData(global::Obrobex.RevitAddin.PCW.PCWViewModelItem ms, ref global::Obrobex.Model.Input.v1._01.VersoInputFromRevit vp)
         {
             MechanicalSystem mSystem = ms.RevitObject as MechanicalSystem;
             // Both readings are converted from internal units; read failures are appended to
@@ -418,7 +418,7 @@ namespace Zaltafen.Obrobex.Verso
 
         private static void SetSystemParameterValue(global::Obrobex.RevitAddin.PCW.PCWViewModel versoData, ref Family family, string msName, int systemIndex)
         {
-            global::Obrobex.RevitAddin.PCW.PCWPCWViewModelItem mechanicalSystem = versoData.GetMechanicalSystem(msName);
+            global::Obrobex.RevitAddin.PCW.PCWViewModelItem mechanicalSystem = versoData.GetMechanicalSystem(msName);
             if (mechanicalSystem != null)
             {
                 ParameterZaltafen.Set(family, BuiltInParameter.INVALID, "System " + systemIndex, (mechanicalSystem.RevitObject as Element).Id.IntegerValue);
