@@ -9,7 +9,7 @@ using Obrobex.Model.Config.Models.Translations;
 namespace Obrobex.RevitAddin.PCW.UI
 {
     /// <summary>
-    /// Interaction logic for HVACSystems.xaml
+    /// Interaction logic for PCWHVACSystems.xaml
     /// </summary>
     public partial class HVACSystems : Page, INotifyPropertyChanged
     {

@@ -76,7 +76,7 @@ namespace Obrobex.RevitAddin.PCW.UI
             _mw.LocationNeedSave = false;
             if (e.Cancelled) return;
             if (e.RequestResult.ResultCode != RequestResultCode.Success) return;
-            SearchRequestResult result = e.RequestResult as SearchRequestResult;
+            SearchRequestResult result = e.RequestResult;
 
             if (result != null)
             {
