@@ -40,8 +40,7 @@ namespace Zaltafen.Obrobex.Verso
             string folderPath = StartUp.ExecutingAssemblyFolder;
             string assemblyPath = Path.Combine(folderPath, new AssemblyName(args.Name).Name + ".dll");
             if (!File.Exists(assemblyPath)) return null;
-            Assembly assembly = Assembly.LoadFrom(assemblyPath);
-            return assembly;
+            return Assembly.LoadFrom(assemblyPath);
         }
 
         private static void ApplyRevitLanguage(UIControlledApplication application)
@@ -108,28 +107,28 @@ namespace Zaltafen.Obrobex.Verso
 
             Autodesk.Revit.UI.RibbonPanel ribbonPanel = application.CreateRibbonPanel(translation.ObrobexVerso);
 
-            PulldownButtonData letsHaveDinner = new PulldownButtonData("VersoObrobexVersoObrobex", translation.VersoObrobexVersoObrobex);
-            letsHaveDinner.LargeImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(Path.Combine(icoPath, "kv_32.png"), UriKind.Absolute));
-            RibbonItem rbtnLidDinner = ribbonPanel.AddItem(letsHaveDinner);
-            PulldownButton pbtnDropDown = rbtnLidDinner as PulldownButton;
-            pbtnDropDown.AddPushButton(new PushButtonData("pdbObrobexHUBbim", translation.pdbObrobexHUBbim, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBbim"));
-            pbtnDropDown.AddPushButton(new PushButtonData("pdbObrobexHUBbom", translation.pdbObrobexHUBbom, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBbom"));
-            pbtnDropDown.AddPushButton(new PushButtonData("pdbObrobexHUBh", translation.pdbObrobexHUBh, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBh"));
-            pbtnDropDown.AddPushButton(new PushButtonData("pdbObrobexHUBs", translation.pdbObrobexHUBs, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBs"));
-            pbtnDropDown.AddSeparator();
-            pbtnDropDown.AddPushButton(new PushButtonData("pdbObrobexSettings", translation.pdbObrobexSettings, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.Settings"));
-            pbtnDropDown.AddPushButton(new PushButtonData("pdbObrobexAbout", translation.pdbObrobexAbout, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.About"));
+            PulldownButtonData obrobexMenuData = new PulldownButtonData("VersoObrobexVersoObrobex", translation.VersoObrobexVersoObrobex);
+            obrobexMenuData.LargeImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(Path.Combine(icoPath, "kv_32.png"), UriKind.Absolute));
+            RibbonItem obrobexMenuItem = ribbonPanel.AddItem(obrobexMenuData);
+            PulldownButton obrobexMenu = obrobexMenuItem as PulldownButton;
+            obrobexMenu.AddPushButton(new PushButtonData("pdbObrobexHUBbim", translation.pdbObrobexHUBbim, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBbim"));
+            obrobexMenu.AddPushButton(new PushButtonData("pdbObrobexHUBbom", translation.pdbObrobexHUBbom, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBbom"));
+            obrobexMenu.AddPushButton(new PushButtonData("pdbObrobexHUBh", translation.pdbObrobexHUBh, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBh"));
+            obrobexMenu.AddPushButton(new PushButtonData("pdbObrobexHUBs", translation.pdbObrobexHUBs, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.ObrobexHUBs"));
+            obrobexMenu.AddSeparator();
+            obrobexMenu.AddPushButton(new PushButtonData("pdbObrobexSettings", translation.pdbObrobexSettings, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.Settings"));
+            obrobexMenu.AddPushButton(new PushButtonData("pdbObrobexAbout", translation.pdbObrobexAbout, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.About"));
 
-            PulldownButtonData letsHaveCoffie = new PulldownButtonData("VersoObrobexVersoVerso", translation.VersoObrobexVersoVerso);
-            letsHaveCoffie.LargeImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(Path.Combine(icoPath, "Verso_32.png"), UriKind.Absolute));
-            RibbonItem rbtnLidCoffie = ribbonPanel.AddItem(letsHaveCoffie);
-            PulldownButton pbtnCoffie = rbtnLidCoffie as PulldownButton;
-            pbtnCoffie.AddPushButton(new PushButtonData("pdbLaunchVerso", translation.pdbLaunchVerso, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.LaunchVerso"));
+            PulldownButtonData versoMenuData = new PulldownButtonData("VersoObrobexVersoVerso", translation.VersoObrobexVersoVerso);
+            versoMenuData.LargeImage = new System.Windows.Media.Imaging.BitmapImage(new Uri(Path.Combine(icoPath, "Verso_32.png"), UriKind.Absolute));
+            RibbonItem versoMenuItem = ribbonPanel.AddItem(versoMenuData);
+            PulldownButton versoMenu = versoMenuItem as PulldownButton;
+            versoMenu.AddPushButton(new PushButtonData("pdbLaunchVerso", translation.pdbLaunchVerso, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.LaunchVerso"));
 
-            PushButton two = pbtnCoffie.AddPushButton(new PushButtonData("pdbVerso2", translation.pdbVerso2, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.VersoUpdate"));
-            pbtnCoffie.AddSeparator();
-            pbtnCoffie.AddPushButton(new PushButtonData("pdbSettings", translation.pdbSettings, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.Settings"));
-            pbtnCoffie.AddPushButton(new PushButtonData("pdbAbout", translation.pdbAbout, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.About"));
+            versoMenu.AddPushButton(new PushButtonData("pdbVerso2", translation.pdbVerso2, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.VersoUpdate"));
+            versoMenu.AddSeparator();
+            versoMenu.AddPushButton(new PushButtonData("pdbSettings", translation.pdbSettings, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.Settings"));
+            versoMenu.AddPushButton(new PushButtonData("pdbAbout", translation.pdbAbout, ExecutingAssemblyPath, "Zaltafen.Obrobex.Verso.ExternalCommand.About"));
         }
     }
 }

@@ -37,29 +37,29 @@ namespace Zaltafen.Obrobex.Verso
                 VersoVersionControl versionCommonAppData = UtilitiesZaltafen.DeserializeXml(commonAppDataVersion, typeof(VersoVersionControl)) as VersoVersionControl;
                 VersoVersionControl versionExecuting = UtilitiesZaltafen.DeserializeXml(Path.Combine(StartUp.ExecutingAssemblyFolder, "Data\\Version.xml"), typeof(VersoVersionControl)) as VersoVersionControl;
 
-                string[] curApp = versionCommonAppData.CompatibleRevitAddinVersion.Split('.');
-                string[] requiredApp = versionExecuting.CompatibleRevitAddinVersion.Split('.');
+                string[] requiredVersion = versionCommonAppData.CompatibleRevitAddinVersion.Split('.');
+                string[] addinVersion = versionExecuting.CompatibleRevitAddinVersion.Split('.');
 
                 //Release must be updated
-                if (Convert.ToInt16(curApp[0]) > Convert.ToInt16(requiredApp[0]))
+                if (Convert.ToInt16(requiredVersion[0]) > Convert.ToInt16(addinVersion[0]))
                 {
                     return DownloadVersoUpdateDialog(commonTranslation.NotificationIncompatibleVersionTitle, commonTranslation.NotificationIncompatibleVersion);
                 }
 
                 //Release mid release number can must be updated
-                if (Convert.ToInt16(curApp[0]) == Convert.ToInt16(requiredApp[0]) && Convert.ToInt16(curApp[1]) > Convert.ToInt16(requiredApp[1]))
+                if (Convert.ToInt16(requiredVersion[0]) == Convert.ToInt16(addinVersion[0]) && Convert.ToInt16(requiredVersion[1]) > Convert.ToInt16(addinVersion[1]))
                 {
                     return DownloadVersoUpdateDialog(commonTranslation.NotificationIncompatibleVersionTitle, commonTranslation.NotificationIncompatibleVersion);
                 }
 
                 //Only relese minor release number released
-                if (Convert.ToInt16(curApp[0]) == Convert.ToInt16(requiredApp[0]) && Convert.ToInt16(curApp[1]) == Convert.ToInt16(requiredApp[1]) && Convert.ToInt16(curApp[2]) > Convert.ToInt16(requiredApp[2]))
+                if (Convert.ToInt16(requiredVersion[0]) == Convert.ToInt16(addinVersion[0]) && Convert.ToInt16(requiredVersion[1]) == Convert.ToInt16(addinVersion[1]) && Convert.ToInt16(requiredVersion[2]) > Convert.ToInt16(addinVersion[2]))
                 {
                     return DownloadVersoUpdateDialog(commonTranslation.NotificationIncompatibleVersionTitle, commonTranslation.NotificationIncompatibleVersion);
                 }
 
                 //Build number released
-                if (Convert.ToInt16(curApp[0]) == Convert.ToInt16(requiredApp[0]) && Convert.ToInt16(curApp[1]) == Convert.ToInt16(requiredApp[1]) && Convert.ToInt16(curApp[2]) == Convert.ToInt16(requiredApp[2]) && Convert.ToInt16(curApp[3]) > Convert.ToInt16(requiredApp[3]))
+                if (Convert.ToInt16(requiredVersion[0]) == Convert.ToInt16(addinVersion[0]) && Convert.ToInt16(requiredVersion[1]) == Convert.ToInt16(addinVersion[1]) && Convert.ToInt16(requiredVersion[2]) == Convert.ToInt16(addinVersion[2]) && Convert.ToInt16(requiredVersion[3]) > Convert.ToInt16(addinVersion[3]))
                 {
                     return DownloadVersoUpdateDialog(commonTranslation.NotificationIncompatibleVersionTitle, commonTranslation.NotificationIncompatibleVersion);
                 }
@@ -98,7 +98,7 @@ namespace Zaltafen.Obrobex.Verso
 
                         client.DownloadFile(VersoDownloadUrl, fileVerso);
                     }
-                    catch (WebException expetction)
+                    catch (WebException)
                     {
                         TaskDialog.Show(noInternetTranslation.NotificationNoInternetTitle, noInternetTranslation.NotificationNoInternet);
                         return false;
@@ -149,7 +149,7 @@ namespace Zaltafen.Obrobex.Verso
                             client.DownloadFile(AddinDownloadUrl, revitAddin);
                         }
                     }
-                    catch (Exception expetction)
+                    catch (Exception)
                     {
                         TaskDialog.Show(noInternetTranslation.NotificationNoInternetTitle, noInternetTranslation.NotificationNoInternet);
                         return false;

@@ -72,9 +72,9 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
     {
         public Result Execute(ExternalCommandData cmdData, ref string msg, ElementSet elems)
         {
-            TaskDialog dlg5 = new TaskDialog("Verso Test");
-            dlg5.MainContent = "Under Construction - History";
-            dlg5.Show();
+            TaskDialog dlg = new TaskDialog("Verso Test");
+            dlg.MainContent = "Under Construction - History";
+            dlg.Show();
 
             return Result.Succeeded;
         }

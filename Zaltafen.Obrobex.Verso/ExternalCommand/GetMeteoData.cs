@@ -44,11 +44,11 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
             double longitudeDeg = UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, pLocation.GetSiteLocation().Longitude);
 
             // GeoCoordinate rejects latitude outside -90..90 and longitude outside -180..180.
-            GeoCoordinate plc = new GeoCoordinate(latitudeDeg, longitudeDeg);
+            GeoCoordinate projectCoord = new GeoCoordinate(latitudeDeg, longitudeDeg);
             // Picks the station with the smallest great-circle distance in metres; First throws
             // when the station list is empty, and on a tie the earlier station in file order wins
             // because OrderBy is stable.
-            var sd = tData.Station1s
+            var nearest = tData.Station1s
                     .Select(station => new 
                     { 
                         station, 
@@ -57,7 +57,7 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
                     .Select(e => new 
                     { 
                         e, 
-                        dist = e.coord.GetDistanceTo(plc) 
+                        dist = e.coord.GetDistanceTo(projectCoord) 
                     })
                     .OrderBy(e => e.dist)
                     .Select(e => new 
@@ -68,10 +68,10 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
                     .First();
 
             // Find Station Temperature
-            var temperatureMean = tData.TemperatureMEANs.Where(x => x.Station1Id == sd.station.Station1Id).ToList();
+            var temperatureMean = tData.TemperatureMEANs.Where(x => x.Station1Id == nearest.station.Station1Id).ToList();
             // A station may have several rows or none of each kind; every match becomes its own
             // grid row, so an empty result still shows the station with an empty grid.
-            var temperatureClino = tData.TemperatureCLINOs.Where(x => x.Station1Id == sd.station.Station1Id).ToList();
+            var temperatureClino = tData.TemperatureCLINOs.Where(x => x.Station1Id == nearest.station.Station1Id).ToList();
 
 
             // convert to TemperatureVM
@@ -119,13 +119,12 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
 
             // The dialog is modal, so Revit waits until the user closes it; no transaction is
             // opened because the model is only read.
-            using (ShowTemperature form = new ShowTemperature(sd.station, tvm))
+            using (ShowTemperature form = new ShowTemperature(nearest.station, tvm))
             {
                 form.ShowDialog();
             }
 
-            Result res = Result.Succeeded;
-            return res;
+            return Result.Succeeded;
         }
     }
 

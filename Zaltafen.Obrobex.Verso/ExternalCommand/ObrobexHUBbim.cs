@@ -30,22 +30,22 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
 
                 if (windowHUB.SelectedItem != null)
                 {
-                    Family families;
-                    Result resultLoad = BIMLibraryService.AddNewFamilyToProject(commandData, windowHUB.SelectedItem, out families, windowHUB.SelectedFamilyType);
+                    Family family;
+                    Result resultLoad = BIMLibraryService.AddNewFamilyToProject(commandData, windowHUB.SelectedItem, out family, windowHUB.SelectedFamilyType);
                     if (resultLoad == Result.Succeeded)
                     {
-                        if (families != null)
+                        if (family != null)
                         {
-                            List<ElementId> elements = families.GetFamilySymbolIds().ToList();
+                            List<ElementId> elements = family.GetFamilySymbolIds().ToList();
 
                             // Take the first family type or search for Revit family type selected in modal window
                             ElementId famType = elements[0];
                             if (!string.IsNullOrEmpty(windowHUB.SelectedFamilyType))
                             {
-                                ISet<ElementId> xx = families.GetFamilySymbolIds();
-                                foreach (ElementId zr in xx)
+                                ISet<ElementId> candidateIds = family.GetFamilySymbolIds();
+                                foreach (ElementId candidateId in candidateIds)
                                 {
-                                    FamilySymbol fs = families.Document.GetElement(zr) as FamilySymbol;
+                                    FamilySymbol fs = family.Document.GetElement(candidateId) as FamilySymbol;
                                     if (fs.Name == windowHUB.SelectedFamilyType)
                                     {
                                         famType = fs.Id;

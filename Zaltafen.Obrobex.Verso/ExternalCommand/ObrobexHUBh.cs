@@ -29,15 +29,15 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
             windowHUB.ShowDialog();
             if (windowHUB.RevitResult == Result.Succeeded && windowHUB.RevitOutputXml != null)
             {
-                FamilySymbol instance = null;
+                FamilySymbol symbol = null;
                 string ext = Path.GetExtension(windowHUB.RevitOutputXml);
                 if (ext == ".xml")
                 {
                     string xml = File.ReadAllText(windowHUB.RevitOutputXml);
-                    result = FamilyXmlR.Create(commandData, xml, true, ref instance, null, false);
+                    result = FamilyXmlR.Create(commandData, xml, true, ref symbol, null, false);
                     if (result != Result.Succeeded) return result;
 
-                    FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(commandData, instance);
+                    FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(commandData, symbol);
                 }
                 else if (ext == ".rfa")
                 {
@@ -67,8 +67,8 @@ namespace Zaltafen.Obrobex.Verso.ExternalCommand
                         List<ElementId> elements = fam.GetFamilySymbolIds().ToList();
                         if (elements != null && elements.Count > 0)
                         {
-                            FamilySymbol ins = fam.Document.GetElement(elements[0]) as FamilySymbol;
-                            FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(commandData, ins);
+                            FamilySymbol firstSymbol = fam.Document.GetElement(elements[0]) as FamilySymbol;
+                            FamilyInstanceZaltafen.PromptForFamilyInstancePlacementZaltafen(commandData, firstSymbol);
                             result = Result.Succeeded;
                         }
                     }
