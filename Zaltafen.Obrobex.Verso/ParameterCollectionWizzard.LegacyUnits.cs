@@ -99,21 +99,21 @@ namespace Zaltafen.Obrobex.Verso
                 // stay in place.
                 try
                 {            
-                    GeoCoordinate plc = new GeoCoordinate(latitude, longitude);
+                    GeoCoordinate projectCoord = new GeoCoordinate(latitude, longitude);
                     string pluginDir = Path.GetDirectoryName(pathExecutingAssembly);
                     string filepath = Path.Combine(pluginDir, "Data\\TemperatureData.xml");
-                    var res = (TemperatureData)UtilitiesZaltafen.DeserializeXml(filepath, typeof(TemperatureData));
+                    var temperatureData = (TemperatureData)UtilitiesZaltafen.DeserializeXml(filepath, typeof(TemperatureData));
                     // Picks the station with the smallest great-circle distance to the project
                     // site. First() throws when the station list is empty; the catch below then
                     // keeps the default temperatures.
-                    var sd = res.Station1s.Select(station => new
+                    var nearest = temperatureData.Station1s.Select(station => new
                     {
                         station,
                         coord = new GeoCoordinate(station.Latitude, station.Longitude)
                     }).Select(x => new
                     {
                         station = x,
-                        dist = x.coord.GetDistanceTo(plc)
+                        dist = x.coord.GetDistanceTo(projectCoord)
                     }).OrderBy(y => y.dist).Select(e =>new
                     {
                         station = e.station.station,
@@ -122,32 +122,30 @@ namespace Zaltafen.Obrobex.Verso
 
                     // Only the first CLINO row for the nearest station is used; an empty list
                     // makes tempCLINOs[0] throw into the catch.
-                    var tempCLINOs = res.TemperatureCLINOs.Where(CLINO => CLINO.Station1Id == sd.station.Station1Id).ToList();
-                    double minT = -200;
-                    double maxT = 200;
-                    // SetTempMinMax takes (min, max) but is passed (maxT, minT), so maxT collects
-                    // the lowest monthly value and minT the highest. Starting at 200 and -200,
-                    // maxT ends as the coldest month and minT as the warmest; e.g. monthly values
-                    // -8..17 give maxT = -8 and minT = 17.
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Jan);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Feb);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Mar);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Apr);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].May);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Jun);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Jul);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Aug);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Sep);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Oct);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Nov);
-                    SetTempMinMax(ref maxT, ref minT, tempCLINOs[0].Dec);
-                    // Because of the swapped arguments, maxT holds the coldest monthly value here,
-                    // which is what the winter design temperature receives.
-                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureWinter", maxT, DisplayUnitType.DUT_CELSIUS);
-
-                    // minT holds the warmest monthly value here, which is what the summer design
+                    var tempCLINOs = temperatureData.TemperatureCLINOs.Where(CLINO => CLINO.Station1Id == nearest.station.Station1Id).ToList();
+                    double maxT = -200;
+                    double minT = 200;
+                    // Starting at 200 and -200, minT ends as the coldest month and maxT as the
+                    // warmest; e.g. monthly values -8..17 give minT = -8 and maxT = 17.
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Jan);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Feb);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Mar);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Apr);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].May);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Jun);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Jul);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Aug);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Sep);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Oct);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Nov);
+                    SetTempMinMax(ref minT, ref maxT, tempCLINOs[0].Dec);
+                    // minT holds the coldest monthly value here, which is what the winter design
                     // temperature receives.
-                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureSummer", minT, DisplayUnitType.DUT_CELSIUS);
+                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureWinter", minT, DisplayUnitType.DUT_CELSIUS);
+
+                    // maxT holds the warmest monthly value here, which is what the summer design
+                    // temperature receives.
+                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureSummer", maxT, DisplayUnitType.DUT_CELSIUS);
                 }
                 catch
                 {
@@ -267,18 +265,18 @@ namespace Zaltafen.Obrobex.Verso
         /// </summary>
         private void SetData(PCWViewModelItem ms, ref VersoInputFromRevit vp)
         {
-            MechanicalSystem ms1 = ms.RevitObject as MechanicalSystem;
+            MechanicalSystem mSystem = ms.RevitObject as MechanicalSystem;
             // Read errors are added to _extractionErrorList and shown later by
             // ShowExtractionError. The list lives for the whole wizard, so errors from every
             // system are reported together.
-            double pressure = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_PASCALS, MechanicalSystemZaltafen.GetStaticPressure(ms1, ref _extractionErrorList));
-            double flow = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR, MechanicalSystemZaltafen.GetFlow(ms1, ref _extractionErrorList));
+            double pressure = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_PASCALS, MechanicalSystemZaltafen.GetStaticPressure(mSystem, ref _extractionErrorList));
+            double flow = UnitZaltafen.ConvertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR, MechanicalSystemZaltafen.GetFlow(mSystem, ref _extractionErrorList));
 
             // With the MagiCAD option on, the system's static-pressure reading is replaced by the
             // largest MagiCAD duct pressure.
             if (_data.VersoMagiCADQuestion)
             {
-                pressure = VentilationSystemPressureValue(ms1);
+                pressure = VentilationSystemPressureValue(mSystem);
             }
 
             if (ms.Name == "PickSupplyAirPressure")
@@ -444,7 +442,7 @@ namespace Zaltafen.Obrobex.Verso
         /// command name. The window is then recreated with "PickObject", so the inner loop in Run
         /// shows it again.
         /// </summary>
-        private void SetData(DuctSystemType ds, string command, ref MainWindow f, string statusPrompt)
+        private void SetData(DuctSystemType ds, string command, ref MainWindow mw, string statusPrompt)
         {
             _selFilter.SystemType2Select = ds;
 
@@ -454,20 +452,20 @@ namespace Zaltafen.Obrobex.Verso
                 Duct ductReference = _uidoc.Document.GetElement(reference.ElementId) as Duct;
                 // Assumes the filter only lets through ducts that belong to a mechanical system;
                 // any other element leaves ms null and makes ms.Name throw.
-                MechanicalSystem ms = (ductReference as MEPCurve).MEPSystem as MechanicalSystem;
+                MechanicalSystem ms = ductReference.MEPSystem as MechanicalSystem;
                 _data.AddMechanicalSystem(command, ms, ms.Name);
             }
 
-            f = new MainWindow(_data, _activeProjectLocation)
+            mw = new MainWindow(_data, _activeProjectLocation)
             {
-                Latitude = f.Latitude,
-                Longitude = f.Longitude,
-                ExecutingAssemblyPath = f.ExecutingAssemblyPath,
-                kvHubProjectLocation = f.kvHubProjectLocation,
-                VersoLaunch = f.VersoLaunch,
-                UpdateElement = f.UpdateElement
+                Latitude = mw.Latitude,
+                Longitude = mw.Longitude,
+                ExecutingAssemblyPath = mw.ExecutingAssemblyPath,
+                kvHubProjectLocation = mw.kvHubProjectLocation,
+                VersoLaunch = mw.VersoLaunch,
+                UpdateElement = mw.UpdateElement
             };
-            f.MSselect = "PickObject";
+            mw.MSselect = "PickObject";
         }
 
         /// <summary>
@@ -489,9 +487,9 @@ namespace Zaltafen.Obrobex.Verso
             RoundData(ref vp);
             string fnData = LocalApplicationDataKV.GetFilePathVersoRevit("Verso.xml", true);
             UtilitiesZaltafen.SerializeXml(vp, fnData, false);
-            string pathExecutingAssembly = LocalApplicationDataKV.GetFilePathVerso("AHU.exe", false);
-            pathExecutingAssembly = Path.GetDirectoryName(pathExecutingAssembly);
-            string fnOutput = Path.Combine(pathExecutingAssembly, "Revit\\Output\\Output.xml");
+            string ahuPath = LocalApplicationDataKV.GetFilePathVerso("AHU.exe", false);
+            ahuPath = Path.GetDirectoryName(ahuPath);
+            string fnOutput = Path.Combine(ahuPath, "Revit\\Output\\Output.xml");
             //Check if output exists, if so delete it
             if (File.Exists(fnOutput))
             {
@@ -504,7 +502,7 @@ namespace Zaltafen.Obrobex.Verso
                 ProcessStartInfo startInfo = new ProcessStartInfo()
                 {
                     FileName = "AHU.exe",
-                    WorkingDirectory = pathExecutingAssembly,
+                    WorkingDirectory = ahuPath,
                     Arguments = "-Verso .\\Revit\\Verso.xml"
                 };
                 using (Process process = new Process() { StartInfo = startInfo })
@@ -581,7 +579,7 @@ namespace Zaltafen.Obrobex.Verso
                             // instance.
                             _doc.Regenerate();
                         }
-                        FamilyInstance familyInstance = _doc.Create.NewFamilyInstance(xyzPosition, fs, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                        _doc.Create.NewFamilyInstance(xyzPosition, fs, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
                         try
                         {
                             _updateElement.Document.Delete(new ElementId(intUpdateElementId));
@@ -594,7 +592,7 @@ namespace Zaltafen.Obrobex.Verso
                 }
                 else
                 {
-                    int nrTr = 0;
+                    int tryCount = 0;
                     // Creation is retried only when it returns Failed, at most three attempts in
                     // all. Any other non-success result is returned at once.
                     while (true)
@@ -603,8 +601,8 @@ namespace Zaltafen.Obrobex.Verso
                         if (ret != Result.Succeeded)
                         {
                             //try three times
-                            nrTr++;
-                            if (ret == Result.Failed && nrTr < 3)
+                            tryCount++;
+                            if (ret == Result.Failed && tryCount < 3)
                             {
                                 continue;
                             }
@@ -621,25 +619,25 @@ namespace Zaltafen.Obrobex.Verso
                         using (Transaction transaction = new Transaction(_commandData.Application.ActiveUIDocument.Document, "Verso Launch"))
                         {
                             transaction.Start();
-                            Parameter paramVersoLaunchTransaction = psp.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation,
-                                                                                                   "Verso Launch",
-                                                                                                   "Project Information",
-                                                                                                   ParameterType.Text,
-                                                                                                   true,
-                                                                                                   true);
+                            Parameter launchParameter = psp.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation,
+                                                                                       "Verso Launch",
+                                                                                       "Project Information",
+                                                                                       ParameterType.Text,
+                                                                                       true,
+                                                                                       true);
                             // The launch time is stored on the project information and passed to
                             // the window on later runs through "Verso Launch".
-                            ParameterZaltafen.Set(paramVersoLaunchTransaction, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                            ParameterZaltafen.Set(launchParameter, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
-                            Parameter paramMagiCadTransaction = psp.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation,
-                                                                                                "Verso MagiCAD Question",
-                                                                                                "Project Information",
-                                                                                                ParameterType.Text,
-                                                                                                true,
-                                                                                                true);
+                            Parameter magiCadParameter = psp.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation,
+                                                                                        "Verso MagiCAD Question",
+                                                                                        "Project Information",
+                                                                                        ParameterType.Text,
+                                                                                        true,
+                                                                                        true);
                             try
                             {
-                                ParameterZaltafen.Set(paramMagiCadTransaction, versoData.VersoMagiCADQuestion.ToString());
+                                ParameterZaltafen.Set(magiCadParameter, versoData.VersoMagiCADQuestion.ToString());
                             }
                             catch
                             { }

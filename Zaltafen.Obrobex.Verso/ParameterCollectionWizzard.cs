@@ -144,28 +144,27 @@ namespace Zaltafen.Obrobex.Verso
                     // indexing [0] throws and the defaults of -21 °C and 30 °C stay.
                     List<TemperatureCLINO> temperatureCLINOs = temperatureData.TemperatureCLINOs.Where(x => x.Station1Id == station1ByDist.station.Station1Id).ToList();
 
-                    // The arguments below are passed to SetTempMinMax in swapped order, so
-                    // maxTemp, starting at 200, is lowered to the coldest month and minTemp,
+                    // minTemp, starting at 200, is lowered to the coldest month and maxTemp,
                     // starting at -200, is raised to the warmest. Example: months from -8 to 17
-                    // leave maxTemp = -8 and minTemp = 17.
-                    double minTemp = -200;
-                    double maxTemp = 200;
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Jan);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Feb);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Mar);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Apr);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].May);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Jun);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Jul);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Aug);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Sep);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Oct);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Nov);
-                    SetTempMinMax(ref maxTemp, ref minTemp, temperatureCLINOs[0].Dec);
+                    // leave minTemp = -8 and maxTemp = 17.
+                    double maxTemp = -200;
+                    double minTemp = 200;
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Jan);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Feb);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Mar);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Apr);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].May);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Jun);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Jul);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Aug);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Sep);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Oct);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Nov);
+                    SetTempMinMax(ref minTemp, ref maxTemp, temperatureCLINOs[0].Dec);
 
                     // Winter therefore receives the coldest monthly value and summer the warmest.
-                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureWinter", maxTemp, UnitTypeId.Celsius);
-                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureSummer", minTemp, UnitTypeId.Celsius);
+                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureWinter", minTemp, UnitTypeId.Celsius);
+                    _data.VersoInput.SetParameterValue("OutdoorAirTemperatureSummer", maxTemp, UnitTypeId.Celsius);
                 }
                 catch { }
 
@@ -270,9 +269,9 @@ namespace Zaltafen.Obrobex.Verso
             {
                 var collector = new FilteredElementCollector(_commandData.Application.ActiveUIDocument.Document).OfClass(typeof(Autodesk.Revit.DB.Mechanical.Duct));
                 Duct duct = collector.First() as Duct;
-                object st = ParameterZaltafen.Get(duct, "MC Ventilation Static Pressure");
-                object to = ParameterZaltafen.Get(duct, "MC Ventilation Total Pressure");
-                if (st != null && to != null)
+                object staticPressure = ParameterZaltafen.Get(duct, "MC Ventilation Static Pressure");
+                object totalPressure = ParameterZaltafen.Get(duct, "MC Ventilation Total Pressure");
+                if (staticPressure != null && totalPressure != null)
                 {
                     _data.VersoMagiCADQuestionVisible = true;
                 }
@@ -353,14 +352,14 @@ namespace Zaltafen.Obrobex.Verso
         public void SetLocation()
         {
             // ConvertToAPI takes the value first and the unit second, the reverse of ConvertFromAPI.
-            double longitute = UnitZaltafen.ConvertToAPI(_mw.GetLocationNewLongitude(), UnitTypeId.Degrees);
+            double longitude = UnitZaltafen.ConvertToAPI(_mw.GetLocationNewLongitude(), UnitTypeId.Degrees);
             double latitude = UnitZaltafen.ConvertToAPI(_mw.GetLocationNewLatitude(), UnitTypeId.Degrees);
 
             using (Transaction tr = new Transaction(_commandData.Application.ActiveUIDocument.Document, "SetNewProjectPosition"))
             {
                 tr.Start();
                 _commandData.Application.ActiveUIDocument.Document.ActiveProjectLocation.GetSiteLocation().Latitude = latitude;
-                _commandData.Application.ActiveUIDocument.Document.ActiveProjectLocation.GetSiteLocation().Longitude = longitute;
+                _commandData.Application.ActiveUIDocument.Document.ActiveProjectLocation.GetSiteLocation().Longitude = longitude;
                 // An empty display name keeps the existing place name while the coordinates still
                 // change.
                 if (!string.IsNullOrEmpty(_mw.LocationNewDisplayName))
@@ -479,10 +478,10 @@ namespace Zaltafen.Obrobex.Verso
         /// </summary>
         private void AddMechanicalSystemFromUpdateElement(string parameterName, string msName)
         {
-            object o = ParameterZaltafen.Get(_updateElement, parameterName);
-            if (o != null)
+            object value = ParameterZaltafen.Get(_updateElement, parameterName);
+            if (value != null)
             {
-                int idValue = (int)o;
+                int idValue = (int)value;
                 if (idValue > 0)
                 {
                     MechanicalSystem mSystem = ElementZaltafen.GetElement(_doc, idValue) as MechanicalSystem;
@@ -545,10 +544,10 @@ namespace Zaltafen.Obrobex.Verso
             //Save input and write to start arguments
             var file = LocalApplicationDataKV.GetFilePathVersoRevit("Verso.xml", true);
             Zaltafen.Common.UtilitiesZaltafen.SerializeXml(vp, file, false);
-            var _execPath = LocalApplicationDataKV.GetFilePathVerso("AHU.exe", false);
+            var ahuPath = LocalApplicationDataKV.GetFilePathVerso("AHU.exe", false);
 
-            var _execPathDir = Path.GetDirectoryName(_execPath);
-            var output = Path.Combine(_execPathDir, @"Revit\Output\Output.xml");
+            var ahuFolder = Path.GetDirectoryName(ahuPath);
+            var output = Path.Combine(ahuFolder, @"Revit\Output\Output.xml");
             // A stale output is deleted first so that an Output.xml present after the tool exits
             // can only come from this run.
             if (System.IO.File.Exists(output)) { System.IO.File.Delete(output); }
@@ -562,7 +561,7 @@ namespace Zaltafen.Obrobex.Verso
                     StartInfo = new System.Diagnostics.ProcessStartInfo()
                     {
                         FileName = "AHU.exe",
-                        WorkingDirectory = _execPathDir,
+                        WorkingDirectory = ahuFolder,
                         Arguments = @"-Verso .\Revit\Verso.xml"
                     }
                 })
@@ -619,7 +618,7 @@ namespace Zaltafen.Obrobex.Verso
             if (System.IO.File.Exists(fnOutput))
             {
                 FamilySymbol sym = null;
-                string s = System.IO.File.ReadAllText(fnOutput);
+                string outputXml = System.IO.File.ReadAllText(fnOutput);
 
                 if (this._updateElement != null)
                 {
@@ -627,7 +626,7 @@ namespace Zaltafen.Obrobex.Verso
                     // instance lands where the old one stood.
                     XYZ point = ElementZaltafen.GetLocationPoint(this._updateElement).Point;
                     int id = this._updateElement.Id.IntegerValue;
-                    res = FamilyXmlR.Create(_commandData, s, true, ref sym, versoData, true);
+                    res = FamilyXmlR.Create(_commandData, outputXml, true, ref sym, versoData, true);
                     if (res != Result.Succeeded) return res;
                     using (Transaction tr = new Transaction(_doc, "FamilyEdit"))
                     {
@@ -656,7 +655,7 @@ namespace Zaltafen.Obrobex.Verso
                     int tryCount = 0;
                     while (true)
                     {
-                        res = FamilyXmlR.Create(_commandData, s, true, ref sym, versoData, false);
+                        res = FamilyXmlR.Create(_commandData, outputXml, true, ref sym, versoData, false);
                         if (res != Result.Succeeded)
                         {
                             tryCount++;
@@ -679,16 +678,16 @@ namespace Zaltafen.Obrobex.Verso
                         using (Transaction tr = new Transaction(_commandData.Application.ActiveUIDocument.Document, "Verso Launch"))
                         {
                             tr.Start();
-                            Parameter p = versoShareParam.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation, "Verso Launch", "Project Information", SpecTypeId.String.Text, true, true);
+                            Parameter launchParameter = versoShareParam.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation, "Verso Launch", "Project Information", SpecTypeId.String.Text, true, true);
                             // Stores the launch time as text; Run reads this parameter back into
                             // the window on the next start.
-                            ParameterZaltafen.Set(p, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-                            Parameter p1 = versoShareParam.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation, "Verso MagiCAD Question", "Project Information", SpecTypeId.String.Text, true, true);
+                            ParameterZaltafen.Set(launchParameter, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                            Parameter magiCadParameter = versoShareParam.GetOrCreateElemSharedParam(_commandData.Application.ActiveUIDocument.Document.ProjectInformation, "Verso MagiCAD Question", "Project Information", SpecTypeId.String.Text, true, true);
                             try
                             {
                                 // Stores the answer as "True" or "False" so the next Run can read
                                 // it back with Convert.ToBoolean.
-                                ParameterZaltafen.Set(p1, versoData.VersoMagiCADQuestion.ToString());
+                                ParameterZaltafen.Set(magiCadParameter, versoData.VersoMagiCADQuestion.ToString());
                             }
                             catch { }
                             tr.Commit();
