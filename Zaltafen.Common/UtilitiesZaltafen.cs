@@ -20,8 +20,7 @@ namespace Zaltafen.Common
                 XmlSerializer ser = new XmlSerializer(type);
                 using (FileStream fs = new FileStream(fileName, FileMode.Open))
                 {
-                    var obj = ser.Deserialize(fs);
-                    return obj;
+                    return ser.Deserialize(fs);
                 }
             }
             catch (Exception)
@@ -52,35 +51,32 @@ namespace Zaltafen.Common
                 return null;
         }
 
-        public static string SerializeXml(object oSerializationObject)
+        public static string SerializeXml(object serializableObject)
         {
-            XmlSerializer serializer = null;
-            serializer = new XmlSerializer(oSerializationObject.GetType());
+            XmlSerializer serializer = new XmlSerializer(serializableObject.GetType());
             StringWriter sw = new StringWriter();
-            serializer.Serialize(sw, oSerializationObject);
-            StringBuilder openxmlTable = sw.GetStringBuilder();
-            return openxmlTable.ToString();
+            serializer.Serialize(sw, serializableObject);
+            return sw.GetStringBuilder().ToString();
         }
 
         public static string GetUrlParameter(string url, string parameterName)
         {
             var urlQuery = System.Web.HttpUtility.ParseQueryString(url.Contains("?") ? url.Substring(url.IndexOf('?') + 1) : url);
-            var value = urlQuery.Get(parameterName);
-            return value;
+            return urlQuery.Get(parameterName);
         }
 
         public static void CreateFolder(string path)
         {
             // Creates each level in turn: "C:\a\b" checks "C:\", then "C:\a\", then "C:\a\b\".
             // Only the backslash separates levels.
-            string[] aux = path.Split(new char[] { '\\' });
+            string[] levels = path.Split(new char[] { '\\' });
             string dir = "";
-            for (int i = 0; i <= aux.Length - 1; i++)
+            for (int i = 0; i <= levels.Length - 1; i++)
             {
-                dir = string.Concat(dir, aux[i] + "\\");
-                if (!Directory.Exists((string)dir))
+                dir = string.Concat(dir, levels[i] + "\\");
+                if (!Directory.Exists(dir))
                 {
-                    Directory.CreateDirectory((string)dir);
+                    Directory.CreateDirectory(dir);
                 }
             }
         }
