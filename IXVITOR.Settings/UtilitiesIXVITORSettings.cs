@@ -19,8 +19,7 @@ namespace IXVITOR.Settings
                 ser = new XmlSerializer(type);
                 using (FileStream myFileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
-                    var deserializedObject = ser.Deserialize(myFileStream);
-                    return deserializedObject;
+                    return ser.Deserialize(myFileStream);
                 }
             }
             catch (Exception)
