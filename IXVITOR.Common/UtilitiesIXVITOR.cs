@@ -42,8 +42,7 @@ namespace IXVITOR.Common
                 // is returned.
                 using (var fs = new FileStream(fileName, FileMode.Open))
                 {
-                    var obj = xmlSerializer.Deserialize(fs);
-                    return obj;
+                    return xmlSerializer.Deserialize(fs);
                 }
             }
             catch (Exception)
@@ -92,14 +91,12 @@ namespace IXVITOR.Common
 
         public static string SerializeXml(object oSerializationObject)
         {
-            XmlSerializer xs = null;
-            xs = new XmlSerializer(oSerializationObject.GetType());
+            XmlSerializer xs = new XmlSerializer(oSerializationObject.GetType());
             // The UTF-8 writer makes the XML declaration say utf-8 rather than the utf-16 a plain
             // StringWriter would report.
             var sw = new StringWriterUtf8();
             xs.Serialize(sw, oSerializationObject);
-            StringBuilder sb = sw.GetStringBuilder();
-            return sb.ToString();
+            return sw.GetStringBuilder().ToString();
         }
 
         public static List<string> DataTableToList(DataTable table, string fieldName)
@@ -108,8 +105,7 @@ namespace IXVITOR.Common
             foreach (var row in table.Rows.Cast<DataRow>())
             {
                 // The cast throws for non-string values, and DBNull also fails to cast.
-                var valueToPush = (string)row[fieldName];
-                list.Add(valueToPush);
+                list.Add((string)row[fieldName]);
             }
             return list;
         }

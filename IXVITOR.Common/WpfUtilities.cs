@@ -10,11 +10,11 @@ namespace IXVITOR.Common
         {
             var tempPath = Path.GetTempPath();
             // Everything is grouped under one IXVITOR folder in the user's temp directory.
-            var expandedTemp = Path.Combine(tempPath, @"IXVITOR\" + folder);
+            var tempFolder = Path.Combine(tempPath, @"IXVITOR\" + folder);
             // CreateDirectory also builds missing parents and does nothing if the folder already
             // exists.
-            Directory.CreateDirectory(expandedTemp);
-            return expandedTemp;
+            Directory.CreateDirectory(tempFolder);
+            return tempFolder;
         }
 
         public static string CreateAppFolder(string folder)
@@ -22,9 +22,9 @@ namespace IXVITOR.Common
             var localApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
             // The per-user folder lives under local application data, so it does not roam with the
             // profile.
-            var expandedTemp = Path.Combine(localApplicationData, @"IXVITOR\" + folder);
-            Directory.CreateDirectory(expandedTemp);
-            return expandedTemp;
+            var appFolder = Path.Combine(localApplicationData, @"IXVITOR\" + folder);
+            Directory.CreateDirectory(appFolder);
+            return appFolder;
         }
     }
 }

@@ -31,11 +31,11 @@ namespace IXVITOR.Common.Utilities
             // string, which CreateDirectory rejects.
             Directory.CreateDirectory(Path.GetDirectoryName(file));
         }
-        public static void DeleteFileFolder(string file)
+        public static void DeleteFileFolder(string folder)
         {
             // The path is treated as a directory; if it names a file, Exists is false and nothing
             // is deleted.
-            var directory = new DirectoryInfo(file);
+            var directory = new DirectoryInfo(folder);
             if (directory.Exists)
             {
                 directory.Delete(true);
@@ -103,9 +103,9 @@ namespace IXVITOR.Common.Utilities
         public static string DestinationFolderBuilder(int environment, string folder, bool deleteExisting = false)
         {
             var specialFolder = (Environment.SpecialFolder)environment;
-            var myDocumentsPath = Environment.GetFolderPath(specialFolder);
+            var specialFolderPath = Environment.GetFolderPath(specialFolder);
 
-            var combinedFolder = Path.Combine(myDocumentsPath, folder);
+            var combinedFolder = Path.Combine(specialFolderPath, folder);
             CreateFolder(combinedFolder, deleteExisting);
             return combinedFolder;
         }
@@ -115,9 +115,9 @@ namespace IXVITOR.Common.Utilities
         public static string DestinationFolderDeleter(int environment, string folder, bool deleteExisting = false)
         {
             var specialFolder = (Environment.SpecialFolder)environment;
-            var myDocumentsPath = Environment.GetFolderPath(specialFolder);
+            var specialFolderPath = Environment.GetFolderPath(specialFolder);
 
-            var combinedFolder = Path.Combine(myDocumentsPath, folder);
+            var combinedFolder = Path.Combine(specialFolderPath, folder);
             DeleteFileFolder(combinedFolder);
             return combinedFolder;
         }
@@ -125,9 +125,9 @@ namespace IXVITOR.Common.Utilities
         public static string DestinationFileBuilder(int environment, string folder, string fileName, bool deleteExisting = false)
         {
             var specialFolder = (Environment.SpecialFolder)environment;
-            var myDocumentsPath = Environment.GetFolderPath(specialFolder);
+            var specialFolderPath = Environment.GetFolderPath(specialFolder);
 
-            var combinedFolder = Path.Combine(myDocumentsPath, folder);
+            var combinedFolder = Path.Combine(specialFolderPath, folder);
             var combinedFile = Path.Combine(combinedFolder, fileName);
             CreateFileFolder(combinedFile, deleteExisting);
 
