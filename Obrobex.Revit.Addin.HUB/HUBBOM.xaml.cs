@@ -87,7 +87,7 @@ namespace Obrobex.Revit.Addin.HUB
       MailMessageZaltafen messageZaltafen = new MailMessageZaltafen();
       messageZaltafen.SMTP = _config.Mail.SMTP;
       messageZaltafen.Usr = _config.Mail.Usr;
-      _config.Mail.SetAddreses(ref messageZaltafen.MailMessage);
+      _config.Mail.SetAddresses(ref messageZaltafen.MailMessage);
       messageZaltafen.MailMessage.Subject = "Free quote";
       Autodesk.Revit.DB.Document doc = mw.commandData.Application.ActiveUIDocument.Document;
       // Stays empty when the document has no project locations, so the address line in the body is

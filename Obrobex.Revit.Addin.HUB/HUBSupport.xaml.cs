@@ -83,7 +83,7 @@ namespace Obrobex.Revit.Addin.HUB
         // configuration.
         _mailMessage.port = _config.Mail.port;
         _mailMessage.Usr = _config.Mail.Usr;
-        _config.Mail.SetAddreses(ref _mailMessage.MailMessage);
+        _config.Mail.SetAddresses(ref _mailMessage.MailMessage);
         // The user's subject goes into the body; the mail subject is fixed.
         _mailMessage.MailMessage.Subject = "Mail received from Revit add-in";
         string str1 = "Mail received from Revit add-in" + Environment.NewLine + Environment.NewLine + "Sender: " + emailSender.Text + Environment.NewLine + "Sender e-mail: " + emailAddressToEdit.Text + Environment.NewLine + "Subject: " + emailSubject.Text + Environment.NewLine + Environment.NewLine;

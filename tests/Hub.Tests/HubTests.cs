@@ -166,7 +166,7 @@ namespace Hub.Tests
                 var config = LocalApplicationDataKV.ObrobexConfig;
                 config.Mail.To += ";second@vendor.example;"; // a trailing separator adds no empty address
                 var mail = new MailMessageZaltafen { SMTP = config.Mail.SMTP, port = config.Mail.port, Usr = config.Mail.Usr };
-                config.Mail.SetAddreses(ref mail.MailMessage);
+                config.Mail.SetAddresses(ref mail.MailMessage);
                 mail.MailMessage.Subject = "Mail received from Revit add-in";
                 mail.MailMessage.Body = config.Mail.Body;
                 mail.Send();

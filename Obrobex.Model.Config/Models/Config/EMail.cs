@@ -17,7 +17,7 @@ namespace Obrobex.Model.Config.Models.Config
     /// To may list several recipients separated by ';', e.g. "a@x;b@y" adds two. Empty parts, such as
     /// one left by a trailing ';', are skipped.
     /// </summary>
-    public void SetAddreses(ref MailMessage mailMessage)
+    public void SetAddresses(ref MailMessage mailMessage)
     {
       mailMessage.From = new MailAddress(this.From);
       foreach (string address in this.To.Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))

@@ -47,31 +47,30 @@ namespace Obrobex.Model.Config.Models.Translations
     /// </summary>
     public PcwHvacSystemsTranslation()
     {
-      // The last argument is passed as null for every key, so a missing entry gives whatever
-      // GetItem returns for a null fallback, and the window must cope with that.
-      this.PCWTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (PCWTitle), (string) null);
-      this.TextblockPickOutdoorAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (TextblockPickOutdoorAirPressure), (string) null);
-      this.btPickOutdoorAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (btPickOutdoorAirPressure), (string) null);
-      this.lbPickOutdoorAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (lbPickOutdoorAirPressure), (string) null);
-      this.TextblockPickSupplyAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (TextblockPickSupplyAirPressure), (string) null);
+      // No key has a fallback text, so a missing entry gives null, and the window must cope with that.
+      this.PCWTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(PCWTitle));
+      this.TextblockPickOutdoorAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(TextblockPickOutdoorAirPressure));
+      this.btPickOutdoorAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(btPickOutdoorAirPressure));
+      this.lbPickOutdoorAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(lbPickOutdoorAirPressure));
+      this.TextblockPickSupplyAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(TextblockPickSupplyAirPressure));
       // This property and its tooltip start with "tb" while the other three pressure pickers start
       // with "bt"; since the name is the lookup key, the translation file has to use the same
       // spelling.
-      this.tbPickSupplyAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (tbPickSupplyAirPressure), (string) null);
-      this.lbPickSupplyAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (lbPickSupplyAirPressure), (string) null);
-      this.TextblockPickExtractAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (TextblockPickExtractAirPressure), (string) null);
-      this.btPickExtractAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (btPickExtractAirPressure), (string) null);
-      this.lbPickExtractAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (lbPickExtractAirPressure), (string) null);
-      this.TextblockPickExhaustAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (TextblockPickExhaustAirPressure), (string) null);
-      this.btPickExhaustAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (btPickExhaustAirPressure), (string) null);
-      this.lbPickExhaustAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (lbPickExhaustAirPressure), (string) null);
+      this.tbPickSupplyAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(tbPickSupplyAirPressure));
+      this.lbPickSupplyAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(lbPickSupplyAirPressure));
+      this.TextblockPickExtractAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(TextblockPickExtractAirPressure));
+      this.btPickExtractAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(btPickExtractAirPressure));
+      this.lbPickExtractAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(lbPickExtractAirPressure));
+      this.TextblockPickExhaustAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(TextblockPickExhaustAirPressure));
+      this.btPickExhaustAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(btPickExhaustAirPressure));
+      this.lbPickExhaustAirPressure = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(lbPickExhaustAirPressure));
       // Only this text has no pressure pairing; it is read from the same window section as the
       // pickers.
-      this.TextBlockUseMagiCADQuestion = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (TextBlockUseMagiCADQuestion), (string) null);
-      this.btPickOutdoorAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (btPickOutdoorAirPressureToolTip), (string) null);
-      this.tbPickSupplyAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (tbPickSupplyAirPressureToolTip), (string) null);
-      this.btPickExtractAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (btPickExtractAirPressureToolTip), (string) null);
-      this.btPickExhaustAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof (btPickExhaustAirPressureToolTip), (string) null);
+      this.TextBlockUseMagiCADQuestion = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(TextBlockUseMagiCADQuestion));
+      this.btPickOutdoorAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(btPickOutdoorAirPressureToolTip));
+      this.tbPickSupplyAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(tbPickSupplyAirPressureToolTip));
+      this.btPickExtractAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(btPickExtractAirPressureToolTip));
+      this.btPickExhaustAirPressureToolTip = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwHvacSystemsWindow", nameof(btPickExhaustAirPressureToolTip));
     }
   }
 }

@@ -18,10 +18,10 @@ namespace Obrobex.Model.Config.Models.Translations
     /// </summary>
     public PcwIntroductionTranslation()
     {
-      this.TextblockDescription = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof (TextblockDescription), (string) null);
-      this.TextblockInstruction1 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof (TextblockInstruction1), (string) null);
-      this.TextblockInstruction2 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof (TextblockInstruction2), (string) null);
-      this.TextblockInstruction3 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof (TextblockInstruction3), (string) null);
+      this.TextblockDescription = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof(TextblockDescription));
+      this.TextblockInstruction1 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof(TextblockInstruction1));
+      this.TextblockInstruction2 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof(TextblockInstruction2));
+      this.TextblockInstruction3 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwIntroductionWindow", nameof(TextblockInstruction3));
     }
   }
 }

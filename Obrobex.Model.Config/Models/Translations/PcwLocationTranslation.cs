@@ -11,7 +11,7 @@ namespace Obrobex.Model.Config.Models.Translations
     /// </summary>
     public PcwLocationTranslation()
     {
-      this.PCWTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwLocationWindow", nameof (PCWTitle), (string) null);
+      this.PCWTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwLocationWindow", nameof(PCWTitle));
     }
   }
 }

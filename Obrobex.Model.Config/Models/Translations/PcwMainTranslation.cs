@@ -37,17 +37,17 @@ namespace Obrobex.Model.Config.Models.Translations
     /// </summary>
     public PcwMainTranslation()
     {
-      this.TextblockTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (TextblockTitle), (string) null);
-      this.PCWIntroductionText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWIntroductionText), (string) null);
-      this.PCWLocationText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWLocationText), (string) null);
-      this.PCWWeatherInfoText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWWeatherInfoText), (string) null);
-      this.PCWHVACSystyemsText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWHVACSystyemsText), (string) null);
-      this.PCWMainButtonCancel = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWMainButtonCancel), (string) null);
-      this.PCWMainButtonScan = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWMainButtonScan), (string) null);
-      this.PCWMainButtonScan2 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWMainButtonScan2), (string) null);
-      this.PCWMainButtonScan3 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (PCWMainButtonScan3), (string) null);
-      this.NotificationTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (NotificationTitle), (string) null);
-      this.NotificationProjectAddress = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof (NotificationProjectAddress), (string) null);
+      this.TextblockTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(TextblockTitle));
+      this.PCWIntroductionText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWIntroductionText));
+      this.PCWLocationText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWLocationText));
+      this.PCWWeatherInfoText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWWeatherInfoText));
+      this.PCWHVACSystyemsText = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWHVACSystyemsText));
+      this.PCWMainButtonCancel = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWMainButtonCancel));
+      this.PCWMainButtonScan = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWMainButtonScan));
+      this.PCWMainButtonScan2 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWMainButtonScan2));
+      this.PCWMainButtonScan3 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(PCWMainButtonScan3));
+      this.NotificationTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(NotificationTitle));
+      this.NotificationProjectAddress = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwMainWindow", nameof(NotificationProjectAddress));
     }
   }
 }

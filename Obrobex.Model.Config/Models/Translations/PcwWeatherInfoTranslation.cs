@@ -24,13 +24,13 @@ namespace Obrobex.Model.Config.Models.Translations
     /// </summary>
     public PcwWeatherInfoTranslation()
     {
-      this.PCWTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof (PCWTitle), (string) null);
-      this.TextblockWinterSection = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof (TextblockWinterSection), (string) null);
-      this.TextblockSummerSection = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof (TextblockSummerSection), (string) null);
-      this.TextblockOutsideTemperature = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof (TextblockOutsideTemperature), (string) null);
-      this.TextblockOutsideHumidity = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof (TextblockOutsideHumidity), (string) null);
-      this.TextblockInsideTemperature = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof (TextblockInsideTemperature), (string) null);
-      this.TextblockInsideHumidity = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof (TextblockInsideHumidity), (string) null);
+      this.PCWTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof(PCWTitle));
+      this.TextblockWinterSection = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof(TextblockWinterSection));
+      this.TextblockSummerSection = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof(TextblockSummerSection));
+      this.TextblockOutsideTemperature = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof(TextblockOutsideTemperature));
+      this.TextblockOutsideHumidity = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof(TextblockOutsideHumidity));
+      this.TextblockInsideTemperature = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof(TextblockInsideTemperature));
+      this.TextblockInsideHumidity = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoPcwWeatherInfoWindow", nameof(TextblockInsideHumidity));
     }
   }
 }

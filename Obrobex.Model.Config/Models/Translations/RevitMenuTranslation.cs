@@ -36,21 +36,21 @@ namespace Obrobex.Model.Config.Models.Translations
     /// </summary>
     public RevitMenuTranslation()
     {
-      this.ObrobexVerso = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (ObrobexVerso), (string) null);
-      this.VersoObrobexVersoObrobex = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (VersoObrobexVersoObrobex), (string) null);
-      this.pdbObrobexHUBbim = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbObrobexHUBbim), (string) null);
-      this.pdbObrobexHUBbom = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbObrobexHUBbom), (string) null);
-      this.pdbObrobexHUBh = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbObrobexHUBh), (string) null);
-      this.pdbObrobexHUBs = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbObrobexHUBs), (string) null);
-      this.pdbObrobexAbout = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbObrobexAbout), (string) null);
-      this.VersoObrobexVersoVerso = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (VersoObrobexVersoVerso), (string) null);
-      this.pdbLaunchVerso = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbLaunchVerso), (string) null);
-      this.pdbVerso2 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbVerso2), (string) null);
-      this.pdbAbout = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbAbout), (string) null);
+      this.ObrobexVerso = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(ObrobexVerso));
+      this.VersoObrobexVersoObrobex = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(VersoObrobexVersoObrobex));
+      this.pdbObrobexHUBbim = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbObrobexHUBbim));
+      this.pdbObrobexHUBbom = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbObrobexHUBbom));
+      this.pdbObrobexHUBh = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbObrobexHUBh));
+      this.pdbObrobexHUBs = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbObrobexHUBs));
+      this.pdbObrobexAbout = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbObrobexAbout));
+      this.VersoObrobexVersoVerso = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(VersoObrobexVersoVerso));
+      this.pdbLaunchVerso = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbLaunchVerso));
+      this.pdbVerso2 = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbVerso2));
+      this.pdbAbout = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbAbout));
       // Both pdbObrobexSettings and pdbSettings get their own key, so each needs an entry in the
       // translation file.
-      this.pdbObrobexSettings = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbObrobexSettings), (string) null);
-      this.pdbSettings = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof (pdbSettings), (string) null);
+      this.pdbObrobexSettings = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbObrobexSettings));
+      this.pdbSettings = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoRevitMenu", nameof(pdbSettings));
     }
   }
 }

@@ -20,11 +20,11 @@ namespace Obrobex.Model.Config.Models.Translations
     /// </summary>
     public SettingsTranslation()
     {
-      this.TextblockTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof (TextblockTitle), (string) null);
-      this.TextblockLanguage = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof (TextblockLanguage), (string) null);
-      this.TextblockParameters = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof (TextblockParameters), (string) null);
-      this.SettingsButtonCancel = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof (SettingsButtonCancel), (string) null);
-      this.SettingsButtonSave = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof (SettingsButtonSave), (string) null);
+      this.TextblockTitle = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof(TextblockTitle));
+      this.TextblockLanguage = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof(TextblockLanguage));
+      this.TextblockParameters = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof(TextblockParameters));
+      this.SettingsButtonCancel = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof(SettingsButtonCancel));
+      this.SettingsButtonSave = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoSettingsWindow", nameof(SettingsButtonSave));
     }
   }
 }
