@@ -32,7 +32,7 @@ namespace Obrobex.Model
                             // unit length and distort the width.
                             if (UtilitiesZaltafen.IsDouble0(g.Normal.Z))
                             {
-                                GetCurvesZDirectionHeigth(ref result, g, document);
+                                GetCurvesZDirectionHeight(ref result, g, document);
                                 return result;
                             }
                             break;
@@ -79,11 +79,11 @@ namespace Obrobex.Model
             cs.Add(item);
         }
 
-        private static void GetCurvesZDirectionHeigth(ref CurveArrArrayXml result, Model.v01.Geometry g, Document document)
+        private static void GetCurvesZDirectionHeight(ref CurveArrArrayXml result, Model.v01.Geometry g, Document document)
         {
             XYZ center = g.Origin.ToXyz(document);
             XYZ normal = g.Normal.GetVector();
-            double heigth = UnitZaltafen.ConvertToAPI(g.Heigth, document);
+            double height = UnitZaltafen.ConvertToAPI(g.Heigth, document);
             double width = UnitZaltafen.ConvertToAPI(g.Width, document);
             XYZ z = XYZXmlR.GetVectorZ();
             // Horizontal in-plane axis of the rectangle; only a full-width unit vector when the
@@ -91,8 +91,8 @@ namespace Obrobex.Model
             XYZ vdirection = normal.CrossProduct(z);
             // Half the height above and below the origin, e.g. height 400 gives top at +200 and
             // bottom at -200 along Z.
-            XYZ top = center + z * heigth / 2.0d;
-            XYZ bottom = center + z.Negate() * heigth / 2.0d;
+            XYZ top = center + z * height / 2.0d;
+            XYZ bottom = center + z.Negate() * height / 2.0d;
             // Corners run p0 top, p1 top opposite, p2 bottom, p3 bottom, so the four lines below
             // form one closed loop that ends back at p0.
             XYZ p0 = top + vdirection * width / 2.0d;

@@ -37,7 +37,7 @@ namespace Obrobex.Model
                             // the rectangle.
                             if (UtilitiesZaltafen.IsDouble0(g.Normal.Z))
                             {
-                                GetCurvesZDirectionHeigth(ref result, g, document);
+                                GetCurvesZDirectionHeight(ref result, g, document);
                                 return result;
                             }
                             break;
@@ -82,23 +82,23 @@ namespace Obrobex.Model
             cs.Add(cx);
         }
 
-        private static void GetCurvesZDirectionHeigth(ref CurveArrArrayXml result, Geometry g, Document document)
+        private static void GetCurvesZDirectionHeight(ref CurveArrArrayXml result, Geometry g, Document document)
         {
             XYZ c = XYZXmlR.ToXyz(g.Origin, document);
             XYZ normal = XYZXmlR.GetVector(g.Normal);
-            double heigth = UnitZaltafen.ConvertToAPI(g.Heigth, document, SpecTypeId.Length);
+            double height = UnitZaltafen.ConvertToAPI(g.Heigth, document, SpecTypeId.Length);
             double width = UnitZaltafen.ConvertToAPI(g.Width, document, SpecTypeId.Length);
             XYZ normalZ = XYZXmlR.GetVectorZ();
             // For normal (1,0,0) the width axis is (0,-1,0). Its length equals the normal's,
             // because GetVector does not normalize. With origin (0,0,0), height 2 and width 4 this
             // gives p0=(0,-2,1), p1=(0,2,1), p2=(0,2,-1) and p3=(0,-2,-1).
             XYZ normalW = normal.CrossProduct(normalZ);
-            XYZ center0 = c + normalZ * heigth / 2;
-            XYZ center1 = c + normalZ.Negate() * heigth / 2;
-            XYZ p0 = center0 + normalW * width / 2;
-            XYZ p1 = center0 + normalW.Negate() * width / 2;
-            XYZ p2 = center1 + normalW.Negate() * width / 2;
-            XYZ p3 = center1 + normalW * width / 2;
+            XYZ top = c + normalZ * height / 2;
+            XYZ bottom = c + normalZ.Negate() * height / 2;
+            XYZ p0 = top + normalW * width / 2;
+            XYZ p1 = top + normalW.Negate() * width / 2;
+            XYZ p2 = bottom + normalW.Negate() * width / 2;
+            XYZ p3 = bottom + normalW * width / 2;
             List<CurveXml> cs = new List<CurveXml>();
             // The lines run p0→p1→p2→p3→p0, each starting where the last ended, so the four form
             // one closed loop.
@@ -122,11 +122,11 @@ namespace Obrobex.Model
         {
             CurveArrArrayXml result = new CurveArrArrayXml();
             result.Curves = new List<List<CurveXml>>();
-            var x = profile.GetEnumerator();
-            while (x.MoveNext())
+            var loops = profile.GetEnumerator();
+            while (loops.MoveNext())
             {
                 List<CurveXml> cs = new List<CurveXml>();
-                CurveArray ca = x.Current as CurveArray;
+                CurveArray ca = loops.Current as CurveArray;
                 // Each CurveArray becomes one loop. Curves for which GetItem returns null are
                 // dropped, and a loop with nothing left is still added as an empty list.
                 foreach (Curve c in ca)

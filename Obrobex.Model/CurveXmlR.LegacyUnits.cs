@@ -11,8 +11,7 @@ namespace Obrobex.Model
         {
             XYZ p0 = item.Point0.ToXyz(document);
             XYZ p1 = item.Point1.ToXyz(document);
-            Line result = Line.CreateBound(p0,p1);
-            return result;
+            return Line.CreateBound(p0,p1);
         }
 
         public static Arc CreateArc(CurveXml item, Document document)
@@ -25,8 +24,7 @@ namespace Obrobex.Model
             double p0 = UnitZaltafen.ConvertToAPI(item.EndParameter0, document, UnitType.UT_Angle);
             double p1 = UnitZaltafen.ConvertToAPI(item.EndParameter1, document, UnitType.UT_Angle);
 
-            Arc result = Arc.Create(plane, radius, p0, p1);
-            return result;
+            return Arc.Create(plane, radius, p0, p1);
         }
 
         /// <summary>

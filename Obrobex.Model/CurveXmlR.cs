@@ -17,8 +17,7 @@ namespace Obrobex.Model
             XYZ p0 = XYZXmlR.ToXyz(item.Point0, document);
             XYZ p1 = XYZXmlR.ToXyz(item.Point1, document);
             // Line.CreateBound throws when the two points are too close together.
-            Line l = Line.CreateBound(p0, p1);
-            return l;
+            return Line.CreateBound(p0, p1);
         }
 
         public static Arc CreateArc(CurveXml item, Document document)
@@ -30,8 +29,7 @@ namespace Obrobex.Model
             double radius = UnitZaltafen.ConvertToAPI(item.Radius, document, SpecTypeId.Length);
             double endParameter0 = UnitZaltafen.ConvertToAPI(item.EndParameter0, document, SpecTypeId.Angle);
             double endParameter1 = UnitZaltafen.ConvertToAPI(item.EndParameter1, document, SpecTypeId.Angle);
-            Arc a = Arc.Create(p, radius, endParameter0, endParameter1);
-            return a;
+            return Arc.Create(p, radius, endParameter0, endParameter1);
         }
 
         public static CurveXml GetItem(Curve curve, Document document)

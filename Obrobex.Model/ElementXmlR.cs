@@ -182,14 +182,12 @@ namespace Obrobex.Model
         /// </summary>
         public static XYZ GetXyzPropertyR(this ElementXml e, string key, Autodesk.Revit.DB.Document document)
         {
-            var xyzX = GetXyzProperty(e, key);
+            var xyzXml = GetXyzProperty(e, key);
 
-            if (xyzX == null)
+            if (xyzXml == null)
                 return null;
 
-            var xyz = XYZXmlR.ToXyz(xyzX, document);
-
-            return xyz;
+            return XYZXmlR.ToXyz(xyzXml, document);
         }
         private static ElementXml ConvertExtrusion(Model.v01.ElementVerso e, Document document)
         {
@@ -334,17 +332,17 @@ namespace Obrobex.Model
             elem.Properties.Add(new ElementParameterXml() { Name = "Location", ValueString = "Autodesk.Revit.DB.LocationPoint" });
 
             // ElementHost carries the point where this instance is placed on its parent.
-            var handOr = XYZXmlR.ToXyz(e.ElementHost, document);
+            var hostPoint = XYZXmlR.ToXyz(e.ElementHost, document);
 
             var element = e.Parent as Element;
 
             // The LocationPoint is the hosting point itself. The nearest face of the parent
             // element supplies the hand direction, reversed so the instance faces out of that
             // face. The parent must already be a created Revit Element, or the cast gives null.
-            var nearestFace = FaceZaltafen.GetNearest(element, handOr);
+            var nearestFace = FaceZaltafen.GetNearest(element, hostPoint);
 
             elem.Properties.Add(new ElementParameterXml() { Name = "HandOrientation", ValueXyz = XYZXmlR.ToXml(nearestFace.XVector.Negate(), document) });
-            elem.Properties.Add(new ElementParameterXml() { Name = "LocationPoint", ValueXyz = XYZXmlR.ToXml(handOr, document) });
+            elem.Properties.Add(new ElementParameterXml() { Name = "LocationPoint", ValueXyz = XYZXmlR.ToXml(hostPoint, document) });
             elem.Properties.Add(new ElementParameterXml() { Name = "ElementReferenceType", ValueString = "REFERENCE_TYPE_SURFACE" });
             elem.Properties.Add(new ElementParameterXml() { Name = "Rotation", ValueDouble = e.Rotation });
 
@@ -530,25 +528,13 @@ namespace Obrobex.Model
             switch (e.TypeName)
             {
                 case nameof(Model.v01.ElementVerso.ElementTypeEnum.Extrusion):
-                    {
-                        var rs = Model.Revit.DB.ExtrusionR.CreateExtrusion(commandData, familyDocument, e);
-                        return rs;
-                    }
+                    return Model.Revit.DB.ExtrusionR.CreateExtrusion(commandData, familyDocument, e);
                 case nameof(Model.v01.ElementVerso.ElementTypeEnum.ModelLine):
-                    {
-                        var rs = Model.Revit.DB.ModelCurveR.CreateModelLine(familyDocument, e);
-                        return rs;
-                    }
+                    return Model.Revit.DB.ModelCurveR.CreateModelLine(familyDocument, e);
                 case nameof(Model.v01.ElementVerso.ElementTypeEnum.ModelArc):
-                    {
-                        var rs = Model.Revit.DB.ModelCurveR.CreateModelArc(familyDocument, e);
-                        return rs;
-                    }
+                    return Model.Revit.DB.ModelCurveR.CreateModelArc(familyDocument, e);
                 case nameof(Model.v01.ElementVerso.ElementTypeEnum.Revolution):
-                    {
-                        var rs = Obrobex.Model.Revit.DB.RevolutionR.Create(commandData, familyDocument, e);
-                        return rs;
-                    }
+                    return Obrobex.Model.Revit.DB.RevolutionR.Create(commandData, familyDocument, e);
                 // Surface-hosted instances need a separate creation path. Any other reference type
                 // uses plain placement.
                 case "FamilyInstance":
@@ -566,20 +552,11 @@ namespace Obrobex.Model
                     switch (domain)
                     {
                         case "DomainHvac":
-                            {
-                                var rs = Obrobex.Model.Revit.DB.ConnectorElementR.CreateHvacConnector(commandData, familyDocument, e);
-                                return rs;
-                            }
+                            return Obrobex.Model.Revit.DB.ConnectorElementR.CreateHvacConnector(commandData, familyDocument, e);
                         case "DomainPiping":
-                            {
-                                var rs = Obrobex.Model.Revit.DB.ConnectorElementR.CreatePipingConnector(commandData, familyDocument, e);
-                                return rs;
-                            }
+                            return Obrobex.Model.Revit.DB.ConnectorElementR.CreatePipingConnector(commandData, familyDocument, e);
                         case "DomainElectrical":
-                            {
-                                var rs = Obrobex.Model.Revit.DB.ConnectorElementR.CreateElectricalConnector(commandData, familyDocument, e);
-                                return rs;
-                            }
+                            return Obrobex.Model.Revit.DB.ConnectorElementR.CreateElectricalConnector(commandData, familyDocument, e);
                     }
                     break;
             }

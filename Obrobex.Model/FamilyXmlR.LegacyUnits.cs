@@ -43,10 +43,10 @@ namespace Obrobex.Model
         {
             familySymbol = null;
 
-            Document document1 = commandData.Application.ActiveUIDocument.Document;
+            Document document = commandData.Application.ActiveUIDocument.Document;
             // Families can only be loaded into a project, so the command stops before any XML is
             // parsed.
-            if (document1.IsFamilyDocument)
+            if (document.IsFamilyDocument)
             {
                 UtilitiesZaltafenRevit.TaskDialogShow(translation.NotificationFamilyProject);
                 return Result.Cancelled;
@@ -54,24 +54,24 @@ namespace Obrobex.Model
             FamilyXml familyXml = UtilitiesZaltafen.DeserializeXml(typeof(FamilyXml), xml) as FamilyXml;
             // Matches existing families by the XML name, so a second run with the same name always
             // reaches the replace branch.
-            List<Element> foundFamilies = FilteredElementCollectorZaltafen.GetOfClass(document1, typeof(Family), familyXml.Name);
+            List<Element> foundFamilies = FilteredElementCollectorZaltafen.GetOfClass(document, typeof(Family), familyXml.Name);
             if ( foundFamilies.Count > 0)
             {
                 // forceDelete skips the Yes/No dialog and removes every same-named family, along
                 // with whatever depends on it.
                 if (forceDelete)
                 {
-                    FamilyDelete(document1, foundFamilies);
+                    FamilyDelete(document, foundFamilies);
                 }
                 else
                 {
 
-                    string message1 = translation.NotificationFamilyExists1 + " '" + familyXml.Name + "' " +
+                    string message = translation.NotificationFamilyExists1 + " '" + familyXml.Name + "' " +
                                       translation.NotificationFamilyExists2 + " "+ translation.NotificationFamilyExists3;
-                    TaskDialogResult result = TaskDialog.Show("Verso", message1, TaskDialogCommonButtons.No | TaskDialogCommonButtons.Yes);
+                    TaskDialogResult result = TaskDialog.Show("Verso", message, TaskDialogCommonButtons.No | TaskDialogCommonButtons.Yes);
                     if (result == TaskDialogResult.Yes)
                     {
-                        FamilyDelete(document1, foundFamilies);
+                        FamilyDelete(document, foundFamilies);
                     }
                     else
                     {
@@ -84,16 +84,16 @@ namespace Obrobex.Model
             // The template is looked up next to the add-in assembly in an RTF folder, so Template
             // must be a file name without extension.
             string fileName = Path.Combine(sExecutingPath, "RTF", familyXml.Template + ".rft");
-            Document document = commandData.Application.Application.NewFamilyDocument(fileName);
-            if (document == null)
+            Document familyDocument = commandData.Application.Application.NewFamilyDocument(fileName);
+            if (familyDocument == null)
             {
                 throw new Exception("Cannot open family document");
             }
 
-            FamilyManager familyManager = document.FamilyManager;
+            FamilyManager familyManager = familyDocument.FamilyManager;
             try
             {
-                using (Transaction t = new Transaction(document, "FamilyEdit"))
+                using (Transaction t = new Transaction(familyDocument, "FamilyEdit"))
                 {
                     t.Start();
 
@@ -103,7 +103,7 @@ namespace Obrobex.Model
                     failOpt.SetFailuresPreprocessor(new DeleteAllWarnings());
                     t.SetFailureHandlingOptions(failOpt);
 
-                    Family family = document.OwnerFamily;
+                    Family family = familyDocument.OwnerFamily;
                     // The name set here inside the family document is set again after loading, because
                     // the loaded family's name is what the project uses.
                     family.Name = familyXml.Name;
@@ -262,32 +262,32 @@ namespace Obrobex.Model
 
                     foreach (ElementXml eXml in familyXml.Elements)
                     {
-                        ElementXmlR.Create(commandData, document, eXml);
+                        ElementXmlR.Create(commandData, familyDocument, eXml);
                     }
                     foreach (ElementVerso eVerso in familyXml.ElementsV01)
                     {
-                        ElementXmlR.Create(commandData, document, eVerso);
+                        ElementXmlR.Create(commandData, familyDocument, eVerso);
                     }
                     // Regeneration before commit makes the new geometry and parameters consistent
                     // before the document is loaded elsewhere.
-                    document.Regenerate();
+                    familyDocument.Regenerate();
 
                     t.Commit();
                 }
             }
             catch
             {
-                document.Close(false);
+                familyDocument.Close(false);
                 throw;
             }
 
 
-            Family family2 = null;
+            Family loadedFamily = null;
             try
             {
                 // LoadFamily throws InvalidOperationException on failure; the family document is
                 // closed unsaved either way.
-                family2 = document.LoadFamily(document1);
+                loadedFamily = familyDocument.LoadFamily(document);
             }
             catch (Autodesk.Revit.Exceptions.InvalidOperationException)
             {
@@ -295,51 +295,51 @@ namespace Obrobex.Model
             }
             finally
             {
-                document.Close(false);
+                familyDocument.Close(false);
             }
-            if (family2 == null)
+            if (loadedFamily == null)
             {
                 return Result.Failed;
             }
 
 
             {
-                var collector2 = new FilteredElementCollector(document1);
-                collector2.WherePasses(new FamilySymbolFilter(family2.Id));
+                var collector = new FilteredElementCollector(document);
+                collector.WherePasses(new FamilySymbolFilter(loadedFamily.Id));
                 // Any symbol of the loaded family gives access to the family element as it exists
                 // in the project.
-                FamilySymbol symbol1 = collector2.FirstElement() as FamilySymbol;
+                FamilySymbol firstSymbol = collector.FirstElement() as FamilySymbol;
 
-                family2 = symbol1.Family;
-                ISet<ElementId> symbols2 = null;
-                using (Transaction transaction2 = new Transaction(document1, "FamilyNameEdit"))
+                loadedFamily = firstSymbol.Family;
+                ISet<ElementId> symbolIds = null;
+                using (Transaction transaction = new Transaction(document, "FamilyNameEdit"))
                 {
-                    transaction2.Start();
-                    family2.Name = familyXml.Name;
-                    document1.Regenerate();
-                    symbols2 = family2.GetFamilySymbolIds();
-                    foreach (ElementId elementId2 in symbols2)
+                    transaction.Start();
+                    loadedFamily.Name = familyXml.Name;
+                    document.Regenerate();
+                    symbolIds = loadedFamily.GetFamilySymbolIds();
+                    foreach (ElementId elementId in symbolIds)
                     {
-                        FamilySymbol symbol = (family2.Document.GetElement(elementId2) as FamilySymbol);
+                        FamilySymbol symbol = (loadedFamily.Document.GetElement(elementId) as FamilySymbol);
                         // Only the first symbol named Default is removed, which is the type the
                         // template brings along next to the XML types.
                         if (symbol.Name == "Default")
                         {
-                            document1.Delete(elementId2);
+                            document.Delete(elementId);
                             break;
                         }
                     }
-                    document1.Regenerate();
-                    transaction2.Commit();
+                    document.Regenerate();
+                    transaction.Commit();
                 }
                 // The first remaining symbol is returned for placement; when no placement is asked
                 // for, familySymbol stays null even on success.
                 if (promptForFamilyInstancePlacement)
                 {
-                    symbols2 = family2.GetFamilySymbolIds();
-                    foreach (ElementId symbolId2 in symbols2)
+                    symbolIds = loadedFamily.GetFamilySymbolIds();
+                    foreach (ElementId symbolId in symbolIds)
                     {
-                        familySymbol = family2.Document.GetElement(symbolId2) as FamilySymbol;
+                        familySymbol = loadedFamily.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
                 }

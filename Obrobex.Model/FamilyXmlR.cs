@@ -114,11 +114,11 @@ namespace Obrobex.Model
 
                     if (!string.IsNullOrEmpty(item.FamilyTypeName))
                     {
-                        string pathZeroParameter = Path.Combine(path, "Data\\FamilyParametersData.xml");
+                        string parametersDataFile = Path.Combine(path, "Data\\FamilyParametersData.xml");
                         // The file is read from Data\FamilyParametersData.xml beside the assembly.
                         // Every parameter in it is added, whether or not the XML gives it a value.
-                        FamilyParametersData zpd = UtilitiesZaltafen.DeserializeXml(pathZeroParameter, typeof(FamilyParametersData)) as FamilyParametersData;
-                        foreach (Obrobex.Model.Revit.Data.ParameterData.FamilyParameter p in zpd.FamilyParameters)
+                        FamilyParametersData parametersData = UtilitiesZaltafen.DeserializeXml(parametersDataFile, typeof(FamilyParametersData)) as FamilyParametersData;
+                        foreach (Obrobex.Model.Revit.Data.ParameterData.FamilyParameter p in parametersData.FamilyParameters)
                         {
                             // Enum fields are turned into their names, because CreateFamilyParameter
                             // matches group and type by string.
@@ -136,7 +136,7 @@ namespace Obrobex.Model
                             // one bad value does not abort the family.
                             try
                             {
-                                Obrobex.Model.Revit.Data.ParameterData.FamilyParameter fp = zpd.GetFamilyParameter(op.Name);
+                                Obrobex.Model.Revit.Data.ParameterData.FamilyParameter fp = parametersData.GetFamilyParameter(op.Name);
                                 // Only object parameters listed in the data file are applied; the
                                 // others are skipped silently.
                                 if (fp == null) continue;
@@ -298,10 +298,10 @@ namespace Obrobex.Model
 
             // The first symbol of the loaded family is found by family id, and its Family is used
             // from here on.
-            FilteredElementCollector c = new FilteredElementCollector(document);
-            c.WherePasses(new FamilySymbolFilter(family.Id));
-            FamilySymbol s = c.FirstElement() as FamilySymbol;
-            family = s.Family;
+            FilteredElementCollector collector = new FilteredElementCollector(document);
+            collector.WherePasses(new FamilySymbolFilter(family.Id));
+            FamilySymbol firstSymbol = collector.FirstElement() as FamilySymbol;
+            family = firstSymbol.Family;
 
             ISet<ElementId> familySymbolIDS = null;
             using (Transaction t = new Transaction(document, "FamilyNameEdit"))
@@ -387,10 +387,10 @@ namespace Obrobex.Model
             // have no further effect.
             if (key.ToList().Count == 0)
             {
-                ForgeTypeId pTOp = new ForgeTypeId();
+                ForgeTypeId group = new ForgeTypeId();
                 var spec = SpecTypeId.Int.Integer;
                 // It is added as an instance parameter of integer spec with an empty group id.
-                familyManager.AddParameter(name, pTOp, spec, true);
+                familyManager.AddParameter(name, group, spec, true);
             }
         }
 

@@ -10,20 +10,19 @@ namespace Obrobex.Model
         /// Converts internal length units to the document's display units, coordinate by
         /// coordinate.
         /// </summary>
-        public static XYZXml ToXml(XYZ xYZ, Document document)
+        public static XYZXml ToXml(XYZ xyz, Document document)
         {
             XYZXml item = new XYZXml();
 
-            item.X = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xYZ.X);
-            item.Y = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xYZ.Y);
-            item.Z = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xYZ.Z);
+            item.X = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xyz.X);
+            item.Y = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xyz.Y);
+            item.Z = UnitZaltafen.ConvertFromAPI(document, UnitType.UT_Length, xyz.Z);
             return item;
         }
 
         public static XYZ ToXyz(XYZXml item, Document document)
         {
-            XYZ result = new XYZ(UnitZaltafen.ConvertToAPI(item.X, document, UnitType.UT_Length), UnitZaltafen.ConvertToAPI(item.Y, document, UnitType.UT_Length), UnitZaltafen.ConvertToAPI(item.Z, document, UnitType.UT_Length));
-            return result;
+            return new XYZ(UnitZaltafen.ConvertToAPI(item.X, document, UnitType.UT_Length), UnitZaltafen.ConvertToAPI(item.Y, document, UnitType.UT_Length), UnitZaltafen.ConvertToAPI(item.Z, document, UnitType.UT_Length));
         }
 
         /// <summary>

@@ -10,19 +10,18 @@ namespace Obrobex.Model
 {
     public static class XYZXmlR
     {
-        public static XYZXml ToXml(XYZ xYZ, Document document)
+        public static XYZXml ToXml(XYZ xyz, Document document)
         {
             XYZXml result = new XYZXml();
-            result.X = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xYZ.X);
-            result.Y = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xYZ.Y);
-            result.Z = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xYZ.Z);
+            result.X = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xyz.X);
+            result.Y = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xyz.Y);
+            result.Z = UnitZaltafen.ConvertFromAPI(document, SpecTypeId.Length, xyz.Z);
             return result;
         }
 
         public static XYZ ToXyz(this XYZXml item, Document document)
         {
-            XYZ result = new XYZ(UnitZaltafen.ConvertToAPI(item.X, document, SpecTypeId.Length), UnitZaltafen.ConvertToAPI(item.Y, document, SpecTypeId.Length), UnitZaltafen.ConvertToAPI(item.Z, document, SpecTypeId.Length));
-            return result;
+            return new XYZ(UnitZaltafen.ConvertToAPI(item.X, document, SpecTypeId.Length), UnitZaltafen.ConvertToAPI(item.Y, document, SpecTypeId.Length), UnitZaltafen.ConvertToAPI(item.Z, document, SpecTypeId.Length));
         }
 
         internal static XYZ GetVector(XYZXml vector)

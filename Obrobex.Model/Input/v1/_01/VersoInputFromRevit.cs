@@ -18,19 +18,19 @@ namespace Obrobex.Model.Input.v1._01
         /// Adds the parameter on first use and otherwise overwrites only its value; the unit passed
         /// on later calls is ignored.
         /// </summary>
-        public void SetParameterValue(string parameterName, Double value, ForgeTypeId dut)
+        public void SetParameterValue(string parameterName, Double value, ForgeTypeId unit)
         {
             if (MainParameters == null)
                 MainParameters = new List<ObjectParameter>();
 
-            ObjectParameter OP = GetParameter(parameterName);
-            if (OP == null)
+            ObjectParameter param = GetParameter(parameterName);
+            if (param == null)
             {
-                MainParameters.Add(new ObjectParameter { Name = parameterName, Value = value, Unit = dut });
+                MainParameters.Add(new ObjectParameter { Name = parameterName, Value = value, Unit = unit });
             }
             else
             {
-                OP.Value = value;
+                param.Value = value;
             }
         }
 
