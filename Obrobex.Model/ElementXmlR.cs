@@ -542,7 +542,7 @@ namespace Obrobex.Model
 
                     if (type == "REFERENCE_TYPE_SURFACE")
                     {
-                        return Model.Revit.DB.FamilyInstanceR.Create_REFERENCE_TYPE_SURFACE(commandData, familyDocument, e);
+                        return Model.Revit.DB.FamilyInstanceR.CreateOnSurface(commandData, familyDocument, e);
                     }
                     return Model.Revit.DB.FamilyInstanceR.Create(commandData, familyDocument, e);
                 case nameof(Model.v01.ElementVerso.ElementTypeEnum.ConnectorElement):

@@ -32,8 +32,7 @@ namespace Obrobex.Model.Revit.DB
             var face = FaceZaltafen.GetNearest(e.Parent as Element, origin);
             var reference = face.Reference;
 
-            var connector = ConnectorElement.CreateDuctConnector(document, dst, cpt, reference);
-            return connector;
+            return ConnectorElement.CreateDuctConnector(document, dst, cpt, reference);
         }
 
         public static ConnectorElement CreateElectricalConnector(
@@ -51,8 +50,7 @@ namespace Obrobex.Model.Revit.DB
             var face = FaceZaltafen.GetNearest(e.Parent as Element, origin);
             var reference = face.Reference;
 
-            var connector = ConnectorElement.CreateElectricalConnector(document, est, reference);
-            return connector;
+            return ConnectorElement.CreateElectricalConnector(document, est, reference);
         }
         public static ConnectorElement CreatePipingConnector(
             ExternalCommandData commandData,
@@ -68,8 +66,7 @@ namespace Obrobex.Model.Revit.DB
             var face = FaceZaltafen.GetNearest(e.Parent as Element, origin);
             var reference = face.Reference;
 
-            var connector = ConnectorElement.CreatePipeConnector(document, pst, reference);
-            return connector;
+            return ConnectorElement.CreatePipeConnector(document, pst, reference);
         }
     }
 }

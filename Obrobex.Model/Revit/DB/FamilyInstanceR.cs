@@ -37,15 +37,14 @@ namespace Obrobex.Model.Revit.DB
             var symbols = familyDocument.GetOfClass(typeof(FamilySymbol), symbolName).ToList();
             if (symbols.Count == 0) return null;
             XYZ locationPoint = e.GetXyzPropertyR("LocationPoint", familyDocument);
-            Autodesk.Revit.DB.FamilyInstance instance = familyDocument.FamilyCreate.NewFamilyInstance(locationPoint, symbols[0] as FamilySymbol, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
-            return instance;
+            return familyDocument.FamilyCreate.NewFamilyInstance(locationPoint, symbols[0] as FamilySymbol, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
         }
 
         /// <summary>
         /// Places a face-based instance on the parent element's planar face nearest the stored
         /// location, then applies rotation and offsets.
         /// </summary>
-        public static Element Create_REFERENCE_TYPE_SURFACE(Autodesk.Revit.UI.ExternalCommandData commandData, Autodesk.Revit.DB.Document familyDocument, ElementXml e)
+        public static Element CreateOnSurface(Autodesk.Revit.UI.ExternalCommandData commandData, Autodesk.Revit.DB.Document familyDocument, ElementXml e)
         {
             string symbolName = e.GetStringProperty("Symbol");
             var symbolList = familyDocument.GetOfClass(typeof(FamilySymbol), symbolName).ToList();

@@ -33,10 +33,10 @@ namespace Obrobex.Model.Revit.DB
             bool isSolid = element.GetBooleanProperty("IsSolid");
             CurveArrArray profile = new CurveArrArray();
             // Each stored loop becomes one curve array, and the loop order is kept in the profile.
-            foreach (var curveArry in element.Profile.Curves)
+            foreach (var loop in element.Profile.Curves)
             {
                 CurveArray curveArray = new CurveArray();
-                foreach (CurveXml curveElement in curveArry)
+                foreach (CurveXml curveElement in loop)
                 {
                     Curve curve = curveElement.ToCurve(document);
                     curveArray.Append(curve);
@@ -57,8 +57,7 @@ namespace Obrobex.Model.Revit.DB
             XYZ start = pointXmls[0].ToXyz(document);
             XYZ end = pointXmls[1].ToXyz(document);
             Line axis = Line.CreateBound(start, end);
-            Revolution revolution = document.FamilyCreate.NewRevolution(isSolid, profile, plane, axis, startAngle, endAngle);
-            return revolution;
+            return document.FamilyCreate.NewRevolution(isSolid, profile, plane, axis, startAngle, endAngle);
         }
     }
 }

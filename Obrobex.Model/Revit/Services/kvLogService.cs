@@ -15,14 +15,14 @@ namespace Obrobex.Model.Revit.Services
             string outputFileName = @"C:\Users\Example User\AppData\Local\Verso\Revit\Catalog\Domekt\00.rfa";
             string actionType = "down";
 
-            DateTime dtMy = DateTime.Now;
-            string logFileName = dtMy.ToString("yyMMdd_HHmmss") + "_log_" + actionType + ".xml";
+            DateTime now = DateTime.Now;
+            string logFileName = now.ToString("yyMMdd_HHmmss") + "_log_" + actionType + ".xml";
             string fullLogPath = LocalApplicationDataKV.GetFilePathVersoRevit("Log", logFileName);
             ActionTypeEnum type = ActionTypeEnum.Downloaded;
             var history = new History()
             {
                 ActionType = type,
-                Date = dtMy,
+                Date = now,
                 Message = msg,
                 OutputXMLPath = outputFileName
             };

@@ -53,7 +53,7 @@ namespace Obrobex.Model.Revit.HUB.Models
         /// Drops the last four characters of the "filename" URL parameter, so the value needs at
         /// least four characters.
         /// </summary>
-        internal string GetFamily1() { string temp = UtilitiesZaltafen.GetUrlParameter(this.Path, "filename"); return (temp.Substring(0, temp.Length - 4)); }
+        internal string GetFamilyFromFileName() { string fileName = UtilitiesZaltafen.GetUrlParameter(this.Path, "filename"); return fileName.Substring(0, fileName.Length - 4); }
     }
     /// <summary>
     /// Holds the grid settings for silencers: which parameters the grid shows, plus a URL.

@@ -437,7 +437,7 @@ namespace Obrobex.Model.Revit.HUB.Services
                                 parser.SetDelimiters(new string[] { "," });
 
                                 int counterLine = 0;
-                                Dictionary<string, int> columNameColumn = new Dictionary<string, int>();
+                                Dictionary<string, int> columnIndexes = new Dictionary<string, int>();
                                 while(!parser.EndOfData)
                                 {
                                     counterLine++;
@@ -450,14 +450,14 @@ namespace Obrobex.Model.Revit.HUB.Services
                                             var parameter = fields[i].Split('#');
                                             if(families[0].Parameters.ShowGridParameters.Contains(parameter[0]))
                                             {
-                                                columNameColumn.Add(parameter[0], i);
+                                                columnIndexes.Add(parameter[0], i);
                                             }
                                         }
                                     }
                                     else
                                     {
                                         DataRow dr = newModel.GridData.NewRow();
-                                        foreach(KeyValuePair<string, int> col in columNameColumn)
+                                        foreach(KeyValuePair<string, int> col in columnIndexes)
                                         {
                                             if(col.Key == "Weight")
                                             {
@@ -535,7 +535,7 @@ namespace Obrobex.Model.Revit.HUB.Services
 
         public static ObservableCollection<HUBBIMLibraryData> GetProjectData(ExternalCommandData commandData)
         {
-            ObservableCollection<HUBBIMLibraryData> oc = new ObservableCollection<HUBBIMLibraryData>();
+            ObservableCollection<HUBBIMLibraryData> rows = new ObservableCollection<HUBBIMLibraryData>();
             List<ElementFilter> categoryFilters = new List<ElementFilter>();
             categoryFilters.Add(
               new ElementCategoryFilter(BuiltInCategory.OST_MechanicalEquipment));
@@ -553,25 +553,28 @@ namespace Obrobex.Model.Revit.HUB.Services
             FilteredElementCollector collector = new FilteredElementCollector(doc).WherePasses(new ElementIsElementTypeFilter());
             foreach(Element elem in collector)
             {
-                if(elem.Category != null && ((elem.Category.Id.IntegerValue == -2001140 || elem.Category.Id.IntegerValue == -2008010 || elem.Category.Id.IntegerValue == -2008000) || elem.Category.Id.IntegerValue == -2008016))
+                if(elem.Category != null && (elem.Category.Id.IntegerValue == (int) BuiltInCategory.OST_MechanicalEquipment
+                    || elem.Category.Id.IntegerValue == (int) BuiltInCategory.OST_DuctFitting
+                    || elem.Category.Id.IntegerValue == (int) BuiltInCategory.OST_DuctCurves
+                    || elem.Category.Id.IntegerValue == (int) BuiltInCategory.OST_DuctAccessory))
                 {
-                    string CDS = (string) ParameterZaltafen.Get(elem, BuiltInParameter.ALL_MODEL_MANUFACTURER);
+                    string manufacturer = (string) ParameterZaltafen.Get(elem, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
-                    if(CDS == "Obrobex")
+                    if(manufacturer == "Obrobex")
                     {
-                        string TypeURL = (string) ParameterZaltafen.Get(elem, BuiltInParameter.ALL_MODEL_URL);
+                        string typeUrl = (string) ParameterZaltafen.Get(elem, BuiltInParameter.ALL_MODEL_URL);
 
-                        if(TypeURL == null || TypeURL.IndexOf(".obrobex.") == -1)
+                        if(typeUrl == null || typeUrl.IndexOf(".obrobex.") == -1)
                         {
                             continue;
                         }
 
                         string revitModel = (string) ParameterZaltafen.Get(elem, BuiltInParameter.ALL_MODEL_MODEL);
 
-                        string typology = elem.Name;
+                        string familyAndType = elem.Name;
                         if(elem is FamilySymbol elemType)
                         {
-                            typology = elemType.Family.Name + " - " + elemType.Name;
+                            familyAndType = elemType.Family.Name + " - " + elemType.Name;
                         }
 
                         try
@@ -580,12 +583,12 @@ namespace Obrobex.Model.Revit.HUB.Services
                             string quantityType = (string) ParameterZaltafen.Get(elem, "Quantity Type");
                             double? pricePU = ParameterZaltafen.Get(elem, "Cost per Quantity") as double?;
 
-                            oc.Add(new HUBBIMLibraryData()
+                            rows.Add(new HUBBIMLibraryData()
                             {
                                 Element = elem,
                                 Id = elem.Id.IntegerValue,
                                 Category = elem.Category.Name,
-                                FamilyAndType = typology,
+                                FamilyAndType = familyAndType,
                                 Model = revitModel,
                                 Description = revitDescription,
                                 Units = quantityType,
@@ -607,11 +610,11 @@ namespace Obrobex.Model.Revit.HUB.Services
                 }
             }
 
-            foreach(HUBBIMLibraryData data in oc)
+            foreach(HUBBIMLibraryData data in rows)
             {
-                if(data.Element is FamilySymbol familySymbol1)
+                if(data.Element is FamilySymbol familySymbol)
                 {
-                    FamilyInstanceFilter filter = new FamilyInstanceFilter(doc, familySymbol1.Id);
+                    FamilyInstanceFilter filter = new FamilyInstanceFilter(doc, familySymbol.Id);
                     collector = new FilteredElementCollector(doc);
                     List<Element> instances = collector.WherePasses(filter).ToList();
 
@@ -642,15 +645,15 @@ namespace Obrobex.Model.Revit.HUB.Services
                 }
             }
 
-            ObservableCollection<HUBBIMLibraryData> ret = new ObservableCollection<HUBBIMLibraryData>();
-            foreach(HUBBIMLibraryData data in oc)
+            ObservableCollection<HUBBIMLibraryData> usedRows = new ObservableCollection<HUBBIMLibraryData>();
+            foreach(HUBBIMLibraryData data in rows)
             {
                 if(data.QTY > 0.0001)
                 {
-                    ret.Add(data);
+                    usedRows.Add(data);
                 }
             }
-            return ret;
+            return usedRows;
         }
 
     }
