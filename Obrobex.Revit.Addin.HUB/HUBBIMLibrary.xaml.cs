@@ -112,15 +112,15 @@ namespace Obrobex.Revit.Addin.HUB
                 return;
             // ActualColumnChooser is a non-public DevExpress member read through reflection. If
             // the property is not found, GetProperty returns null and GetValue throws.
-            var columChosser = tableView.GetType().GetProperty("ActualColumnChooser", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tableView) as DefaultColumnChooser;
-            if (columChosser == null)
+            var columnChooser = tableView.GetType().GetProperty("ActualColumnChooser", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tableView) as DefaultColumnChooser;
+            if (columnChooser == null)
                 return;
             // The float location is offset from the chooser's container origin. The size and max
             // limits are both set so the panel cannot grow past 350 by 750.
-            columChosser.Container.FloatLocation = new System.Windows.Point(800, -150);
-            columChosser.Container.FloatSize = new System.Windows.Size(350, 750);
-            columChosser.Container.MaxWidth = 350;
-            columChosser.Container.MaxHeight = 750;
+            columnChooser.Container.FloatLocation = new System.Windows.Point(800, -150);
+            columnChooser.Container.FloatSize = new System.Windows.Size(350, 750);
+            columnChooser.Container.MaxWidth = 350;
+            columnChooser.Container.MaxHeight = 750;
         }
     }
 

@@ -45,7 +45,7 @@ namespace Obrobex.Revit.Addin.HUB
       PropertyChangedEventHandler propertyChanged = PropertyChanged;
       if (propertyChanged == null)
         return;
-      propertyChanged((object) this, new PropertyChangedEventArgs(name));
+      propertyChanged(this, new PropertyChangedEventArgs(name));
     }
 
     public HUBBOM()
@@ -76,10 +76,10 @@ namespace Obrobex.Revit.Addin.HUB
     {
       // A new GUID name per export means an earlier workbook still open in the spreadsheet program
       // never blocks the write.
-      string filePathVersoRevit = LocalApplicationDataKV.GetFilePathVersoRevit("TMP", Guid.NewGuid().ToString() + ".xlsx", true);
-      gridView.ExportToXlsx(filePathVersoRevit);
+      string exportFile = LocalApplicationDataKV.GetFilePathVersoRevit("TMP", Guid.NewGuid().ToString() + ".xlsx", true);
+      gridView.ExportToXlsx(exportFile);
       // Opens the workbook with the program registered for .xlsx files.
-      System.Diagnostics.Process.Start(filePathVersoRevit);
+      System.Diagnostics.Process.Start(exportFile);
     }
 
     private void btFreeQuote_Click(object sender, RoutedEventArgs e)
@@ -92,26 +92,25 @@ namespace Obrobex.Revit.Addin.HUB
       Autodesk.Revit.DB.Document doc = mw.commandData.Application.ActiveUIDocument.Document;
       // Stays empty when the document has no project locations, so the address line in the body is
       // then blank.
-      string str1 = "";
+      string coordinates = "";
       if (doc.ProjectLocations != null)
       {
         foreach (ProjectLocation projectLocation in doc.ProjectLocations)
         {
           // The site location is converted to degrees and rounded to five decimals, for example
           // 45.4642035 becomes 45.4642.
-          string str2 = Math.Round(UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Latitude), 5).ToString();
-          string str3 = Math.Round(UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Longitude), 5).ToString();
-          str1 = str2 + ", " + str3;
+          string latitude = Math.Round(UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Latitude), 5).ToString();
+          string longitude = Math.Round(UnitZaltafen.ConvertFromAPI(UnitTypeId.Degrees, projectLocation.GetSiteLocation().Longitude), 5).ToString();
+          coordinates = latitude + ", " + longitude;
           break;
         }
       }
       string name = doc.ProjectInformation.Name;
       string address = doc.ProjectInformation.Address;
-      string str4 = "Hello, \r\n\r\n        please provide me a free quote for project: \r\n\r\n        Project Name: " + doc.Title + "\r\n        Project Address: " + str1 + "\r\n\r\n\r\n        ";
-      messageZaltafen.MailMessage.Body = str4;
+      messageZaltafen.MailMessage.Body = "Hello, \r\n\r\n        please provide me a free quote for project: \r\n\r\n        Project Name: " + doc.Title + "\r\n        Project Address: " + coordinates + "\r\n\r\n\r\n        ";
       // A fixed file name, so each quote request overwrites the previous export.
-      string filePathVersoRevit = LocalApplicationDataKV.GetFilePathVersoRevit("TMP", "grid_export.xlsx", true);
-      grid.View.ExportToXlsx(filePathVersoRevit, new XlsxExportOptions()
+      string exportFile = LocalApplicationDataKV.GetFilePathVersoRevit("TMP", "grid_export.xlsx", true);
+      grid.View.ExportToXlsx(exportFile, new XlsxExportOptions()
       {
         ExportMode = XlsxExportMode.SingleFile,
         SheetName = "ExportData",
@@ -119,7 +118,7 @@ namespace Obrobex.Revit.Addin.HUB
       });
       // Only the path is stored here; the support page reads the file and attaches it when the
       // message is sent.
-      messageZaltafen.AttachedFiles = (new string[1]{ filePathVersoRevit });
+      messageZaltafen.AttachedFiles = new string[] { exportFile };
       // The prepared message is handed to the support page through MainWindow, which prefills
       // subject, body and attachment from it.
       mw.hubMailData = messageZaltafen; mw.HUBPageFrame.Navigate(new Uri( "pack://application:,,,/Obrobex.Revit.Addin.HUB;component/HUBSupport.xaml", UriKind.Absolute));

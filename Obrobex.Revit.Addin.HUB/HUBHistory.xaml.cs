@@ -35,7 +35,7 @@ namespace Obrobex.Revit.Addin.HUB
       PropertyChangedEventHandler propertyChanged = PropertyChanged;
       if (propertyChanged == null)
         return;
-      propertyChanged((object) this, new PropertyChangedEventArgs(name));
+      propertyChanged(this, new PropertyChangedEventArgs(name));
     }
 
     public HUBHistory()

@@ -35,7 +35,7 @@ namespace Obrobex.Revit.Addin.HUB
       PropertyChangedEventHandler propertyChanged = PropertyChanged;
       if (propertyChanged == null)
         return;
-      propertyChanged((object) this, new PropertyChangedEventArgs(name));
+      propertyChanged(this, new PropertyChangedEventArgs(name));
     }
 
     public HubSupportTranslation Translation
@@ -61,19 +61,19 @@ namespace Obrobex.Revit.Addin.HUB
     private void btSendMail_Click(object sender, RoutedEventArgs e)
     {
       // Collects the names of the empty fields; stays null when all four are filled.
-      string str = null;
+      string missingFields = null;
       if (string.IsNullOrEmpty(emailSender.Text))
-        str = str + "Name " + Environment.NewLine;
+        missingFields = missingFields + "Name " + Environment.NewLine;
       if (string.IsNullOrEmpty(emailAddressToEdit.Text))
-        str = str + "E-mail " + Environment.NewLine;
+        missingFields = missingFields + "E-mail " + Environment.NewLine;
       if (string.IsNullOrEmpty(emailSubject.Text))
-        str = str + "Subject" + Environment.NewLine;
+        missingFields = missingFields + "Subject" + Environment.NewLine;
       if (string.IsNullOrEmpty(richEdit.Text))
-        str = str + "E-mail body" + Environment.NewLine;
-      if (!string.IsNullOrEmpty(str))
+        missingFields = missingFields + "E-mail body" + Environment.NewLine;
+      if (!string.IsNullOrEmpty(missingFields))
       {
-        str = Translation.ErrorFillFields + Environment.NewLine + Environment.NewLine + str;
-        TaskDialog.Show(Translation.NotificationTitle, str);
+        missingFields = Translation.ErrorFillFields + Environment.NewLine + Environment.NewLine + missingFields;
+        TaskDialog.Show(Translation.NotificationTitle, missingFields);
       }
       else
       {
@@ -86,9 +86,8 @@ namespace Obrobex.Revit.Addin.HUB
         _config.Mail.SetAddresses(ref _mailMessage.MailMessage);
         // The user's subject goes into the body; the mail subject is fixed.
         _mailMessage.MailMessage.Subject = "Mail received from Revit add-in";
-        string str1 = "Mail received from Revit add-in" + Environment.NewLine + Environment.NewLine + "Sender: " + emailSender.Text + Environment.NewLine + "Sender e-mail: " + emailAddressToEdit.Text + Environment.NewLine + "Subject: " + emailSubject.Text + Environment.NewLine + Environment.NewLine;
-        string str2 = str1 + richEdit.Text;
-        _mailMessage.MailMessage.Body = str2;
+        string header = "Mail received from Revit add-in" + Environment.NewLine + Environment.NewLine + "Sender: " + emailSender.Text + Environment.NewLine + "Sender e-mail: " + emailAddressToEdit.Text + Environment.NewLine + "Subject: " + emailSubject.Text + Environment.NewLine + Environment.NewLine;
+        _mailMessage.MailMessage.Body = header + richEdit.Text;
         if (_attachFiles != null && _attachFiles.Count > 0)
         {
           foreach (string attachFile in _attachFiles)
@@ -97,7 +96,7 @@ namespace Obrobex.Revit.Addin.HUB
             // attached makes the send throw here.
             MemoryStream memoryStream = new MemoryStream(File.ReadAllBytes(attachFile));
             string fileName = Path.GetFileName(attachFile);
-            _mailMessage.MailMessage.Attachments.Add(new Attachment((Stream) memoryStream, fileName));
+            _mailMessage.MailMessage.Attachments.Add(new Attachment(memoryStream, fileName));
           }
         }
         _mailMessage.Send();
@@ -153,20 +152,19 @@ namespace Obrobex.Revit.Addin.HUB
     /// </summary>
     private void AddFiles(string[] fileNames)
     {
-      string str = "";
+      string addedNames = "";
       foreach (string fileName in fileNames)
       {
         // Paths already in the list are skipped, so duplicates count once toward the limits.
         if (!_attachFiles.Contains(fileName))
         {
           _attachFiles.Add(fileName);
-          str = str + Path.GetFileName(fileName) + ";";
+          addedNames = addedNames + Path.GetFileName(fileName) + ";";
         }
       }
       // Drops the trailing ';'. If every name was a duplicate the string is empty and Substring
       // throws.
-      string text = str.Substring(0, str.Length - 1);
-      tbAttachmentFiles.Text = text;
+      tbAttachmentFiles.Text = addedNames.Substring(0, addedNames.Length - 1);
       if (_attachFiles.Count > 5)
       {
         _attachFiles.Clear();
@@ -175,11 +173,11 @@ namespace Obrobex.Revit.Addin.HUB
       }
       else
       {
-        long num = 0;
+        long totalBytes = 0;
         foreach (string attachFile in _attachFiles)
-          num += new FileInfo(attachFile).Length;
+          totalBytes += new FileInfo(attachFile).Length;
         // Bytes to megabytes, for example 10,485,760 bytes is exactly 10.0 and is still accepted.
-        if (Convert.ToDouble(num) / 1024.0 / 1024.0 <= 10.0)
+        if (Convert.ToDouble(totalBytes) / 1024.0 / 1024.0 <= 10.0)
           return;
         _attachFiles.Clear();
         tbAttachmentFiles.Text = _initialAttachmentFilesText;
@@ -199,8 +197,8 @@ namespace Obrobex.Revit.Addin.HUB
 
     private void ButtonPrivacyPolicy_Click(object sender, RoutedEventArgs e)
     {
-      string path2 = "Docs\\PrivacyPolicy\\" + LocalApplicationDataKV.Settings.LanguageSettings.SelectedLanguage.CultureCode + "\\Privacy_Policy.htm";
-      string fileName = Path.Combine(LocalApplicationDataKV.ExecutingAssemblyDirectory, path2);
+      string relativePath = "Docs\\PrivacyPolicy\\" + LocalApplicationDataKV.Settings.LanguageSettings.SelectedLanguage.CultureCode + "\\Privacy_Policy.htm";
+      string fileName = Path.Combine(LocalApplicationDataKV.ExecutingAssemblyDirectory, relativePath);
       System.Diagnostics.Process.Start(fileName);
     }
 
@@ -208,8 +206,8 @@ namespace Obrobex.Revit.Addin.HUB
     {
       // The placeholder is the translated "Message" text followed by "...", and it is removed from
       // the body on focus.
-      string str = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoHubSupportWindow", "richEdit", "Message") + "...";
-      richEdit.Text = richEdit.Text.Replace(str, "");
+      string placeholder = LocalApplicationDataKV.Translation.GetItem("ObrobexVersoHubSupportWindow", "richEdit", "Message") + "...";
+      richEdit.Text = richEdit.Text.Replace(placeholder, "");
     }
   }
 }

@@ -18,8 +18,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using IXVITOR.Common;
-using E = Zaltafen.Common.Localization;
-using K = Obrobex.Model.UtilitiesModel;
+using Zaltafen.Common.Localization;
+using UtilitiesModel = Obrobex.Model.UtilitiesModel;
 
 namespace Obrobex.Revit.Addin.HUB
 {
@@ -119,7 +119,7 @@ namespace Obrobex.Revit.Addin.HUB
         {
             // The theme is registered before InitializeComponent so the XAML resolves its
             // resources during loading.
-            K.RegisterTheme();
+            UtilitiesModel.RegisterTheme();
             InitializeComponent();
             // The themes registered here are removed when the window closes, so each window
             // instance pairs one register with one removal.
@@ -142,7 +142,7 @@ namespace Obrobex.Revit.Addin.HUB
 
         private void MainWindow_Closing(object sender, CancelEventArgs e)
         {
-            K.RemoveAllCustomThemes();
+            UtilitiesModel.RemoveAllCustomThemes();
         }
 
         private void HUBTitleBorder_Move(object sender, MouseButtonEventArgs e)

@@ -1,4 +1,4 @@
-// The HUB window names this namespace (`using E = Zaltafen.Common.Localization;`) but takes no member from it.
+// The HUB window opens this namespace with `using` but takes no member from it.
 namespace Zaltafen.Common.Localization
 {
     internal static class NamespaceMarker { }
