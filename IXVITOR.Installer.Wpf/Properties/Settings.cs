@@ -8,8 +8,6 @@ using System.Windows;
 
 namespace IXVITOR.Installer.Wpf.Properties
 {
-    #region New code
-
     [GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "11.0.0.0")]
     internal sealed class Settings : ApplicationSettingsBase
     {
@@ -25,8 +23,6 @@ namespace IXVITOR.Installer.Wpf.Properties
 
         private static Settings defaultInstance = ((Settings)(SettingsBase.Synchronized(new Settings())));
     }
-
-    #endregion
 
     [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0"), DebuggerNonUserCode]
     internal class Resources

@@ -22,8 +22,6 @@ namespace IXVITOR.Installer.Wpf.Views
     /// </summary>
     public partial class EulaView : Page, INotifyPropertyChanged
     {
-        #region New code
-
         /// <summary>
         /// Path of the RTF licence file; it is read only when the rich text box loads, not at
         /// construction.
@@ -73,7 +71,6 @@ namespace IXVITOR.Installer.Wpf.Views
                 handler(this, EventArgs.Empty);
             }
         }
-        #endregion
 
         /// <summary>
         /// Initialisation of eula location.

@@ -13,8 +13,6 @@ namespace IXVITOR.Installer.Wpf.Views
     /// </summary>
     public partial class FinishView : Page
     {
-        #region New code
-
         /// <summary>
         /// Gets or sets show help or not.
         /// </summary>
@@ -60,8 +58,6 @@ namespace IXVITOR.Installer.Wpf.Views
         {
             ShowHelp = true;
         }
-
-        #endregion
 
         /// <summary>
         /// Initialises a new instance of the <see cref="FinishView"/> class.

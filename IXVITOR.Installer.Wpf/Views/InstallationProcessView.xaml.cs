@@ -32,8 +32,6 @@ namespace IXVITOR.Installer.Wpf.Views
     /// </summary>
     public partial class InstallationProcessView : Page, INotifyPropertyChanged
     {
-        #region New code
-
         /// <summary>
         /// Backing fields for the bound properties below; each setter raises PropertyChanged so the
         /// text block and progress bar in the XAML refresh.
@@ -122,8 +120,6 @@ namespace IXVITOR.Installer.Wpf.Views
                 InstallComplete?.Invoke(this, EventArgs.Empty);
             }));
         }
-
-        #endregion
 
         /// <summary>
         /// Load title and start installation task.

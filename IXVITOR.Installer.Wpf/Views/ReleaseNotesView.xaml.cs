@@ -15,8 +15,6 @@ namespace IXVITOR.Installer.Wpf.Views
     /// </summary>
     public partial class ReleaseNotesView : Page
     {
-        #region New code
-
         /// <summary>
         /// The path is kept until the rich text box loads and is not checked earlier.
         /// </summary>
@@ -46,7 +44,6 @@ namespace IXVITOR.Installer.Wpf.Views
                 richTextbox.Selection.Load(releaseNotesFileStream, DataFormats.Rtf);
             }
         }
-        #endregion
 
         /// <summary>
         /// Load title.

@@ -178,10 +178,10 @@ namespace IXVITOR.Installer.Wpf.Views
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            var _messageDialog = new MessageDialogView("Exiting setup", "Are you sure you want cancel installation and Exit setup?", MessageDialogType.CancelExit);
-            if (_messageDialog.ShowDialog() == false)
+            var messageDialog = new MessageDialogView("Exiting setup", "Are you sure you want cancel installation and Exit setup?", MessageDialogType.CancelExit);
+            if (messageDialog.ShowDialog() == false)
             {
-                if (_messageDialog.MessageDialogResult == MessageDialogResult.Exit)
+                if (messageDialog.MessageDialogResult == MessageDialogResult.Exit)
                 {
                     Close();
                 }
@@ -227,11 +227,11 @@ namespace IXVITOR.Installer.Wpf.Views
                     }
                     else
                     {
-                        var _messageDialog = new MessageDialogView(
+                        var messageDialog = new MessageDialogView(
                             "Selection error",
                             "Please select atleast one Revit version to install.",
                             MessageDialogType.OK);
-                        _messageDialog.ShowDialog();
+                        messageDialog.ShowDialog();
                     }
                     break;
                 case InstallationProcessView v:

@@ -12,13 +12,13 @@ namespace IXVITOR.Installer.Wpf.Models.Services
         {
             var localFile = "";
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
-            using (var _webClient = new WebClient())
+            using (var webClient = new WebClient())
             {
                 var tempFolder = WpfUtilities.CreateTempFolder("Installer");
                 var tempFile = "Verso.exe";
                 localFile = Path.Combine(tempFolder, tempFile);
                 // The VERSO_DOWNLOAD_URL environment variable points the download elsewhere (e.g. the local server).
-                _webClient.DownloadFile(System.Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "https://www.obrobex.example/Update/get_Verso.php", localFile);
+                webClient.DownloadFile(System.Environment.GetEnvironmentVariable("VERSO_DOWNLOAD_URL") ?? "https://www.obrobex.example/Update/get_Verso.php", localFile);
             }
             return localFile;
         }               
