@@ -59,9 +59,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views {
 
         private void Button_Click(object sender, RoutedEventArgs e) {
             Button button = sender as Button;
-            object o = button.DataContext;
-
-            ProgramData data = o as ProgramData;
+            ProgramData data = button.DataContext as ProgramData;
 
             Thread newWindowThread = new Thread(new ThreadStart(() => {
                 var splashScreen = new LoadingScreenView();

@@ -35,7 +35,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views
             }
         }
 
-        List<ProductData> leftRevitProducts = new List<ProductData>();
+        List<ProductData> notInstalledProducts = new List<ProductData>();
 
         private string title;
 
@@ -64,7 +64,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views
             // Available versions with no installed entry of the same Version. They stay listed but
             // are disabled. Example: available 2019, 2020, 2021 and installed 2020 gives 2019 and
             // 2021.
-            leftRevitProducts = availableRevitProducts.Where(x => !installedRevitProducts.Any(y => y.Version == x.Version)).ToList();
+            notInstalledProducts = availableRevitProducts.Where(x => !installedRevitProducts.Any(y => y.Version == x.Version)).ToList();
             RevitProducts = new ObservableCollection<ProductData>(availableRevitProducts);
         }
 
@@ -91,7 +91,7 @@ namespace IXVITOR.Installer.Wpf.Common.Views
         }
 
         /// <summary>
-        /// Disable leftRevitProducts
+        /// Disable notInstalledProducts
         /// </summary>
         private void lbPrograms_Loaded(object sender, RoutedEventArgs e)
         {
@@ -101,8 +101,8 @@ namespace IXVITOR.Installer.Wpf.Common.Views
                 // Pre-select all items
                 listbox.SelectAll();
 
-                // Disable left Revit products
-                foreach (var product in leftRevitProducts)
+                // Disable the Revit products that are not installed
+                foreach (var product in notInstalledProducts)
                 {
                     // Select-all has already run, so every version starts selected and only the
                     // matched ones are deselected here. Deselecting raises SelectionChanged, which
