@@ -73,9 +73,8 @@ namespace IXVITOR.Installer.Common.Models.Checkers
         {
             if (!string.IsNullOrEmpty(xmlLocation))
             {
-                var checker = UtilitiesIXVITOR.DeserializeXml(xmlLocation, typeof(CheckerSettings)) 
+                return UtilitiesIXVITOR.DeserializeXml(xmlLocation, typeof(CheckerSettings))
                     as CheckerSettings;
-                return checker;
             }    
             else
                 return null;
@@ -171,40 +170,34 @@ namespace IXVITOR.Installer.Common.Models.Checkers
             foreach (var checker in ExternalCheckers)
             {
                 //Getting runtime executing assembly location to base all operations on
-                var runtimeAssembluLocation = Assembly.GetExecutingAssembly().Location;
-                var outputDir = Path.GetDirectoryName(runtimeAssembluLocation);
+                var runtimeAssemblyLocation = Assembly.GetExecutingAssembly().Location;
+                var outputDir = Path.GetDirectoryName(runtimeAssemblyLocation);
                 // AssemblyFile is resolved against the folder of the assembly holding this code,
                 // giving Assembly.LoadFile the absolute path it requires.
-                var revitAssemblyLocation = Path.Combine(outputDir, checker.AssemblyFile);
+                var checkerAssemblyLocation = Path.Combine(outputDir, checker.AssemblyFile);
                 //Load assembly
-                var revitAssembly = Assembly.LoadFile(revitAssemblyLocation);
+                var checkerAssembly = Assembly.LoadFile(checkerAssemblyLocation);
                 //Get class of the assembly
-                var revitClass = revitAssembly.GetType(checker.Class);
+                var checkerClass = checkerAssembly.GetType(checker.Class);
 
                 // Class must be the namespace-qualified type name. GetType returns null when the
                 // type is not found, and GetMethod returns null when there is no public method of
                 // that name; either way the checker adds nothing.
-                if (revitClass != null)
+                if (checkerClass != null)
                 {
                     //get method of the class
-                    var revitClassMethod = revitClass.GetMethod(checker.Method);
+                    var checkerMethod = checkerClass.GetMethod(checker.Method);
                     // CreateInstance needs a public parameterless constructor, and the method is
                     // invoked with an empty argument array, so it must take no parameters.
                     // Exceptions from loading, creating or invoking are not caught and reach the
                     // reader of ExternalResult.
-                    if (revitClassMethod != null)
+                    if (checkerMethod != null)
                     {
-                        //Declare variables to be used
-                        object returnValue = null;
-
-                        //Get parameters of method
-                        var paramInfo = revitClassMethod.GetParameters();
-
                         //Instance of referenced class
-                        object instance = System.Activator.CreateInstance(revitClass);
+                        object instance = System.Activator.CreateInstance(checkerClass);
 
                         //Invoking (to execute) method
-                        returnValue = revitClassMethod.Invoke(instance, new object[] { });
+                        object returnValue = checkerMethod.Invoke(instance, new object[] { });
 
                         //Return value of method
                         var returnResult = returnValue as ProgramData;

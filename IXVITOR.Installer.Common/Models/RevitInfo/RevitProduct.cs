@@ -37,8 +37,7 @@ namespace IXVITOR.Installer.Common.Models.RevitInfo
                 // Path.Combine adds a separator only when InstallLocation lacks one, so "C:\R\"
                 // gives "C:\R\Program/Revit.ini". A null InstallLocation makes Path.Combine throw
                 // ArgumentNullException.
-                var file = Path.Combine(InstallLocation, "Program/Revit.ini");
-                return file;
+                return Path.Combine(InstallLocation, "Program/Revit.ini");
             }
         }
 
@@ -358,7 +357,7 @@ namespace IXVITOR.Installer.Common.Models.RevitInfo
                     foreach (var version in releaseVersion)
                     {
                         var versionString = prefix + "-" + version;
-                        var versionInt = GetRevitVerasionFromString(version);
+                        var versionInt = GetRevitVersionFromString(version);
                         foreach (var year in buildYear)
                         {
                             var yearString = versionString + year;
@@ -429,7 +428,7 @@ namespace IXVITOR.Installer.Common.Models.RevitInfo
             }
             return RevitProductType.Architecture;
         }
-        private static RevitVersion GetRevitVerasionFromString(string releaseVersion)
+        private static RevitVersion GetRevitVersionFromString(string releaseVersion)
         {
             // Any string other than "11" to "14" falls back to Revit2014, while the generated Guid
             // still contains the original string.
@@ -479,8 +478,8 @@ namespace IXVITOR.Installer.Common.Models.RevitInfo
                 // Missing values come back as empty strings, and a value of non-string kind
                 // becomes null through the as cast. A found key therefore always yields a product.
                 var name = regkey.GetValue("DisplayName", "") as string;
-                var version = regkey.GetValue("DisplayVersion", "") as string; ;
-                var installLocation = regkey.GetValue("InstallLocation", "") as string; ;
+                var version = regkey.GetValue("DisplayVersion", "") as string;
+                var installLocation = regkey.GetValue("InstallLocation", "") as string;
 
                 product = new RevitProduct(definition, name, version, installLocation);
             }
