@@ -14,8 +14,8 @@ namespace Obrobex.Verso.Installer
 			ProgramData programData = new ProgramData();
 			programData.Name = "Verso";
 			programData.ExeName = "Verso.exe";
-			string text = GetFilePathVersoRevit("Version.xml", false);
-			if (!File.Exists(text))
+			string versionFile = GetFilePathVersoRevit("Version.xml", false);
+			if (!File.Exists(versionFile))
 			{
 				programData.Action = ExternalCheckAction.DownloadAndInstall;
 				programData.ActionURL = ActionURL;
@@ -32,29 +32,29 @@ namespace Obrobex.Verso.Installer
 
 		private static string GetFilePathVersoRevit(string file, bool deleteIfExist = false)
 		{
-			string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Verso\\Revit");
-			string text2 = Path.Combine(text, file);
-			if (!Directory.Exists(text))
+			string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Verso\\Revit");
+			string filePath = Path.Combine(folder, file);
+			if (!Directory.Exists(folder))
 			{
-				CreateFolder(text);
+				CreateFolder(folder);
 			}
-			if (deleteIfExist && File.Exists(text2))
+			if (deleteIfExist && File.Exists(filePath))
 			{
-				File.Delete(text2);
+				File.Delete(filePath);
 			}
-			return text2;
+			return filePath;
 		}
 
 		public static void CreateFolder(string path)
 		{
-			string[] array = path.Split('\\');
-			string text = "";
-			for (int i = 0; i <= array.Length - 1; i++)
+			string[] levels = path.Split('\\');
+			string dir = "";
+			for (int i = 0; i <= levels.Length - 1; i++)
 			{
-				text = text + array[i] + "\\";
-				if (!Directory.Exists(text))
+				dir = dir + levels[i] + "\\";
+				if (!Directory.Exists(dir))
 				{
-					Directory.CreateDirectory(text);
+					Directory.CreateDirectory(dir);
 				}
 			}
 		}
