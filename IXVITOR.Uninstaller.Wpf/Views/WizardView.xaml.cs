@@ -41,7 +41,7 @@ namespace IXVITOR.Uninstaller.Wpf.Views
         private FinishView _finishView;
         private UninstallProcessView _uninstallProcessView;
 
-        public WizardView(List<string> installedVersions, string ceckerSettingsLocation)
+        public WizardView(List<string> installedVersions, string checkerSettingsLocation)
         {
             this.InitializeComponent();
 
