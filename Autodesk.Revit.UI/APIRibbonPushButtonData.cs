@@ -135,12 +135,10 @@ namespace Autodesk.Revit.UI
 		{
 			m_className = className;
 			m_assemblyName = assemblyName;
-			Type type = GetType();
-			Type typeFromHandle = typeof(PushButtonData);
 			// Exact type comparison: only a plain PushButtonData checks the names at construction,
 			// while derived types may pass unset values that are checked later in
 			// createPushButton.
-			if (type.Equals(typeFromHandle))
+			if (GetType().Equals(typeof(PushButtonData)))
 			{
 				CheckStringParameter(className, "className");
 				CheckStringParameter(assemblyName, "assemblyName");

@@ -93,9 +93,9 @@ namespace Autodesk.Revit.UI
 			List<ToggleButton> list = new List<ToggleButton>();
 			// Items are added one by one; if one fails on null or a duplicate name, the earlier
 			// ones stay added and the exception propagates.
-			foreach (ToggleButtonData buttonData2 in buttonData)
+			foreach (ToggleButtonData data in buttonData)
 			{
-				list.Add(AddItem(buttonData2));
+				list.Add(AddItem(data));
 			}
 			return list;
 		}

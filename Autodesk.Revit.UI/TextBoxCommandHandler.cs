@@ -40,14 +40,14 @@ namespace Autodesk.Revit.UI
 
         public virtual event EventHandler CanExecuteChanged;
 
-        protected virtual void raise_CanExecuteChanged(object value0, EventArgs value1)
+        protected virtual void raise_CanExecuteChanged(object sender, EventArgs e)
         {
             // Copying the delegate to a local first means a handler removed on another thread
-            // between the test and the call cannot turn t into null.
-            EventHandler t = this.CanExecuteChanged;
-            if (null != t)
+            // between the test and the call cannot turn handler into null.
+            EventHandler handler = this.CanExecuteChanged;
+            if (null != handler)
             {
-                t(value0, value1);
+                handler(sender, e);
                 return;
             }
         }

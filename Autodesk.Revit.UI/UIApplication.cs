@@ -245,9 +245,7 @@ namespace Autodesk.Revit.UI
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The file is not a Revit document.", "modelPath");
             }
             // If ReadOnly is false, we don't detach.
-            UIDocument uidoc = OpenAndActivateDocument(modelPath, openOptions, false);
-
-            return uidoc;
+            return OpenAndActivateDocument(modelPath, openOptions, false);
         }
         #endregion
 
@@ -421,8 +419,7 @@ namespace Autodesk.Revit.UI
             AR.RibbonPanel panel = UIFramework.RevitRibbonControl.getRibbonPanelById(tabName, panelId);
             // Each call returns a new wrapper around the ribbon panel found by the returned id,
             // and the wrapper records the tab it belongs to.
-            RibbonPanel uiPanel = new RibbonPanel(panel, tabName);
-            return uiPanel;
+            return new RibbonPanel(panel, tabName);
         }
 
         /// <summary>

@@ -97,12 +97,12 @@ namespace Autodesk.Revit.UI.Selection
             var selectionProxy = this.getProxyAsSelectionProxy();
             // The native object is reinterpreted as a ModScope pointer, which is why the method is
             // declared unsafe. Every later call in this method goes through this pointer.
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
             // The label is the public method name. All four PickObject overloads use the same
             // label, so the context scope carries the same name whichever overload the caller
             // chose.
-            String APIFunctionNameStr = ("PickObject");
+            String APIFunctionNameStr = "PickObject";
             // The scope is built from the native API context before any validation, so it already
             // exists when one of the argument exceptions below is thrown.
             APIFunctionContextScope functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
@@ -175,9 +175,9 @@ namespace Autodesk.Revit.UI.Selection
             // Same sequence as the overload above: proxy, native scope, context scope, then
             // validation. This overload has a filter but no prompt to check.
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            String APIFunctionNameStr = ("PickObject");
+            String APIFunctionNameStr = "PickObject";
             APIFunctionContextScope functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // The type check again runs before the filter check, so an undefined type is reported
@@ -234,9 +234,9 @@ namespace Autodesk.Revit.UI.Selection
             // The parameter type is written with its full namespace, but it is the same ObjectType
             // used by the other overloads.
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickObject");
+            var APIFunctionNameStr = "PickObject";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // An undefined object type fails before the prompt is looked at.
@@ -285,9 +285,9 @@ namespace Autodesk.Revit.UI.Selection
         {
             // The shortest single-pick overload; only the object type is validated before picking.
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickObject");
+            var APIFunctionNameStr = "PickObject";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // This is the only argument check in this overload.
@@ -344,9 +344,9 @@ namespace Autodesk.Revit.UI.Selection
             // Unlike the other PickObjects overloads, this one accepts a preselection, which it
             // checks against objectType item by item before any picking starts.
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickObjects");
+            var APIFunctionNameStr = "PickObjects";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // The type check precedes the list check, so an undefined objectType with a null list
@@ -378,7 +378,7 @@ namespace Autodesk.Revit.UI.Selection
                     {
                         // The raw Pick pointer is read from the reference so that its contents can
                         // be inspected.
-                        Pick* pick = (Pick*) (pPreSelected[i].getPick());
+                        Pick* pick = (Pick*) pPreSelected[i].getPick();
 
                         // For Element, a reference passes only when its pick is empty. Any
                         // reference that carries pick data is rejected.
@@ -435,7 +435,7 @@ namespace Autodesk.Revit.UI.Selection
                     {
                         // Subelement reads the pick the same way as the Element case but applies a
                         // different rule.
-                        Pick* pick = (Pick*) (pPreSelected[i].getPick());
+                        Pick* pick = (Pick*) pPreSelected[i].getPick();
 
                         // An empty pick is accepted outright; only a non-empty pick is inspected
                         // further.
@@ -495,9 +495,9 @@ namespace Autodesk.Revit.UI.Selection
         {
             // Fetches the proxy and its native scope in one expression. A null m_proxy throws
             // NullReferenceException here, before any check.
-            var native = ((ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope());
+            var native = (ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickObjects");
+            var APIFunctionNameStr = "PickObjects";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // An undefined type fails before either reference argument is checked.
@@ -548,9 +548,9 @@ namespace Autodesk.Revit.UI.Selection
         /// </exception>
         public unsafe IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter)
         {
-            var native = ((ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope());
+            var native = (ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickObjects");
+            var APIFunctionNameStr = "PickObjects";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // The type is validated before the filter.
@@ -594,9 +594,9 @@ namespace Autodesk.Revit.UI.Selection
         /// </exception> 
         public unsafe IList<Reference> PickObjects(ObjectType objectType, String statusPrompt)
         {
-            var native = ((ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope());
+            var native = (ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickObjects");
+            var APIFunctionNameStr = "PickObjects";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // The type check comes first, as in every PickObjects overload.
@@ -637,9 +637,9 @@ namespace Autodesk.Revit.UI.Selection
         public unsafe IList<Reference> PickObjects(ObjectType objectType)
         {
             // The simplest multi-pick overload validates nothing but the object type.
-            var native = ((ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope());
+            var native = (ModScope*) this.getProxyAsSelectionProxy().getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickObjects");
+            var APIFunctionNameStr = "PickObjects";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             if (!Enum.IsDefined(typeof(ObjectType), objectType))
@@ -760,9 +760,9 @@ namespace Autodesk.Revit.UI.Selection
             // Rectangle picking follows the same proxy, native scope and context scope steps as
             // the object picks. It takes no object type, so there is no enum check.
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickElementsByRectangle");
+            var APIFunctionNameStr = "PickElementsByRectangle";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // A null filter is rejected under the parameter name pSelFilter.
@@ -802,9 +802,9 @@ namespace Autodesk.Revit.UI.Selection
             ISelectionFilter selectionFilter)
         {
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickElementsByRectangle");
+            var APIFunctionNameStr = "PickElementsByRectangle";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // This overload's only check is on the filter.
@@ -836,9 +836,9 @@ namespace Autodesk.Revit.UI.Selection
         public unsafe System.Collections.Generic.IList<Autodesk.Revit.DB.Element> PickElementsByRectangle(String statusPrompt)
         {
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickElementsByRectangle");
+            var APIFunctionNameStr = "PickElementsByRectangle";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // The prompt is the only argument and the only check.
@@ -869,9 +869,9 @@ namespace Autodesk.Revit.UI.Selection
             // No argument is validated here, but the context scope is still opened before the
             // helper runs.
             var selectionProxy = this.getProxyAsSelectionProxy();
-            var native = ((ModScope*) selectionProxy.getNativeObjectAsModScope());
+            var native = (ModScope*) selectionProxy.getNativeObjectAsModScope();
 
-            var APIFunctionNameStr = ("PickElementsByRectangle");
+            var APIFunctionNameStr = "PickElementsByRectangle";
             var functionContextScope = new APIFunctionContextScope(native->get_APIContext(), APIFunctionNameStr);
 
             // Both filter and prompt are null.
