@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Xml.Serialization;
 using IXVITOR.Common.Override;
 using IXVITOR.Common.Utilities;
@@ -89,13 +88,13 @@ namespace IXVITOR.Common
             return dt;
         }
 
-        public static string SerializeXml(object oSerializationObject)
+        public static string SerializeXml(object serializableObject)
         {
-            XmlSerializer xs = new XmlSerializer(oSerializationObject.GetType());
+            XmlSerializer xs = new XmlSerializer(serializableObject.GetType());
             // The UTF-8 writer makes the XML declaration say utf-8 rather than the utf-16 a plain
             // StringWriter would report.
             var sw = new StringWriterUtf8();
-            xs.Serialize(sw, oSerializationObject);
+            xs.Serialize(sw, serializableObject);
             return sw.GetStringBuilder().ToString();
         }
 

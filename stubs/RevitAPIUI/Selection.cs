@@ -1,7 +1,7 @@
-// Stand-in of the host's Revit UI API (RevitAPIUI.dll): Autodesk.Revit.UI.Selection. Its own Selection.cs
-// reaches the native picker through raw pointers and stays out of the build; here a pick lists the
-// document's elements that pass the filter and reads the chosen id from standard input
-// (no input = the pick was cancelled, as when the user presses Esc).
+// Stand-in of the host's Revit UI API (RevitAPIUI.dll): Autodesk.Revit.UI.Selection.
+// Autodesk.Revit.UI/Selection/Selection.cs reaches the native picker through raw pointers and stays
+// out of the build; here a pick lists the document's elements that pass the filter and reads the chosen
+// id from standard input (no input = the pick was cancelled, as when the user presses Esc).
 using System;
 using System.Collections.Generic;
 using System.Linq;
